@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class BoxDoorSound : MonoBehaviour {
+
+	BoxItem bi;
+	void Start () {
+		// Expects BoxItem on the root object.
+		bi = transform.root.GetComponent<BoxItem>();
+	}
+
+	void OnCollisionEnter(Collision col)
+	{
+		// Volume is half the impact speed.
+		bi.bds(col.relativeVelocity.magnitude/2);
+	}
+}
