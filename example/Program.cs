@@ -1,0 +1,131 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The host: starts the game with Mainmenu as Unity does, then runs frames and reads one command
+/// a line from standard input; at their end it quits through Application.Quit.
+/// </summary>
+public static class Program
+{
+    public const float Step = 0.02f;
+
+    public static int Main(string[] args)
+    {
+        Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+        Directory.CreateDirectory("SavedData");
+        Scenes.Register();
+        SceneManager.LoadScene("Mainmenu");
+        EngineHost.Step(Step);
+        string line;
+        while (!EngineHost.Quitting && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            try { Run(line); }
+            catch (Exception e) { Console.WriteLine("? " + line + ": " + e.Message); }
+        }
+        Application.Quit();
+        return 0;
+    }
+
+    public static void Frames(float seconds)
+    {
+        int n = Math.Max(1, (int)Math.Round(seconds / Step));
+        for (int i = 0; i < n && !EngineHost.Quitting; i++) EngineHost.Step(Step);
+    }
+
+    static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+    static KeyCode Key(string s) { return (KeyCode)Enum.Parse(typeof(KeyCode), s, true); }
+
+    /// <summary>One command; the words are as PLAN.md gives them.</summary>
+    public static void Run(string line)
+    {
+        var w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        string rest = w.Length > 1 ? line.Substring(line.IndexOf(' ') + 1).Trim() : "";
+        switch (w[0])
+        {
+            case "wait": Frames(F(w[1])); break;
+            case "key": Input.Press(Key(w[1])); Frames(Step); Input.Release(Key(w[1])); Frames(Step); break;
+            case "hold": Input.Press(Key(w[1])); Frames(F(w[2])); Input.Release(Key(w[1])); Frames(Step); break;
+            case "mouse":
+                Input.SetAxis("Mouse X", F(w[1])); Input.SetAxis("Mouse Y", F(w[2]));
+                Input.mousePosition += new Vector3(F(w[1]), F(w[2]), 0);
+                Frames(Step);
+                break;
+            case "click": Click(rest); break;
+            case "set": Set(w[1], string.Join(" ", w.Skip(2))); break;
+            case "drag": Drag(w[1], w[2]); break;
+            case "rclick": RightClick(rest); break;
+            case "show": Show(); break;
+            default: Console.WriteLine("? " + line); break;
+        }
+    }
+
+    /// <summary>The active object of that name, the first with the component when there are several.</summary>
+    public static T Find<T>(string name) where T : Component
+    {
+        foreach (var go in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
+            if (go.name == name && go.GetComponent<T>() != null) return go.GetComponent<T>();
+        throw new ArgumentException("no active " + typeof(T).Name + " named " + name);
+    }
+
+    public static void Click(string name) { Find<Button>(name).Press(); Frames(Step); }
+
+    public static void Set(string name, string value)
+    {
+        var go = Find<Transform>(name).gameObject;
+        if (go.GetComponent<Toggle>() != null) go.GetComponent<Toggle>().isOn = bool.Parse(value);
+        else if (go.GetComponent<Slider>() != null) go.GetComponent<Slider>().value = F(value);
+        else if (go.GetComponent<Dropdown>() != null) go.GetComponent<Dropdown>().value = int.Parse(value);
+        else throw new ArgumentException(name + " has no Toggle, Slider or Dropdown");
+        Frames(Step);
+    }
+
+    public static void Drag(string from, string to)
+    {
+        var a = Find<Transform>(from).gameObject;
+        var b = Find<Transform>(to).gameObject;
+        var e = new PointerEventData { button = PointerEventData.InputButton.Left, pointerDrag = a, position = a.transform.position };
+        ExecuteEvents.ExecuteHierarchy(a, e, ExecuteEvents.beginDragHandler);
+        Frames(Step);
+        e.position = b.transform.position;
+        e.pointerEnter = b;
+        e.pointerCurrentRaycast = new RaycastResult { gameObject = b };
+        ExecuteEvents.ExecuteHierarchy(a, e, ExecuteEvents.dragHandler);
+        ExecuteEvents.ExecuteHierarchy(b, e, ExecuteEvents.dropHandler);
+        ExecuteEvents.ExecuteHierarchy(a, e, ExecuteEvents.endDragHandler);
+        Frames(Step);
+    }
+
+    public static void RightClick(string name)
+    {
+        var go = Find<Transform>(name).gameObject;
+        Input.Press(KeyCode.Mouse1);
+        Frames(Step);
+        Input.Release(KeyCode.Mouse1);
+        var e = new PointerEventData { button = PointerEventData.InputButton.Right, pointerEnter = go, pointerPress = go, position = go.transform.position, pressPosition = go.transform.position };
+        ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler);
+        Frames(Step);
+    }
+
+    /// <summary>The active scene, then each active UI object with its text, or its fill for an Image.</summary>
+    public static void Show()
+    {
+        Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+        foreach (var g in UnityEngine.Object.FindObjectsOfType<Graphic>())
+        {
+            if (!g.isActiveAndEnabled) continue;
+            var t = g as Text;
+            var i = g as Image;
+            if (t != null && t.text.Length > 0) Console.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));
+            else if (i != null && (i.type == Image.Type.Filled || i.fillAmount < 1)) Console.WriteLine("  " + i.name + " [" + i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "]");
+            else if (g.GetComponent<Button>() != null) Console.WriteLine("  " + g.name + " (button)");
+        }
+    }
+}
