@@ -9,7 +9,7 @@ public class NM_ZA_Bur : MonoBehaviour {
 	public Image _HPimg;
 	private float _HP = 100;
 	private bool _SootStart;
-	public NM_ZA_ZombieSpawner _ZS;
+	public NM_snowball_ZombieSpawner _ZS;
 	private int shoot_state;
 	private Coroutine shootCor;
 	public AudioClip[] _PopadanieSound;
@@ -22,7 +22,7 @@ public class NM_ZA_Bur : MonoBehaviour {
 		// The eyes close as the level starts, while the StandUp coroutine runs.
 		_Player._PEC.CloseEye (1);
 		_BurCol = _Bur.GetComponent<Collider> ();
-		_ZS = FindObjectOfType<NM_ZA_ZombieSpawner> ();
+		_ZS = FindObjectOfType<NM_snowball_ZombieSpawner> ();
 	}
 	IEnumerator StandUp(){
 		yield return new WaitUntil (() => _Player._Animator.GetCurrentAnimatorStateInfo (0).IsName ("GiveBur"));
