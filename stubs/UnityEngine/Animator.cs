@@ -2,7 +2,8 @@
 // IK values are kept; Play and CrossFade set a layer's state, whose normalizedTime then rises
 // over the state's length (1 s unless given). The controller asset is not here: the scene set-up
 // may give an Animator the few states, transitions and clip events that the scripts' own names
-// imply, with AddState, AddTransition and AddEvent. Not Unity.
+// imply, with AddState, AddTransition and AddEvent, and a state's root motion with AddMotion.
+// Not Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,6 +39,7 @@ namespace UnityEngine
         readonly Dictionary<string, int> _stateLayer = new Dictionary<string, int>();
         readonly List<Transition> _transitions = new List<Transition>();
         readonly List<ClipEvent> _events = new List<ClipEvent>();
+        readonly Dictionary<string, Vector3> _motion = new Dictionary<string, Vector3>();
         readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
         readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
         readonly Dictionary<string, int> _ints = new Dictionary<string, int>();
@@ -83,6 +85,8 @@ namespace UnityEngine
         {
             _events.Add(new ClipEvent { state = state, at = normalizedTime, function = function, arg = arg });
         }
+        // Root motion of a state's clip: its velocity per second along the Animator's own axes.
+        public void AddMotion(string state, Vector3 velocity) { _motion[state] = velocity; }
         // A condition for AddTransition: the trigger is set (and is used up by the transition).
         public static Func<Animator, bool> Trigger(string name) { return a => a._triggers.Remove(name); }
         public static Func<Animator, bool> Bool(string name, bool value = true) { return a => a.GetBool(name) == value; }
@@ -141,7 +145,7 @@ namespace UnityEngine
         public void SetLookAtWeight(float w, float body, float head) { }
         public void SetLookAtWeight(float w, float body, float head, float eyes, float clamp) { }
         public Transform GetBoneTransform(HumanBodyBones b) { return transform; }
-        public void ApplyBuiltinRootMotion() { }
+        public void ApplyBuiltinRootMotion() { transform.position += deltaPosition; }
         public void Rebind() { }
         public void Update(float dt) { Tick(dt); }
 
@@ -153,6 +157,8 @@ namespace UnityEngine
                 var l = pair.Value;
                 float before = l.time;
                 l.time += dt * speed / Math.Max(0.0001f, Length(l.state));
+                Vector3 v;
+                if (_motion.TryGetValue(l.state, out v)) deltaPosition += transform.rotation * v * (dt * speed);
                 foreach (var e in _events.Where(e => e.state == l.state && before < e.at && l.time >= e.at).ToList())
                     gameObject.SendMessage(e.function, e.arg, SendMessageOptions.DontRequireReceiver);
                 foreach (var t in _transitions)

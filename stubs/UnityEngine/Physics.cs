@@ -205,6 +205,9 @@ namespace UnityEngine
             float d;
             hit = new RaycastHit();
             Bounds b = c.bounds;
+            // As in Unity, a ray that starts inside a collider does not hit it (on its face it does).
+            Vector3 o = ray.origin, lo = b.min, hi = b.max;
+            if (o.x > lo.x && o.x < hi.x && o.y > lo.y && o.y < hi.y && o.z > lo.z && o.z < hi.z) return false;
             if (!b.IntersectRay(ray, out d) || d > max) return false;
             Vector3 p = ray.GetPoint(d), n = Vector3.zero, rel = p - b.center;
             int axis = 0; float best = -1;
@@ -320,10 +323,12 @@ namespace UnityEngine
                     if (a.transform.root == b.transform.root) continue;
                     if (!Moves(a) && !Moves(b)) continue;
                     if (!a.bounds.Intersects(b.bounds)) continue;
-                    long key = Math.Min(a._id, b._id) * 1000000007L + Math.Max(a._id, b._id);
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    // A pair whose trigger state changes (isTrigger set while touching) begins a
+                    // new contact: the trigger one exits, the solid one enters.
+                    long key = (Math.Min(a._id, b._id) * 1000000007L + Math.Max(a._id, b._id)) * 2 + (trigger ? 1 : 0);
                     now.Add(key);
                     _pairs[key] = new[] { a, b };
-                    bool trigger = a.isTrigger || b.isTrigger;
                     if (!_touching.Contains(key))
                     {
                         if (trigger) { Send(a, "OnTriggerEnter", b); Send(b, "OnTriggerEnter", a); }
@@ -339,7 +344,7 @@ namespace UnityEngine
             foreach (var key in _touching.Where(k => !now.Contains(k)).ToList())
             {
                 Collider[] p;
-                if (_pairs.TryGetValue(key, out p) && (p[0].isTrigger || p[1].isTrigger) && !p[0]._destroyed && !p[1]._destroyed)
+                if (_pairs.TryGetValue(key, out p) && (key & 1) == 1 && !p[0]._destroyed && !p[1]._destroyed)
                 { Send(p[0], "OnTriggerExit", p[1]); Send(p[1], "OnTriggerExit", p[0]); }
                 _pairs.Remove(key);
             }
