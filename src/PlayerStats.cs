@@ -313,7 +313,7 @@ public class PlayerStats : MonoBehaviour
 				_FishEye.strengthX = Mathf.MoveTowards(_FishEye.strengthX, 0, Time.deltaTime);
 				_FishEye.strengthY = Mathf.MoveTowards(_FishEye.strengthY, 0, Time.deltaTime);
 
-				if (_FishEye.strengthY == 0 && _FishEye.strengthY == 0)
+				if (_FishEye.strengthX == 0 && _FishEye.strengthY == 0)
 					_FishEye.enabled = false;
 				_dizzinessK = 0;
 			}
@@ -348,8 +348,8 @@ public class PlayerStats : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The nausea timer only counts down while the flag is false, so this method never ends nausea
-	/// on its own; it only clears the appetite penalty afterwards.
+	/// The nausea timer counts down while the flag is set; when it runs out nausea ends and the
+	/// appetite penalty is cleared.
 	/// </summary>
 	private void Nausea()
 	{
@@ -357,9 +357,6 @@ public class PlayerStats : MonoBehaviour
 		{
 			// This caps the food maximum at 60 and shows on the food penalty bar.
 			_nauseaBAFF = 40;
-		}
-		else
-		{
 			if (_nauseaOffTime > 0)
 				_nauseaOffTime -= Time.deltaTime;
 			
