@@ -58,20 +58,20 @@ public class ConfigController : MonoBehaviour
             {
                 if (file.CompareTo("loc_RU.lang") == 0)
                 {
-                    loc_RU.D.Add(param.Key, param.Param);
+                    loc_RU.D[param.Key] = param.Param;
                 }
 
                 if (file.CompareTo("loc_EN.lang") == 0)
                 {
-                    loc_EN.D.Add(param.Key, param.Param);
+                    loc_EN.D[param.Key] = param.Param;
                 }
                 if (file.CompareTo("loc_GE.lang") == 0)
                 {
-                    loc_GE.D.Add(param.Key, param.Param);
+                    loc_GE.D[param.Key] = param.Param;
                 }
                 if (file.CompareTo("loc_PL.lang") == 0)
                 {
-                    loc_PL.D.Add(param.Key, param.Param);
+                    loc_PL.D[param.Key] = param.Param;
                 }
             }
         }
