@@ -44,7 +44,11 @@ namespace UnityEngine
     {
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
-        public override Bounds bounds { get { return Box(center, Vector3.one * radius * 2); } }
+        // A sphere's box does not grow when it turns; it takes the largest scale, as Unity does.
+        public override Bounds bounds
+        {
+            get { Vector3 s = Abs(transform.lossyScale); return new Bounds(transform.TransformPoint(center), Vector3.one * radius * 2 * Math.Max(s.x, Math.Max(s.y, s.z))); }
+        }
     }
     public class CapsuleCollider : Collider
     {
@@ -299,6 +303,7 @@ namespace UnityEngine
         }
 
         static bool Moves(Collider c) { return c.attachedRigidbody != null || c is CharacterController; }
+        static bool Dynamic(Collider c) { var rb = c.attachedRigidbody; return rb != null && !rb.isKinematic; }
 
         // The fixed step: bodies move by their velocity and constant force; overlaps of boxes
         // send OnTriggerEnter/Stay/Exit (a trigger on either side) and OnCollisionEnter.
@@ -332,7 +337,9 @@ namespace UnityEngine
                     if (!_touching.Contains(key))
                     {
                         if (trigger) { Send(a, "OnTriggerEnter", b); Send(b, "OnTriggerEnter", a); }
-                        else if (!(a is CharacterController) && !(b is CharacterController))
+                        // As in Unity's collision matrix, a collision needs a body that is not
+                        // kinematic on one side.
+                        else if (!(a is CharacterController) && !(b is CharacterController) && (Dynamic(a) || Dynamic(b)))
                         {
                             Vector3 rv = (a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector3.zero) - (b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector3.zero);
                             Send(a, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = rv, impulse = rv, contacts = new[] { new ContactPoint { point = a.ClosestPoint(b.bounds.center), thisCollider = a, otherCollider = b } } });
