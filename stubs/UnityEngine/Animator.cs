@@ -30,7 +30,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        class Layer { public string state = ""; public float time; public float weight; }
+        // Serializable, so that Instantiate gives a copy its own layers, not the original's.
+        [Serializable] class Layer { public string state = ""; public float time; public float weight; }
         class Transition { public int layer; public string from, to; public Func<Animator, bool> when; public bool atEnd; }
         class ClipEvent { public string state; public float at; public string function; public object arg; }
 

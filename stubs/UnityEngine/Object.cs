@@ -158,7 +158,14 @@ namespace UnityEngine
             if (map.TryGetValue(v, out m)) return m;
             if (v is Object) return v;
             Type t = v.GetType();
-            if (t.IsValueType) return v;
+            if (t.IsValueType)
+            {
+                // A struct is copied as it is, but what it refers to is mapped too (a
+                // dictionary's entries, for one).
+                var fs = t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                foreach (var f in fs) if (!f.FieldType.IsValueType) f.SetValue(v, Map(f.GetValue(v), map));
+                return v;
+            }
             if (v is Array)
             {
                 var a = (Array)v;
