@@ -71,7 +71,7 @@ public class StatisticMenu : MonoBehaviour
         }
         else
         {
-            _ThisScoreText.text = loc_settext.GetText("СurrentScore") + ": " + SteamController.GetLocalScore;
+            _ThisScoreText.text = loc_settext.GetText("CurrentScore") + ": " + SteamController.GetLocalScore;
         }
 
 
