@@ -71,8 +71,9 @@ public static partial class Scenes
 
     /// <summary>
     /// "Snowballs": the tent holds its health (NM_snowballs_tent), the zombie spawner and the
-    /// sound of its hits (NM_snowball_Sub); zombies come from four points 15 units out; the snow
-    /// piles ("Item") give snowballs (E) that the player throws (left mouse).
+    /// sound of its hits (NM_snowball_Sub); zombies come from three points 15 units out, at the
+    /// sides and in front, where the player is; the snow piles ("Item") give snowballs (E) that
+    /// the player throws (left mouse).
     /// </summary>
     static void Snowballs()
     {
@@ -88,7 +89,7 @@ public static partial class Scenes
         tc.size = new Vector3(3, 2, 3);
         tc.center = new Vector3(0, 1, 0);
         var zs = tent.AddComponent<NM_snowball_ZombieSpawner>();
-        zs._SpawnPointsRoot = NmSpawnPoints(new Vector3(15, 0, 0), new Vector3(-15, 0, 0), new Vector3(0, 0, 15), new Vector3(0, 0, -15));
+        zs._SpawnPointsRoot = NmSpawnPoints(new Vector3(15, 0, 0), new Vector3(-15, 0, 0), new Vector3(0, 0, -15));
         zs._Zombies = new List<GameObject> { NmZombiePrefab(false) };
         tent.AddComponent<NM_snowballs_tent>()._HDui = Text("TentHP", hud);
         var sub = tent.AddComponent<NM_snowball_Sub>();
@@ -97,7 +98,7 @@ public static partial class Scenes
         sub._AC = Clip("tenthit");
         sub._AC2 = Clip("tenthit2");
 
-        foreach (var at in new[] { new Vector3(2, 0, -4), new Vector3(-2, 0, -4), new Vector3(0, 0, -7) })
+        foreach (var at in new[] { new Vector3(4, 0, -6), new Vector3(-4, 0, -6) })
         {
             var pile = Obj("SnowPile", null, at);
             pile.tag = "Item";
