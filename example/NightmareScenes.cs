@@ -267,8 +267,9 @@ public static partial class Scenes
         for (int i = 0; i < names.Length; i++)
         {
             var b = Obj(names[i], body.transform, new Vector3(xs[i], ys[i], 0));
-            p._RagDollColliders[i] = b.AddComponent<BoxCollider>();
-            b.GetComponent<BoxCollider>().size = Vector3.one * 0.2f;
+            var c = b.AddComponent<BoxCollider>();
+            c.size = Vector3.one * 0.2f;
+            p._RagDollColliders[i] = c;
             b.AddComponent<Rigidbody>();
             bones[i] = b.transform;
         }
