@@ -253,12 +253,17 @@ namespace UnityEngine
             Time.frameCount++;
             SceneManager.RunPending();
 
-            foreach (var mb in _behaviours.ToList())
-                if (!mb._destroyed && mb._awoken && !mb._started && mb.isActiveAndEnabled)
-                {
-                    mb._started = true;
-                    Call(mb, "Start", null, false);
-                }
+            // Scripts made by another's Start get theirs too, before any Update.
+            for (bool more = true; more;)
+            {
+                more = false;
+                foreach (var mb in _behaviours.ToList())
+                    if (!mb._destroyed && mb._awoken && !mb._started && mb.isActiveAndEnabled)
+                    {
+                        mb._started = more = true;
+                        Call(mb, "Start", null, false);
+                    }
+            }
 
             _fixedAccumulator += Time.deltaTime;
             int steps = 0;

@@ -74,6 +74,8 @@ namespace UnityEngine
                     var from = pair.Key as Component;
                     if (from != null) Cloner.CopyFields(from, (Component)pair.Value, map);
                 }
+                foreach (var pair in map.ToList())
+                    if (pair.Value is MonoBehaviour) EngineHost.Added((MonoBehaviour)pair.Value);
                 copy.name = src.name + "(Clone)";
                 copy.transform._localScale = src.transform._localScale;
                 if (pose != null) { copy.transform._localPosition = pose.p; copy.transform._localRotation = pose.r; }

@@ -205,6 +205,9 @@ namespace UnityEngine
             float d;
             hit = new RaycastHit();
             Bounds b = c.bounds;
+            // A ray that starts inside a collider does not hit it, as in Unity.
+            Vector3 o = ray.origin, lo = b.min, hi = b.max;
+            if (o.x > lo.x && o.x < hi.x && o.y > lo.y && o.y < hi.y && o.z > lo.z && o.z < hi.z) return false;
             if (!b.IntersectRay(ray, out d) || d > max) return false;
             Vector3 p = ray.GetPoint(d), n = Vector3.zero, rel = p - b.center;
             int axis = 0; float best = -1;
