@@ -27,7 +27,7 @@ public static partial class Scenes
 /// </summary>
 sealed class LevelBuilder
 {
-    GameObject _player, _cam, _tent, _items = new GameObject("Items");
+    GameObject _player, _cam, _tent;
     Animator _anim;
     PlayerIK _ik;
     Transform _leftHand, _rightHand;
@@ -618,7 +618,6 @@ sealed class LevelBuilder
     {
         var go = UnityEngine.Object.Instantiate(prefab, new Vector3(x, 0.1f, z), Quaternion.identity);
         go.name = prefab.name;
-        go.transform.SetParent(_items.transform, true);
         return go;
     }
 
@@ -639,7 +638,7 @@ sealed class LevelBuilder
         var prefabs = new[] { flashlight, Item("Pistol", "Pistol", hand: true), battery, rocket, water, Item("Batonchik", eat: true), Item("Rom", eat: true, uses: 5), gas };
         foreach (var p in prefabs) Prefab(p);
         // In a row on the ice in front of the tent, a metre apart.
-        for (int i = 0; i < prefabs.Length; i++) Place(prefabs[i], -3.5f + i, -5);
+        for (int i = 0; i < prefabs.Length; i++) Place(prefabs[i], i - 4, -5);
         Place(rocket, 4.5f, -5);
 
         var pill1 = Prefab(Item("Tabletka_1", eat: true, uses: 3));
@@ -702,7 +701,7 @@ sealed class LevelBuilder
         b._Block3 = new List<GameObject>(block3);
         b._SpawnPoints = new List<GameObject> { Obj("Spawn1", go.transform, -0.2f, 0.3f, -0.4f), Obj("Spawn2", go.transform, 0.2f, 0.3f, -0.4f) };
         b.popas = new[] { Obj("Popa1", go.transform, -0.3f, 0.2f, 0), Obj("Popa2", go.transform, 0, 0.2f, 0), Obj("Popa3", go.transform, 0.3f, 0.2f, 0) };
-        var door = Obj("Door", go.transform, 0, 0.27f, 0);
+        var door = Obj("Door", go.transform, 0, 0.2f, 0);
         b.door = Body(door);
         Box(door, new Vector3(0.8f, 0.04f, 0.5f));
         door.AddComponent<BoxDoorSound>();

@@ -52,7 +52,12 @@ public static class Program
         {
             case "wait": Frames(F(w[1])); break;
             case "key": Input.Press(Key(w[1])); Frames(Step); Input.Release(Key(w[1])); Frames(Step); break;
-            case "hold": Input.Press(Key(w[1])); Frames(F(w[2])); Input.Release(Key(w[1])); Frames(Step); break;
+            case "hold":
+                // "hold K S COMMAND": the command runs while the key is still held (the action menu).
+                Input.Press(Key(w[1])); Frames(F(w[2]));
+                if (w.Length > 3) Run(string.Join(" ", w.Skip(3)));
+                Input.Release(Key(w[1])); Frames(Step);
+                break;
             case "mouse":
                 Input.SetAxis("Mouse X", F(w[1])); Input.SetAxis("Mouse Y", F(w[2]));
                 Input.mousePosition += new Vector3(F(w[1]), F(w[2]), 0);
@@ -71,8 +76,22 @@ public static class Program
     public static T Find<T>(string name) where T : Component
     {
         foreach (var go in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
-            if (go.name == name && go.GetComponent<T>() != null) return go.GetComponent<T>();
+            if (go.name == name && go.GetComponent<T>() != null && Drawn(go)) return go.GetComponent<T>();
         throw new ArgumentException("no active " + typeof(T).Name + " named " + name);
+    }
+
+    /// <summary>Not under a switched-off Canvas, which draws nothing and takes no clicks.</summary>
+    static bool Drawn(GameObject go)
+    {
+        return go.GetComponentsInParent<Canvas>().All(c => c.enabled);
+    }
+
+    /// <summary>A UI object, or for an inventory cell the item in it.</summary>
+    static GameObject Dragged(string name)
+    {
+        var go = Find<Transform>(name).gameObject;
+        if (go.GetComponent<IBeginDragHandler>() == null && go.transform.childCount > 0) go = go.transform.GetChild(0).gameObject;
+        return go;
     }
 
     public static void Click(string name) { Find<Button>(name).Press(); Frames(Step); }
@@ -89,7 +108,7 @@ public static class Program
 
     public static void Drag(string from, string to)
     {
-        var a = Find<Transform>(from).gameObject;
+        var a = Dragged(from);
         var b = Find<Transform>(to).gameObject;
         var e = new PointerEventData { button = PointerEventData.InputButton.Left, pointerDrag = a, position = a.transform.position };
         ExecuteEvents.ExecuteHierarchy(a, e, ExecuteEvents.beginDragHandler);
@@ -105,7 +124,7 @@ public static class Program
 
     public static void RightClick(string name)
     {
-        var go = Find<Transform>(name).gameObject;
+        var go = Dragged(name);
         Input.Press(KeyCode.Mouse1);
         Frames(Step);
         Input.Release(KeyCode.Mouse1);
@@ -120,7 +139,7 @@ public static class Program
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
         foreach (var g in UnityEngine.Object.FindObjectsOfType<Graphic>())
         {
-            if (!g.isActiveAndEnabled) continue;
+            if (!g.isActiveAndEnabled || !Drawn(g.gameObject)) continue;
             var t = g as Text;
             var i = g as Image;
             if (t != null && t.text.Length > 0) Console.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));
