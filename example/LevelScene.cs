@@ -149,9 +149,9 @@ sealed class LevelBuilder
         R<SkinnedMeshRenderer>(_tent);
         var t = _tent.transform;
         // The door: the collider that the use ray hits to go in.
-        var door = Obj("Entrance", t, 0, 0.6f, -1.3f);
+        var door = Obj("Entrance", t, 0, 0.85f, -1.3f);
         door.tag = "Palatka";
-        Box(door, new Vector3(1, 1.2f, 0.3f), true);
+        Box(door, new Vector3(1, 1.7f, 0.3f), true);
         door.AddComponent<UseInfoToHUD>();
         var fake = Off(Obj("FakeColliders", t));
         Box(Obj("WallL", fake.transform, -1.2f, 0.7f, 0), new Vector3(0.1f, 1.4f, 2.4f));
@@ -171,6 +171,7 @@ sealed class LevelBuilder
         b._FireGO = Off(Obj("Fire", burner.transform, 0, 0.1f, 0));
         b._Light = Off(Obj("FireLight", burner.transform, 0, 0.2f, 0)).AddComponent<Light>();
         b._TempBox = Obj("TempBox", burner.transform);
+        b._TempInSec = new[] { 0, 0.2f, 0.45f, 0.7f };
         b._StartBurnSound = C("StartBurn");
         b._HandleSound = C("Handle");
         b._ReloadOut = C("ReloadOut");
@@ -185,7 +186,9 @@ sealed class LevelBuilder
         p._Ydochka = t.Find("Ydochka").gameObject;
         p._Burner = b;
         p._Knife = Obj("Knife", t, -0.8f, 0.02f, 0.6f);
+        p._KnifePos = new Palatka.ItemPos { pos = p._Knife.transform.localPosition };
         p._Sito = Obj("Sito", t, -0.3f, 0.02f, 0.8f);
+        p._SitoPos = new Palatka.ItemPos { pos = p._Sito.transform.localPosition };
         p._FishStack = Obj("FishStack", t, 0.8f, 0.02f, 0.8f);
         p._FlashlightPos = Obj("FlashlightPos", t, 0, 1.3f, 0).transform;
         Obj("Puh", t, 0, 1.4f, 0).AddComponent<DynamicPuh>();

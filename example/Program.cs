@@ -53,9 +53,11 @@ public static class Program
             case "wait": Frames(F(w[1])); break;
             case "key": Input.Press(Key(w[1])); Frames(Step); Input.Release(Key(w[1])); Frames(Step); break;
             case "hold":
-                // "hold K S COMMAND": the command runs while the key is still held (the action menu).
+                // "hold K S COMMAND; COMMAND": the commands run while the key is still held (the
+                // action menu).
                 Input.Press(Key(w[1])); Frames(F(w[2]));
-                if (w.Length > 3) Run(string.Join(" ", w.Skip(3)));
+                if (w.Length > 3)
+                    foreach (var c in string.Join(" ", w.Skip(3)).Split(';')) Run(c.Trim());
                 Input.Release(Key(w[1])); Frames(Step);
                 break;
             case "mouse":
