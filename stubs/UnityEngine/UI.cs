@@ -105,8 +105,9 @@ namespace UnityEngine.UI
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
-        // What a click does: nothing when the button can't be used.
-        public void Press() { if (IsInteractable()) onClick.Invoke(); }
+        // What a click does: selects the button (as the pointer press does) and fires onClick;
+        // nothing when the button can't be used.
+        public void Press() { if (IsInteractable()) { Select(); onClick.Invoke(); } }
     }
     public class Toggle : Selectable
     {
