@@ -32,8 +32,11 @@ public static partial class Scenes
     {
         if (_persistent != null) return _persistent;
         _persistent = new GameObject("SteamObj");
-        // Filled in as the classes land: ConfigController, IniUniFiles, SteamController,
-        // SteamManager, LoadSceneInScene.
+        _persistent.AddComponent<IniUniFiles>();
+        _persistent.AddComponent<ConfigController>();
+        _persistent.AddComponent<SteamManager>();
+        _persistent.AddComponent<SteamController>();
+        _persistent.AddComponent<LoadSceneInScene>();
         UnityEngine.Object.DontDestroyOnLoad(_persistent);
         return _persistent;
     }
