@@ -79,8 +79,8 @@ public static partial class Scenes
     static GameObject InfoListPrefab()
     {
         var il = Canvas("InfoList").gameObject.AddComponent<InfoList>();
-        Loc(Text("Title", il.transform), "InfoTitle");
-        Loc(Text("Info", il.transform), "InfoText");
+        Loc(Text("Heading", il.transform), "InfoListTitle");
+        Loc(Text("List", il.transform), "InfoListText");
         LocButton("Close", il.transform, "Close").onClick.AddListener(il.Close);
         return EngineHost.Prefab(il.gameObject);
     }
