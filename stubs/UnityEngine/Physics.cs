@@ -320,14 +320,17 @@ namespace UnityEngine
                 go.transform.position += rb.velocity * dt;
             }
             var cols = Live().ToArray();
+            var boxes = cols.Select(c => c.bounds).ToArray();
+            var roots = cols.Select(c => c.transform.root).ToArray();
+            var moves = cols.Select(Moves).ToArray();
             var now = new HashSet<long>();
             for (int i = 0; i < cols.Length; i++)
                 for (int j = i + 1; j < cols.Length; j++)
                 {
                     Collider a = cols[i], b = cols[j];
-                    if (a.transform.root == b.transform.root) continue;
-                    if (!Moves(a) && !Moves(b)) continue;
-                    if (!a.bounds.Intersects(b.bounds)) continue;
+                    if (!moves[i] && !moves[j]) continue;
+                    if (ReferenceEquals(roots[i], roots[j])) continue;
+                    if (!boxes[i].Intersects(boxes[j])) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     // A pair whose trigger state changes (isTrigger set while touching) begins a
                     // new contact: the trigger one exits, the solid one enters.
