@@ -903,21 +903,14 @@ sealed class LevelBuilder
         canvas.enabled = false;
         var c = canvas.transform;
         var m = c.gameObject.AddComponent<InGameMenu>();
-        m._ContinueButton = Scenes.Button("Continue", c, "Continue");
-        m._SettingsButton = Scenes.Button("Settings", c, "Settings");
-        m._ExitButton = Scenes.Button("Exit", c, "Exit");
+        m._ContinueButton = Scenes.LocButton("Continue", c, "Continue");
+        m._SettingsButton = Scenes.LocButton("Settings", c, "Settings");
+        m._ExitButton = Scenes.LocButton("Exit", c, "Exit");
         m._EWBackGround = Scenes.Image("ExitBackground", c);
         m._ExitWindow = Scenes.UI("ExitWindow", c);
-        Scenes.Button("ExitYes", m._ExitWindow, "Yes").onClick.AddListener(m.ClickExit);
-        Scenes.Button("ExitNo", m._ExitWindow, "No").onClick.AddListener(m.ClickExitMenuClose);
-
-        var sw = Scenes.UI("SettingsWindow", null).gameObject.AddComponent<SettingsWindow>();
-        sw._RectTransform = Scenes.UI("Window", sw.transform);
-        sw._RectTransform.localScale = new Vector3(0, 1, 1);
-        sw._RectContent = Scenes.UI("Content", sw._RectTransform);
-        sw._BackGround = Scenes.Image("Background", sw._RectTransform);
-        Off(sw._RectTransform.gameObject);
-        m._SettingsWindow = EngineHost.Prefab(sw.gameObject);
+        Scenes.LocButton("ExitYes", m._ExitWindow, "Yes").onClick.AddListener(m.ClickExit);
+        Scenes.LocButton("ExitNo", m._ExitWindow, "No").onClick.AddListener(m.ClickExitMenuClose);
+        m._SettingsWindow = EngineHost.Prefab(Scenes.MakeSettingsWindow(null).gameObject);
     }
 
     // ---- the helicopter, waiting out of sight ----

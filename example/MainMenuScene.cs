@@ -103,7 +103,9 @@ public static partial class Scenes
 
     /// <summary>
     /// The settings window (in the main menu; a prefab that InGameMenu instantiates in a level):
-    /// graphics, screen, controls, the nightmares toggle and Close. Its panel starts closed.
+    /// graphics, screen, controls, the nightmares toggle and Close. Its panel starts closed (scale
+    /// 0) but active, so its parts start with the scene (vsync and the post effects applied);
+    /// SettingsWindow hides it on the first frame.
     /// </summary>
     public static SettingsWindow MakeSettingsWindow(Transform parent)
     {
@@ -159,7 +161,6 @@ public static partial class Scenes
         Toggle("Nightmares", content, "Nightmares", true).onValueChanged.AddListener(GameSettings.SetOnNM);
 
         LocButton("Close", panel, "Close").onClick.AddListener(sw.Close);
-        panel.gameObject.SetActive(false);
         return sw;
     }
 
