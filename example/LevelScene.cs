@@ -581,6 +581,13 @@ sealed class LevelBuilder
             p._AS = a; p._Open = C("Open"); p._Close = C("Close"); p._Drop = C("PillDrop");
         }
         if (u is UsedBatonchik) { var b = (UsedBatonchik)(object)u; b._Base1 = part("Closed"); b._Base2 = part("Open"); b._AS = a; b._OpenSound = C("Wrapper"); }
+        // Its "Use" clip, as long as the player's eating clip, with the events its names imply.
+        var events = u is UsedButer ? new[] { "View", "Use", "Use" } : u is UsedRom ? new[] { "Up", "Eat", "Vidoh", "Down" }
+            : u is UsedWater ? new[] { "Up", "Eat", "Down" } : u is UsedTabletki ? new[] { "Up", "DropTabletka", "DeleteTabletka", "Down" } : new[] { "Open", "NomNom" };
+        var anim = go.GetComponent<Animator>();
+        anim.AddState(0, "Idle", 1, true);
+        anim.AddState(0, "Use", 2);
+        for (int i = 0; i < events.Length; i++) anim.AddEvent("Use", (i + 1f) / (events.Length + 1), events[i]);
         return EngineHost.Prefab(go);
     }
 
@@ -782,8 +789,10 @@ sealed class LevelBuilder
         im._PlayerSlotsR = new List<InventoryCell>();
         im._PalatkaSlots = new List<InventoryCell>();
 
-        // The tent's store: a scrolled grid four cells wide.
+        // The tent's store: a scrolled grid four cells wide, at the screen's right edge (it slides
+        // in from off the right).
         var pal = Scenes.UI("PalatkaScreen", c);
+        pal.anchorMin = pal.anchorMax = new Vector2(1, 0.5f);
         im._PalatkaScreen = pal;
         im._InventoryPalatka = pal;
         var scroll = Scenes.UI("PalatkaScroll", pal).gameObject.AddComponent<ScrollRect>();
@@ -808,6 +817,12 @@ sealed class LevelBuilder
         ii.NameText = Scenes.Text("Name", item.transform);
         ii.CountText = Scenes.Text("Count", item.transform);
         ii._BlocketSlots = new List<InventoryCell>();
+        // Pointing at an item shows its info window.
+        var hover = item.gameObject.AddComponent<EventTrigger>();
+        hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerEnter });
+        hover.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerExit });
+        hover.triggers[0].callback.AddListener(ii.Enter);
+        hover.triggers[1].callback.AddListener(ii.Exit);
         im._InventoryItem = EngineHost.Prefab(item.gameObject);
 
         // The stat bars; the inventory moves and scales them.
@@ -949,4 +964,14 @@ sealed class LevelBuilder
         chunk.AddComponent<IceRagdoll>();
         Obj("SuperUser", null).AddComponent<SuperUser>();
     }
+}
+
+/// <summary>
+/// What the item prefab's EventTrigger calls: bound to the item, so that a copy's trigger calls the
+/// copy, as the scene's persistent calls do.
+/// </summary>
+static class InventoryItemPointer
+{
+    public static void Enter(this InventoryItem item, BaseEventData e) { item.OnPointerEnter(); }
+    public static void Exit(this InventoryItem item, BaseEventData e) { item.OnPointerExit(); }
 }

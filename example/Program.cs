@@ -69,6 +69,7 @@ public static class Program
             case "set": Set(w[1], string.Join(" ", w.Skip(2))); break;
             case "drag": Drag(w[1], w[2]); break;
             case "rclick": RightClick(rest); break;
+            case "hover": Hover(rest); break;
             case "show": Show(); break;
             default: Console.WriteLine("? " + line); break;
         }
@@ -82,10 +83,21 @@ public static class Program
         throw new ArgumentException("no active " + typeof(T).Name + " named " + name);
     }
 
-    /// <summary>Not under a switched-off Canvas, which draws nothing and takes no clicks.</summary>
+    /// <summary>
+    /// Not under a switched-off Canvas, which draws nothing and takes no clicks, and not slid off
+    /// the screen (the canvas, scaled to 1920x1080; a child sits at its anchor plus its
+    /// anchoredPosition).
+    /// </summary>
     static bool Drawn(GameObject go)
     {
-        return go.GetComponentsInParent<Canvas>().All(c => c.enabled);
+        Vector2 p = Vector2.zero, screen = new Vector2(1920, 1080);
+        for (var t = go.transform as RectTransform; t != null && t.GetComponent<Canvas>() == null; t = t.parent as RectTransform)
+        {
+            var up = t.parent as RectTransform;
+            Vector2 size = up == null ? Vector2.zero : up.GetComponent<Canvas>() != null ? screen : up.sizeDelta;
+            p += t.anchoredPosition + Vector2.Scale(t.anchorMin - new Vector2(0.5f, 0.5f), size);
+        }
+        return Mathf.Abs(p.x) <= screen.x / 2 && Mathf.Abs(p.y) <= screen.y / 2 && go.GetComponentsInParent<Canvas>().All(c => c.enabled);
     }
 
     /// <summary>A UI object, or for an inventory cell the item in it.</summary>
@@ -135,13 +147,26 @@ public static class Program
         Frames(Step);
     }
 
+    static GameObject _hovered;
+
+    /// <summary>The pointer leaves what it was over and enters NAME (for a cell, the item in it).</summary>
+    public static void Hover(string name)
+    {
+        var e = new PointerEventData();
+        if (_hovered != null) ExecuteEvents.ExecuteHierarchy(_hovered, e, ExecuteEvents.pointerExitHandler);
+        _hovered = Dragged(name);
+        e.pointerEnter = _hovered;
+        ExecuteEvents.ExecuteHierarchy(_hovered, e, ExecuteEvents.pointerEnterHandler);
+        Frames(Step);
+    }
+
     /// <summary>The active scene, then each active UI object with its text, or its fill for an Image.</summary>
     public static void Show()
     {
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
         foreach (var g in UnityEngine.Object.FindObjectsOfType<Graphic>())
         {
-            if (!g.isActiveAndEnabled || !Drawn(g.gameObject)) continue;
+            if (!g.isActiveAndEnabled || g.color.a == 0 || !Drawn(g.gameObject)) continue;
             var t = g as Text;
             var i = g as Image;
             if (t != null && t.text.Length > 0) Console.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));

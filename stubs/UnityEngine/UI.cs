@@ -249,6 +249,18 @@ namespace UnityEngine.EventSystems
     public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData e); }
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData e); }
 
+    // The scene's EventTrigger: each entry's callback runs on its pointer event.
+    public enum EventTriggerType { PointerEnter, PointerExit }
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public class TriggerEvent : UnityEvent<BaseEventData> { }
+        [Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+        void Execute(EventTriggerType id, BaseEventData e) { foreach (var t in triggers) if (t.eventID == id) t.callback.Invoke(e); }
+        public void OnPointerEnter(PointerEventData e) { Execute(EventTriggerType.PointerEnter, e); }
+        public void OnPointerExit(PointerEventData e) { Execute(EventTriggerType.PointerExit, e); }
+    }
+
     public static class ExecuteEvents
     {
         public delegate void EventFunction<T>(T handler, BaseEventData data);

@@ -1,0 +1,113 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The level through the host's set-up and commands, with the player's inventory at hand.</summary>
+public abstract class ItemsLevelTest : GameFolder
+{
+    protected Player _Player;
+    protected InventoryMain _Inv;
+
+    protected void Load(bool outside)
+    {
+        Random.InitState(3);
+        Scenes.Register();
+        SceneManager.LoadScene("LVL");
+        Frames(0.1f);
+        _Player = Object.FindObjectOfType<Player>();
+        _Inv = _Player._Inventory;
+        if (outside) { Program.Run("hold Q 0.3 click ExitTent"); Frames(3); }
+    }
+
+    /// <summary>The first thing of that name still lying about.</summary>
+    protected static GameObject Lying(string name)
+    {
+        return Object.FindObjectsOfType<ObjectItem>().First(o => o.Name == name && o.transform.parent == null).gameObject;
+    }
+
+    /// <summary>Puts things lying about into the player's grids, as a first-aid case does.</summary>
+    protected void Add(params string[] names)
+    {
+        foreach (var n in names) Assert.True(_Inv.AddToInventoryPlayer(Lying(n)));
+    }
+
+    protected static string In(string cell)
+    {
+        var item = GameObject.Find(cell).GetComponentInChildren<InventoryItem>();
+        return item == null ? null : item.Name;
+    }
+
+    protected static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+}
+
+public class InventoryTests : ItemsLevelTest
+{
+    // Job 9: in the tent, Tab opens both screens; an item moves between the grids, the tent's
+    // store and the quick slots (only hand items go there), a 2x2 item only where it fits; hovering
+    // shows the name and the item's own info; Tab closes it again.
+    [Fact]
+    public void TabOpensItAndItemsMoveByDragAndDropWhereTheyFit()
+    {
+        Load(outside: false);
+        Add("FlashLight", "Water1", "Gasbag");
+        Program.Run("key Tab");
+        Frames(1);
+        Assert.Equal(250, _Inv._PlayerScreen.anchoredPosition.x);
+        Assert.Equal(-250, _Inv._PalatkaScreen.anchoredPosition.x);
+
+        Program.Run("drag L1 Q1");
+        Program.Run("drag L2 Q2");
+        Assert.Equal("FlashLight", In("Q1"));
+        Assert.Equal("Water1", In("L2"));
+
+        // The gas bag (R1-R4) into the store from P1: it takes P1, P2, P5 and P6, and lies in the
+        // tent; from P6 to P4 it would stick out of the row.
+        Program.Run("drag R4 P1");
+        Assert.Equal("Gasbag", In("P6"));
+        Assert.True(new[] { "P1", "P2", "P5", "P6" }.All(c => !GameObject.Find(c).GetComponent<InventoryCell>().isFree));
+        Assert.True(GameObject.Find("R1").GetComponent<InventoryCell>().isFree);
+        Assert.Equal("InventoryHubPalatka", Object.FindObjectsOfType<Gasbag>().Single(g => g.transform.parent != null).transform.parent.name);
+        Program.Run("drag P6 P4");
+        Assert.Equal("Gasbag", In("P6"));
+
+        GameObject.Find("L2").GetComponentInChildren<InventoryItem>().LinkOnObject.GetComponent<WaterBottle>()._Cold = 80;
+        Program.Run("hover L2");
+        Assert.Equal("Water:\nFrozen", Text("ItemInfoText"));
+        Program.Run("hover Q1");
+        Assert.Equal("Flashlight", Text("ItemInfoText"));
+
+        Program.Run("key Tab");
+        Frames(1);
+        Assert.Equal(-1200, _Inv._PlayerScreen.anchoredPosition.x);
+        Assert.False(_Inv._ItemInfoWind.activeSelf);
+    }
+
+    // Right-click gives the menu; Drop is refused in the tent and outside puts the thing on the
+    // ice a metre before the player, solid again, and frees its cell.
+    [Fact]
+    public void DropPutsTheThingBeforeThePlayerButNotInTheTent()
+    {
+        Load(outside: false);
+        Add("Battery");
+        Program.Run("key Tab");
+        Frames(1);
+        Program.Run("rclick L1");
+        Assert.False(GameObject.Find("Drop").GetComponent<Button>().interactable);
+        Program.Run("key Tab");
+        Program.Run("hold Q 0.3 click ExitTent");
+        Frames(3);
+
+        Program.Run("key Tab");
+        Frames(1);
+        Program.Run("rclick L1");
+        Program.Run("click Drop");
+        var battery = Lying("Battery");
+        Assert.Equal(_Player.transform.position + _Player.transform.forward, battery.transform.position);
+        Assert.False(battery.GetComponent<Collider>().isTrigger);
+        Assert.False(battery.GetComponent<Rigidbody>().isKinematic);
+        Assert.True(GameObject.Find("L1").GetComponent<InventoryCell>().isFree);
+        Assert.False(_Inv._ItemDD.gameObject.activeSelf);
+    }
+}
