@@ -34,12 +34,12 @@ public class ItemTests : ItemsLevelTest
         Assert.Equal("Water1", In("L1"));
         Assert.Equal("InventoryHubPlayer", Object.FindObjectOfType<WaterBottle>().transform.parent.name);
 
-        Add("FlashLight", "Pistol", "Battery", "Rocket", "Batonchik", "Rom", "Rocket");
-        TakeFrom(3, -4.3f);
-        var gas = Lying("Gasbag");
+        Add("Gasbag", "FlashLight", "Battery", "Rocket");
+        TakeFrom(-3, -4.3f);
+        var pistol = Lying("Pistol");
         Assert.Equal("The inventory is full", Text("ExInfo"));
-        Assert.False(gas.GetComponent<Collider>().isTrigger);
-        Assert.False(gas.GetComponent<Rigidbody>().isKinematic);
+        Assert.False(pistol.GetComponent<Collider>().isTrigger);
+        Assert.False(pistol.GetComponent<Rigidbody>().isKinematic);
     }
 
     // Job 10: a first-aid case gives all its pills; a crate under snow is "NotExcavated", one dug
