@@ -83,9 +83,13 @@ sealed class LevelBuilder
     void World()
     {
         var field = new GameObject("IceField") { tag = "BigIceFloor" };
-        var snow = Obj("Snow", field.transform, 0, -0.5f, 0);
-        snow.tag = "Snow";
-        Box(snow, new Vector3(200, 1, 200));
+        // The snow: four boxes around the opening at (10, 10), where the sea shows.
+        foreach (var r in new[] { new Rect(-100, -100, 108.5f, 200), new Rect(11.5f, -100, 88.5f, 200), new Rect(8.5f, -100, 3, 108.5f), new Rect(8.5f, 11.5f, 3, 88.5f) })
+        {
+            var snow = Obj("Snow", field.transform, r.center.x, -0.5f, r.center.y);
+            snow.tag = "Snow";
+            Box(snow, new Vector3(r.width, 1, r.height));
+        }
         var floe = Obj("IceFloe", null, 60, 0, 60);
         floe.tag = "BigIceFloor";
         var ice = Obj("Ice", floe.transform, 0, -0.5f, 0);
@@ -95,8 +99,9 @@ sealed class LevelBuilder
         var sea = Obj("Sea", null, 0, -1, 0);
         sea.tag = "Water";
         sea.AddComponent<UnityStandardAssets.Water.Water>();
-        // An opening in the ice: walking into it drops the player into the sea.
-        var hole = Obj("Polynya", null, 10, 0, 10);
+        // An opening in the ice: walking into it drops the player into the sea, whose level the
+        // trigger marks.
+        var hole = Obj("Polynya", null, 10, -1, 10);
         Box(hole, new Vector3(3, 1, 3), true);
         hole.AddComponent<WaterLevelForPlayer>();
 
@@ -387,6 +392,10 @@ sealed class LevelBuilder
         Tr("Walk", "Crouch", B("Crouch"), false);
         Tr("Idle", "Walk", B("Walk"), false);
         Tr("Walk", "Idle", NotB("Walk"), false);
+        // The walk clip repeats while "Walk" holds; its footsteps are clip events that PlayerIK relays.
+        Tr("Walk", "Walk", B("Walk"), true);
+        a.AddEvent("Walk", 0.25f, "WalkSound");
+        a.AddEvent("Walk", 0.75f, "WalkSoundR");
         Tr("Crouch", "CrouchIdle", null, true);
         Tr("CrouchIdle", "Up", NotB("Crouch"), false);
         Tr("SitMove", "Up", NotB("Crouch"), false);

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's physics (UnityEngine, UnityEngine.AI), plain: a collider is
 // the box of its bounds; rays and sphere casts test those boxes; the fixed step moves bodies by
 // their velocity and sends trigger and collision messages from overlaps. No gravity and no
-// collision response. NavMeshAgent walks straight to its destination. Not Unity.
+// collision response, but for a character controller's ground: SimpleMove applies gravity, as
+// Unity documents, down to the first solid collider under it. NavMeshAgent walks straight to its
+// destination. Not Unity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -78,29 +80,38 @@ namespace UnityEngine
         public bool isGrounded { get; private set; } = true;
         public CollisionFlags collisionFlags { get; private set; } = CollisionFlags.Below;
         public override Bounds bounds { get { return Box(center, new Vector3(radius * 2, height, radius * 2)); } }
-        // Moves the transform by the motion. Ground is under the controller when the motion does
-        // not climb; there is no gravity.
+        float _fall;
+        // How far the foot is above the first solid collider under the controller (below zero when
+        // that one reaches into it); infinite over nothing.
+        float Gap() { RaycastHit h; return Physics.Below(this, out h) ? h.distance - bounds.extents.y : float.PositiveInfinity; }
+        // Moves the transform by the motion. Grounded when the foot then touches the ground.
         public CollisionFlags Move(Vector3 motion)
         {
             if (!enabled) return CollisionFlags.None;
             transform.position += motion;
             velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-            isGrounded = motion.y <= 0;
+            isGrounded = Gap() <= 0.01f;
             collisionFlags = isGrounded ? CollisionFlags.Below : CollisionFlags.None;
             if (isGrounded) Physics.ControllerHit(this, motion);
             return collisionFlags;
         }
-        // Moves by speed times deltaTime, ignoring y.
+        // Moves by speed times deltaTime, ignoring y; gravity is applied: off the ground the
+        // controller falls, faster each frame, until its foot lands on the ground under it.
         public bool SimpleMove(Vector3 speed)
         {
             if (!enabled) return isGrounded;
             Vector3 m = new Vector3(speed.x, 0, speed.z) * Time.deltaTime;
             transform.position += m;
-            velocity = new Vector3(speed.x, 0, speed.z);
-            isGrounded = true;
-            collisionFlags = CollisionFlags.Below;
+            float gap = Gap();
+            _fall = gap <= 0.01f ? 0 : _fall + Physics.gravity.y * Time.deltaTime;
+            float dy = Math.Max(_fall * Time.deltaTime, -Math.Max(gap, 0));
+            transform.position += new Vector3(0, dy, 0);
+            isGrounded = gap + dy <= 0.01f;
+            if (isGrounded) _fall = 0;
+            velocity = new Vector3(speed.x, Time.deltaTime > 0 ? dy / Time.deltaTime : 0, speed.z);
+            collisionFlags = isGrounded ? CollisionFlags.Below : CollisionFlags.None;
             Physics.ControllerHit(this, m);
-            return true;
+            return isGrounded;
         }
     }
 
@@ -279,20 +290,24 @@ namespace UnityEngine
             return Live().Where(c => (c.ClosestPoint(p) - p).sqrMagnitude <= radius * radius).ToArray();
         }
 
+        // The first solid collider straight under a controller's centre, not one of its own parts.
+        internal static bool Below(CharacterController cc, out RaycastHit hit, float max = float.PositiveInfinity)
+        {
+            foreach (var h in RaycastAll(new Ray(cc.bounds.center, Vector3.down), max))
+                if (h.collider != cc && !h.collider.isTrigger && !h.collider.transform.IsChildOf(cc.transform)) { hit = h; return true; }
+            hit = new RaycastHit();
+            return false;
+        }
+
         internal static void ControllerHit(CharacterController cc, Vector3 motion)
         {
-            Bounds b = cc.bounds;
-            var ray = new Ray(b.center, Vector3.down);
-            foreach (var h in RaycastAll(ray, b.extents.y + cc.skinWidth + 0.01f))
-                if (h.collider != cc && !h.collider.isTrigger && !h.collider.transform.IsChildOf(cc.transform))
+            RaycastHit h;
+            if (Below(cc, out h, cc.bounds.extents.y + cc.skinWidth + 0.01f))
+                cc.SendMessage("OnControllerColliderHit", new ControllerColliderHit
                 {
-                    cc.SendMessage("OnControllerColliderHit", new ControllerColliderHit
-                    {
-                        controller = cc, collider = h.collider, point = h.point, normal = h.normal,
-                        moveDirection = motion.normalized, moveLength = motion.magnitude
-                    }, SendMessageOptions.DontRequireReceiver);
-                    return;
-                }
+                    controller = cc, collider = h.collider, point = h.point, normal = h.normal,
+                    moveDirection = motion.normalized, moveLength = motion.magnitude
+                }, SendMessageOptions.DontRequireReceiver);
         }
 
         internal static void Removed(Component c)
