@@ -103,7 +103,7 @@ namespace UnityEngine
             Vector3 m = new Vector3(speed.x, 0, speed.z) * Time.deltaTime;
             transform.position += m;
             float gap = Gap();
-            _fall = gap <= 0.01f ? 0 : _fall + Physics.gravity.y * Time.deltaTime;
+            _fall = gap <= 0 ? 0 : _fall + Physics.gravity.y * Time.deltaTime;
             float dy = Math.Max(_fall * Time.deltaTime, -Math.Max(gap, 0));
             transform.position += new Vector3(0, dy, 0);
             isGrounded = gap + dy <= 0.01f;
