@@ -82,7 +82,7 @@ public class BodyTests : OutsideTest
     }
 
     // Job 19: walking into the opening in the ice, the player falls into the sea (the water
-    // trigger), his head goes under, and he drowns: the run ends as a death.
+    // trigger), his head goes under (the underwater effect), and he drowns: the run ends as a death.
     [Fact]
     public void FallingIntoTheWaterDrownsHim()
     {
@@ -91,7 +91,7 @@ public class BodyTests : OutsideTest
         Input.Press(KeyCode.W);
         Frames(11);
         Assert.True(_Player.get_inwater());
-        Assert.True(_Player._PlayerIK._Head.position.y < -1);
+        Assert.True(_Player._PlayerIK._Head.position.y < -1 && _Player._Cam.GetComponent<undwater>().enabled);
         Frames(8);
         Assert.Equal("Statistic", SceneManager.GetActiveScene().name);
         Assert.Equal(1, StatisticMenu.SceneID);
