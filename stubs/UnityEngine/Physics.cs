@@ -301,13 +301,18 @@ namespace UnityEngine
 
         internal static void ControllerHit(CharacterController cc, Vector3 motion)
         {
-            RaycastHit h;
-            if (Below(cc, out h, cc.bounds.extents.y + cc.skinWidth + 0.01f))
-                cc.SendMessage("OnControllerColliderHit", new ControllerColliderHit
+            Bounds b = cc.bounds;
+            var ray = new Ray(b.center, Vector3.down);
+            foreach (var h in RaycastAll(ray, b.extents.y + cc.skinWidth + 0.01f))
+                if (h.collider != cc && !h.collider.isTrigger && !h.collider.transform.IsChildOf(cc.transform))
                 {
-                    controller = cc, collider = h.collider, point = h.point, normal = h.normal,
-                    moveDirection = motion.normalized, moveLength = motion.magnitude
-                }, SendMessageOptions.DontRequireReceiver);
+                    cc.SendMessage("OnControllerColliderHit", new ControllerColliderHit
+                    {
+                        controller = cc, collider = h.collider, point = h.point, normal = h.normal,
+                        moveDirection = motion.normalized, moveLength = motion.magnitude
+                    }, SendMessageOptions.DontRequireReceiver);
+                    return;
+                }
         }
 
         internal static void Removed(Component c)
