@@ -1,0 +1,85 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>
+/// The level through the host's set-up, the player sitting in the tent; input goes through the
+/// host's own commands.
+/// </summary>
+public abstract class TentTest : GameFolder
+{
+    protected Player _Player;
+
+    protected void Load()
+    {
+        Scenes.Register();
+        SceneManager.LoadScene("LVL");
+        Frames(0.1f);
+        _Player = Object.FindObjectOfType<Player>();
+    }
+
+    protected static void Run(string command) { Program.Run(command); }
+
+    protected bool State(string name) { return _Player._Animator.GetCurrentAnimatorStateInfo(0).IsName(name); }
+}
+
+/// <summary>Job 13: out of the tent and in again; sleep.</summary>
+public class TentTests : TentTest
+{
+    [Fact]
+    public void TheMenuTakesThePlayerOutAndEAtTheDoorBringsHimBack()
+    {
+        Load();
+        Run("hold Q 0.3 click ExitTent");
+        Frames(6);
+        Assert.False(_Player._InPalatka);
+        Assert.True(State("Idle"));
+        Assert.Equal(_Player._Palatka._InPoint.transform.position, _Player.transform.position);
+
+        // He stands with his back to the door: turned round, the HUD offers it.
+        Run("mouse 180 0");
+        Frames(0.5f);
+        Assert.Equal("Use", _Player._HUD._InfoTargetText);
+        Run("key E");
+        Frames(5);
+        Assert.True(_Player._InPalatka);
+        Assert.True(State("Palatka"));
+    }
+
+    // The night lasts 480 game minutes at timeScale 50.
+    void Sleep(bool nightmares)
+    {
+        Load();
+        GameSettings.SetOnNM(nightmares);
+        // Sleep is offered only below 10 power.
+        Run("hold Q 0.3 click Sleep");
+        Assert.False(_Player._IsSleep);
+        _Player._PlayerStats._Power = 5;
+        Run("hold Q 0.3 click Sleep");
+        Assert.True(_Player._IsSleep);
+        Frames(14, 0.1f);
+    }
+
+    [Fact]
+    public void WithoutNightmaresTheNightIsAFullRest()
+    {
+        Load();
+        float start = _Player._WorldControler.MinTick;
+        Sleep(false);
+        Assert.False(_Player._IsSleep);
+        Assert.True(_Player._PlayerStats._Power > 95);
+        Assert.InRange(_Player._WorldControler.MinTick - start, 480, 560);
+        Assert.Equal("LVL", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void WithNightmaresTheNightLoadsOneOfThem()
+    {
+        Sleep(true);
+        Assert.True(_Player._IsSleep);
+        Assert.Contains(SceneManager.GetActiveScene().name, new[] { "ShipV1", "Snowballs", "Zombie attack" });
+        // The level waits parked under the kept SceneSaver.
+        Assert.False(_Player.gameObject.activeInHierarchy);
+        Assert.Equal("SceneSaver", _Player.transform.parent.name);
+    }
+}
