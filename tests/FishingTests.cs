@@ -16,10 +16,10 @@ public class FishingTests : TentTest
         Assert.True(_Rod._YdkaBlyat.gameObject.activeInHierarchy);
     }
 
-    // The first bite comes a game hour and ten seconds into the level.
+    // The first bite comes 70 s into the level: the bites' "hour" of 60 s, then 10 s.
     void PullOnABite()
     {
-        while (!_Rod._Kluet) Frames(0.1f, 0.1f);
+        for (float t = 0; t < 120 && !_Rod._Kluet; t += 0.1f) Frames(0.1f, 0.1f);
         Run("key Mouse0");
         Assert.True(State("Dostat"));
         Frames(3);
