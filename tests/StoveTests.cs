@@ -68,6 +68,7 @@ public class StoveTests : TentTest
         _Player._PlayerStats._Eda = 50;
         var cell = _Player._Inventory._PalatkaSlots.First(c => c.GetComponentInChildren<InventoryItem>() != null && c.GetComponentInChildren<InventoryItem>().LinkOnObject.GetComponent<FishItem>().GetState() == 3);
         Run("key Tab");
+        Run("wait 1");
         Run("rclick " + cell.name);
         Run("click Use");
         Frames(3);
