@@ -182,12 +182,15 @@ namespace UnityEngine
             {
                 if (!a.enabled || a._destroyed) continue;
                 a.Tick(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : dt);
+                bool moved = false;
                 foreach (var mb in a.GetComponents<MonoBehaviour>())
                     if (mb.isActiveAndEnabled)
                     {
-                        EngineHost.Call(mb, "OnAnimatorMove", null, false);
+                        moved |= EngineHost.Call(mb, "OnAnimatorMove", null, false);
                         EngineHost.Call(mb, "OnAnimatorIK", 0, true);
                     }
+                // With no OnAnimatorMove on the object, root motion moves it by itself.
+                if (a.applyRootMotion && !moved) a.ApplyBuiltinRootMotion();
             }
         }
     }
