@@ -83,6 +83,8 @@ sealed class LevelBuilder
     void World()
     {
         var field = new GameObject("IceField") { tag = "BigIceFloor" };
+        // The home field does not drift: the helicopter never lands on it.
+        field.transform.SetParent(new GameObject("StatikZone").transform);
         var snow = Obj("Snow", field.transform, 0, -0.5f, 0);
         snow.tag = "Snow";
         Box(snow, new Vector3(200, 1, 200));
@@ -528,6 +530,8 @@ sealed class LevelBuilder
         p._Base = Obj("Base", go.transform);
         p._Base_rock = Obj("Cartridge", go.transform);
         p._SpawnPoint = Obj("Muzzle", go.transform, 0, 0, 0.2f).transform;
+        // Aimed, the barrel points to the sky (the arm's pose of the aiming clip).
+        p._SpawnPoint.localRotation = Quaternion.Euler(-80, 0, 0);
         p._FirePS = PS("Fire", p._SpawnPoint);
         p._AS = go.AddComponent<AudioSource>();
         p._ReloadSound = C("PistolReload");
@@ -546,6 +550,7 @@ sealed class LevelBuilder
         sf._Light = flare.AddComponent<Light>();
         sf._RB = Body(flare);
         sf._CF = flare.AddComponent<ConstantForce>();
+        sf._SpeedUp = 10;
         p._SignalFlash = EngineHost.Prefab(flare);
         return EngineHost.Prefab(go);
     }
@@ -923,14 +928,23 @@ sealed class LevelBuilder
     // ---- the helicopter, waiting out of sight ----
     void Helicopter()
     {
-        var go = Obj("Helicopter", null, 0, 60, 0);
+        var go = Obj("Helicopter", null, 0, 10, 0);
         var h = go.AddComponent<HelicopterMain>();
-        h._Animator = go.AddComponent<Animator>();
-        h._Animator.AddState(0, "Idle", 1, true);
+        var a = h._Animator = go.AddComponent<Animator>();
+        a.AddState(0, "Idle", 1, true);
+        // Its clips carry it: "Forward" flies at 50 a second, "Down" sinks at 2 (the script stops
+        // it 10 lower, on the ice).
+        a.applyRootMotion = true;
+        a.AddMotion("Forward", new Vector3(0, 0, 50));
+        a.AddMotion("Down", new Vector3(0, -2, 0));
+        a.AddTransition(0, "Idle", "Forward", x => x.GetFloat("Forward") > 1);
+        a.AddTransition(0, "Forward", "Idle", x => x.GetFloat("Forward") < 1);
+        a.AddTransition(0, "Idle", "Down", Animator.Bool("Down"));
+        a.AddTransition(0, "Down", "Idle", Animator.Bool("Down", false));
         h._Body = Obj("HelicopterBody", go.transform);
         h._Wints = new[] { Obj("Rotor", h._Body.transform, 0, 2, 0), Obj("TailRotor", h._Body.transform, 0, 1, -6) };
-        var trigger = Obj("EndTrigger", go.transform, 0, -58, 0);
-        h._EndTrigger = Box(trigger, new Vector3(6, 4, 6), true);
+        var trigger = Obj("EndTrigger", go.transform, 0, 1, 0);
+        h._EndTrigger = Box(trigger, new Vector3(8, 2, 8), true);
         trigger.AddComponent<EndTrigger>();
     }
 
