@@ -18,6 +18,8 @@ public static partial class Scenes
     {
         Persistent();
         new LevelBuilder().Build();
+        // The holder that LoadSceneInScene parks the level's root objects under while a nightmare runs.
+        new GameObject("SceneSaver").tag = "SceneSaver";
     }
 }
 

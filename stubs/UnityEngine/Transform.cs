@@ -29,6 +29,7 @@ namespace UnityEngine
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
+            if (p != null && p.IsChildOf(this)) return; // as in Unity: never under itself or its own child
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
             var before = EngineHost.ActiveBehaviours(gameObject);
             if (_parent != null) _parent._children.Remove(this);
