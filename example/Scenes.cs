@@ -37,9 +37,6 @@ public static partial class Scenes
         _persistent.AddComponent<SteamManager>();
         _persistent.AddComponent<SteamController>();
         _persistent.AddComponent<LoadSceneInScene>();
-        // Where LoadSceneInScene parks the level's roots during a nightmare: kept, and not a root
-        // of the level itself (it would be parented to itself).
-        Obj("SceneSaver", _persistent.transform).tag = "SceneSaver";
         UnityEngine.Object.DontDestroyOnLoad(_persistent);
         return _persistent;
     }
