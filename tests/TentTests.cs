@@ -78,7 +78,7 @@ public class TentTests : TentTest
         Sleep(true);
         Assert.True(_Player._IsSleep);
         Assert.Contains(SceneManager.GetActiveScene().name, new[] { "ShipV1", "Snowballs", "Zombie attack" });
-        // The level waits parked under the kept SceneSaver.
+        // The level waits parked under the SceneSaver.
         Assert.False(_Player.gameObject.activeInHierarchy);
         Assert.Equal("SceneSaver", _Player.transform.parent.name);
     }
