@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Jobs 8 and 19: the player's body (PlayerStats) on the HUD, fainting, death and drowning.</summary>
-public class BodyTests : OutsideTest
+public class BodyTests : LevelTest
 {
     // Food, water and power run down at their rates and fill the HUD bars; in the tent the cold is
     // the tent's air; outside it freezes the body faster in the storm than in the blizzard.

@@ -2,13 +2,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 14: fishing in the tent.</summary>
-public class FishingTests : TentTest
+public class FishingTests : LevelTest
 {
     PlayerPalatka.RybalkaClass _Rod;
 
     void FishingOn()
     {
-        Load();
+        Load(false);
         _Rod = _Player._PlayerPalatka._RybalkaSettings;
         Run("hold Q 0.3 click Fishing");
         Frames(2);

@@ -1,44 +1,13 @@
-using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>
-/// The level as the host sets it up, with things from the ice put where taking them puts them:
-/// the grids, or a quick slot as the tent's mount gives the flashlight back.
-/// </summary>
-public abstract class LevelGame : GameFolder
-{
-    protected Player _Player;
-    protected InventoryMain _Inventory;
-
-    protected void Load(bool outside = true)
-    {
-        Scenes.Register();
-        SceneManager.LoadScene("LVL");
-        Frames(0.1f);
-        _Player = Object.FindObjectOfType<Player>();
-        _Inventory = _Player._Inventory;
-        if (!outside) return;
-        Program.Run("hold Q 0.3 click ExitTent");
-        Frames(3);
-    }
-
-    protected GameObject Take(string name, bool quick = false)
-    {
-        var item = Object.FindObjectsOfType<ObjectItem>().First(i => i.name == name && i.transform.parent == null).gameObject;
-        Assert.True(quick ? _Inventory.AddToFastSlot(item) : _Inventory.AddToInventoryPlayer(item));
-        return item;
-    }
-}
-
 /// <summary>Job 16: the flashlight.</summary>
-public class FlashlightTests : LevelGame
+public class FlashlightTests : LevelTest
 {
     [Fact]
     public void InHandItLightsAndDrainsAndRPutsInABatteryFromTheInventory()
     {
-        Load();
+        Load(true);
         Take("FlashLight", true);
         var spare = Take("Battery");
         var light = _Player._ItemInHandController._Device_FlashLight;
@@ -80,12 +49,12 @@ public class FlashlightTests : LevelGame
         Frames(3);
         Assert.Same(mount, item.transform.parent);
         Assert.True(lamp.activeSelf);
-        Assert.True(_Inventory._FastUseSlots[0].isFree);
+        Assert.True(_Inv._FastUseSlots[0].isFree);
 
         Program.Run("hold Q 0.3 click Flashlight");
         Frames(3);
-        Assert.Same(_Inventory._InventoryHubPlayer, item.transform.parent);
+        Assert.Same(_Inv._InventoryHubPlayer, item.transform.parent);
         Assert.False(lamp.activeSelf);
-        Assert.False(_Inventory._FastUseSlots[0].isFree);
+        Assert.False(_Inv._FastUseSlots[0].isFree);
     }
 }

@@ -9,9 +9,7 @@ public class InGameMenuTests : GameFolder
     [Fact]
     public void EscapePausesContinueResumesSettingsOpensAndExitAsksThenLoadsTheMenu()
     {
-        Scenes.Register();
-        SceneManager.LoadScene("LVL");
-        Frames(0.1f);
+        Level();
         var menu = Object.FindObjectOfType<InGameMenu>();
         Program.Run("key Escape");
         Assert.True(menu._IsOpen);

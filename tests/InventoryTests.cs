@@ -1,48 +1,9 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The level through the host's set-up and commands, with the player's inventory at hand.</summary>
-public abstract class ItemsLevelTest : GameFolder
-{
-    protected Player _Player;
-    protected InventoryMain _Inv;
-
-    protected void Load(bool outside)
-    {
-        Random.InitState(3);
-        Scenes.Register();
-        SceneManager.LoadScene("LVL");
-        Frames(0.1f);
-        _Player = Object.FindObjectOfType<Player>();
-        _Inv = _Player._Inventory;
-        if (outside) { Program.Run("hold Q 0.3 click ExitTent"); Frames(3); }
-    }
-
-    /// <summary>The first thing of that name still lying about.</summary>
-    protected static GameObject Lying(string name)
-    {
-        return Object.FindObjectsOfType<ObjectItem>().First(o => o.Name == name && o.transform.parent == null).gameObject;
-    }
-
-    /// <summary>Puts things lying about into the player's grids, as a first-aid case does.</summary>
-    protected void Add(params string[] names)
-    {
-        foreach (var n in names) Assert.True(_Inv.AddToInventoryPlayer(Lying(n)));
-    }
-
-    protected static string In(string cell)
-    {
-        var item = GameObject.Find(cell).GetComponentInChildren<InventoryItem>();
-        return item == null ? null : item.Name;
-    }
-
-    protected static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
-}
-
-public class InventoryTests : ItemsLevelTest
+public class InventoryTests : LevelTest
 {
     // Job 9: in the tent, Tab opens both screens; an item moves between the grids, the tent's
     // store and the quick slots (only hand items go there), a 2x2 item only where it fits; hovering
@@ -50,7 +11,7 @@ public class InventoryTests : ItemsLevelTest
     [Fact]
     public void TabOpensItAndItemsMoveByDragAndDropWhereTheyFit()
     {
-        Load(outside: false);
+        Load(outside: false, seed: 3);
         Add("FlashLight", "Water1", "Gasbag");
         Program.Run("key Tab");
         Frames(1);
@@ -89,15 +50,14 @@ public class InventoryTests : ItemsLevelTest
     [Fact]
     public void DropPutsTheThingBeforeThePlayerButNotInTheTent()
     {
-        Load(outside: false);
+        Load(outside: false, seed: 3);
         Add("Battery");
         Program.Run("key Tab");
         Frames(1);
         Program.Run("rclick L1");
         Assert.False(GameObject.Find("Drop").GetComponent<Button>().interactable);
         Program.Run("key Tab");
-        Program.Run("hold Q 0.3 click ExitTent");
-        Frames(3);
+        LeaveTent();
 
         Program.Run("key Tab");
         Frames(1);

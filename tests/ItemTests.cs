@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.PostProcessing;
 using Xunit;
 
-public class ItemTests : ItemsLevelTest
+public class ItemTests : LevelTest
 {
     /// <summary>Crouched at (x, z), facing away from the tent, looking down at what lies 0.7 m ahead; then E.</summary>
     void TakeFrom(float x, float z, float seconds = 4)
@@ -22,7 +22,7 @@ public class ItemTests : ItemsLevelTest
     [Fact]
     public void ESmallThingGoesInTheInventoryOrIsThrownBackWhenItIsFull()
     {
-        Load(outside: true);
+        Load(outside: true, seed: 3);
         _Player.transform.position = new Vector3(0, 0, -4.3f);
         Program.Run("key LeftControl");
         Frames(1);
@@ -47,7 +47,7 @@ public class ItemTests : ItemsLevelTest
     [Fact]
     public void AidCaseCrateAndLunchBoxGiveWhatTheyHold()
     {
-        Load(outside: true);
+        Load(outside: true, seed: 3);
         int pills = GameObject.Find("Aptechka").GetComponent<Aim>()._Items.Count;
         TakeFrom(-4, -6.3f);
         Assert.Equal(pills, Object.FindObjectsOfType<InventoryItem>().Count(i => i.Name.StartsWith("Tabletka")));
@@ -76,7 +76,7 @@ public class ItemTests : ItemsLevelTest
     [Fact]
     public void UseOnTheChocolateBarEatsItWithItsProp()
     {
-        Load(outside: true);
+        Load(outside: true, seed: 3);
         Add("Batonchik");
         _Player._PlayerStats._Eda = 50;
         _Player._PlayerStats._Power = 50;
@@ -100,7 +100,7 @@ public class ItemTests : ItemsLevelTest
     [Fact]
     public void DrinksCountDownAndAnEmptyBottleGivesNothing()
     {
-        Load(outside: true);
+        Load(outside: true, seed: 3);
         Add("Rom", "Water1");
         var water = Object.FindObjectOfType<WaterBottle>();
         water._Cold = 0;
@@ -127,7 +127,7 @@ public class ItemTests : ItemsLevelTest
     [Fact]
     public void CrouchedOnSnowRightMouseEatsSnowAndLeftMouseDigs()
     {
-        Load(outside: true);
+        Load(outside: true, seed: 3);
         _Player.transform.position = new Vector3(-8, 0, -3);
         Program.Run("key LeftControl");
         Frames(1);
@@ -146,7 +146,7 @@ public class ItemTests : ItemsLevelTest
     [Fact]
     public void HoodAndGogglesGoUpAndDownFromTheActionMenu()
     {
-        Load(outside: true);
+        Load(outside: true, seed: 3);
         var profile = Object.FindObjectOfType<PostProcessingBehaviour>();
         Program.Run("hold Q 0.3 click Hood");
         Frames(2);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class LevelTests : GameFolder
@@ -9,10 +8,7 @@ public class LevelTests : GameFolder
     [Fact]
     public void LevelStartsInTheTentAndTheClockRunsAMinuteASecond()
     {
-        Scenes.Register();
-        SceneManager.LoadScene("LVL");
-        Frames(0.1f);
-        var player = Object.FindObjectOfType<Player>();
+        var player = Level();
         Assert.True(player._InPalatka);
         Assert.True(player._Animator.GetCurrentAnimatorStateInfo(0).IsName("Palatka"));
 

@@ -1,29 +1,11 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>The level as the start command reaches it, the player gone out of his tent through its action menu.</summary>
-public abstract class OutsideTest : GameFolder
-{
-    protected Player _Player;
-
-    protected void GoOutside()
-    {
-        Scenes.Register();
-        SceneManager.LoadScene("LVL");
-        Frames(0.5f);
-        _Player = Object.FindObjectOfType<Player>();
-        Program.Run("hold Q 0.3 click ExitTent");
-        Frames(5);
-        Assert.False(_Player._InPalatka || _Player._MoveController._MoveBlock);
-    }
-
-    protected float Speed { get { return _Player._MoveController._CC.velocity.magnitude; } }
-}
-
 /// <summary>Job 7.</summary>
-public class MovingTests : OutsideTest
+public class MovingTests : LevelTest
 {
+    float Speed { get { return _Player._MoveController._CC.velocity.magnitude; } }
+
     // W walks, its footsteps sounding through the walk clip's events; Shift runs only with power
     // above 20; Ctrl crouches to a slower walk and back; Space jumps and lands.
     [Fact]

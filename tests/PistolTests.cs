@@ -2,13 +2,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 17: the flare pistol, from a quick slot, with a cartridge in the inventory.</summary>
-public class PistolTests : LevelGame
+public class PistolTests : LevelTest
 {
     Pistol _Pistol;
 
     void Loaded(int humidity)
     {
-        Load();
+        Load(true);
         Take("Pistol", true);
         var cartridge = Take("Rocket");
         cartridge.GetComponent<Rocket>().humidity = humidity;

@@ -3,12 +3,12 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Job 18: the helicopter comes when its timer runs out.</summary>
-public class RescueTests : LevelGame
+public class RescueTests : LevelTest
 {
     [Fact]
     public void WithAFlareUpItLandsOnTheFloeAndWalkingIntoItEndsTheRun()
     {
-        Load();
+        Load(true);
         var heli = Object.FindObjectOfType<HelicopterMain>();
         var pistol = _Player._ItemInHandController._Device_Pistol;
         Object.Instantiate(pistol._SignalFlash, pistol._SpawnPoint.position, pistol._SpawnPoint.rotation);

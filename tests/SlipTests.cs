@@ -1,23 +1,14 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 // The plain slips mended in PlayerStats (issue 14); the score key's slip is caught by
 // SteamTests.StatisticShowsTheRunsScoreWithoutSteam.
 public class SlipTests : GameFolder
 {
-    static PlayerStats Level()
-    {
-        Scenes.Register();
-        SceneManager.LoadScene("LVL");
-        Frames(0.1f);
-        return Object.FindObjectOfType<PlayerStats>();
-    }
-
     [Fact]
     public void NauseaEndsAfterItsTimeAndFoodIsNoLongerCapped()
     {
-        var stats = Level();
+        var stats = Level()._PlayerStats;
         stats.OnNausea();
         Frames(5, 0.5f);
         Assert.True(stats.GET_nausea);
@@ -32,7 +23,7 @@ public class SlipTests : GameFolder
     [Fact]
     public void TheLensStaysOnUntilBothStrengthsAreZero()
     {
-        var stats = Level();
+        var stats = Level()._PlayerStats;
         var lens = Object.FindObjectOfType<PlayerEffectsController>()._FishEye;
         stats.OnDizziness();
         while (stats.GET_dizziness) Frames(0.02f);

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 15: the stove in the tent.</summary>
-public class StoveTests : TentTest
+public class StoveTests : LevelTest
 {
     Burner _Burner;
 
@@ -20,7 +20,7 @@ public class StoveTests : TentTest
     [Fact]
     public void TheFlameGoesFromZeroToThreeWarmsTheTentAndTheGasComesFromACan()
     {
-        Load();
+        Load(false);
         var can = Object.FindObjectOfType<Gasbag>();
         AtTheStove(can.gameObject);
         Run("hold Q 0.3 click Burner; click FlamePlus; click FlamePlus; click FlamePlus; click FlamePlus");
@@ -44,7 +44,7 @@ public class StoveTests : TentTest
     [Fact]
     public void AFishIsCleanedTheNextLeftRawTheCleanOneFriedOverTheFlameAndEaten()
     {
-        Load();
+        Load(false);
         var fish = Object.FindObjectOfType<PlayerPalatka>()._RybalkaSettings._Fish;
         AtTheStove(Object.Instantiate(fish), Object.Instantiate(fish));
         // No frying without a flame.

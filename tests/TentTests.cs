@@ -2,36 +2,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>
-/// The level through the host's set-up, the player sitting in the tent; input goes through the
-/// host's own commands.
-/// </summary>
-public abstract class TentTest : GameFolder
-{
-    protected Player _Player;
-
-    protected void Load()
-    {
-        Scenes.Register();
-        SceneManager.LoadScene("LVL");
-        Frames(0.1f);
-        _Player = Object.FindObjectOfType<Player>();
-    }
-
-    protected static void Run(string command) { Program.Run(command); }
-
-    protected bool State(string name) { return _Player._Animator.GetCurrentAnimatorStateInfo(0).IsName(name); }
-}
-
 /// <summary>Job 13: out of the tent and in again; sleep.</summary>
-public class TentTests : TentTest
+public class TentTests : LevelTest
 {
     [Fact]
     public void TheMenuTakesThePlayerOutAndEAtTheDoorBringsHimBack()
     {
-        Load();
-        Run("hold Q 0.3 click ExitTent");
-        Frames(6);
+        Load(false);
+        LeaveTent(6);
         Assert.False(_Player._InPalatka);
         Assert.True(State("Idle"));
         Assert.Equal(_Player._Palatka._InPoint.transform.position, _Player.transform.position);
@@ -49,7 +27,7 @@ public class TentTests : TentTest
     // The night lasts 480 game minutes at timeScale 50.
     void Sleep(bool nightmares)
     {
-        Load();
+        Load(false);
         GameSettings.SetOnNM(nightmares);
         // Sleep is offered only below 10 power.
         Run("hold Q 0.3 click Sleep");
@@ -63,7 +41,7 @@ public class TentTests : TentTest
     [Fact]
     public void WithoutNightmaresTheNightIsAFullRest()
     {
-        Load();
+        Load(false);
         float start = _Player._WorldControler.MinTick;
         Sleep(false);
         Assert.False(_Player._IsSleep);

@@ -12,13 +12,10 @@ public class WakingTests : NightmareTest
     Player _Sleeper;
     static readonly string[] Nightmares = { "ShipV1", "Snowballs", "Zombie attack" };
 
-    void Level()
+    void Tent()
     {
-        Scenes.Register();
-        SceneManager.LoadScene("LVL");
-        Frames(0.1f);
+        _Sleeper = Level();
         _LSIS = Scenes.Persistent().GetComponent<LoadSceneInScene>();
-        _Sleeper = Object.FindObjectOfType<Player>();
     }
 
     /// <summary>Sleep from the tent's action menu, tired (power 5); the nightmare that came.</summary>
@@ -36,7 +33,7 @@ public class WakingTests : NightmareTest
     [Fact]
     public void ALostNightmareGivesTheLevelBackWithTheLossRestAndTheNextSleepDrawsTheOther()
     {
-        Level();
+        Tent();
         // ShipV1 has its own test below; of the other two, each is drawn once.
         _LSIS.selLVL.Remove(0);
         Scene level = SceneManager.GetActiveScene();
@@ -75,7 +72,7 @@ public class WakingTests : NightmareTest
     [Fact]
     public void ShipV1EndsLostAtTheThirdDeathAndItsDoorWakesWithTheWinsRest()
     {
-        Level();
+        Tent();
         _LSIS.selLVL.RemoveAll(i => i != 0);
         Assert.Equal("ShipV1", Sleep());
         RunDown();

@@ -1,25 +1,16 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Job 6: the level's world (WorldController) with its sky layers.</summary>
 public class WorldTests : GameFolder
 {
-    WorldController Load()
-    {
-        Scenes.Register();
-        SceneManager.LoadScene("LVL");
-        Frames(0.5f);
-        return Object.FindObjectOfType<WorldController>();
-    }
-
     // The regular change (Super or Norm) comes on its timer; the blizzard cycle holds "Govno",
     // then the storm with the heavy snow and the fog, then Govno again with a new wait; the
     // regular changes pause meanwhile.
     [Fact]
     public void WeatherChangesOnItsTimerAndInTheBlizzardCycle()
     {
-        var w = Load();
+        var w = Level(0.5f)._WorldControler;
         var blizzard = w._SnowBuran.GetComponent<ParticleSystem>();
         w.ChangeWeatherSpeedInMin = 2;
         w._Weather = WorldController.Weather.Govno;
@@ -55,7 +46,7 @@ public class WorldTests : GameFolder
     [Fact]
     public void LightAndSkyFollowTheHour()
     {
-        var w = Load();
+        var w = Level(0.5f)._WorldControler;
         var sun = w._Sun.GetComponent<Light>();
         var stars = Object.FindObjectOfType<StarrySky>();
         var clouds = Object.FindObjectOfType<MoveSky>()._MeshRenderer.materials[0];
