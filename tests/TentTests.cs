@@ -24,11 +24,14 @@ public class TentTests : LevelTest
         Assert.True(State("Palatka"));
     }
 
-    // The night lasts 480 game minutes at timeScale 50.
-    void Sleep(bool nightmares)
+    // The night lasts 480 game minutes at timeScale 50. (With nightmares on, the night loads one
+    // of them: WakingTests.)
+    [Fact]
+    public void WithoutNightmaresTheNightIsAFullRest()
     {
         Load(false);
-        GameSettings.SetOnNM(nightmares);
+        GameSettings.SetOnNM(false);
+        float start = _Player._WorldControler.MinTick;
         // Sleep is offered only below 10 power.
         Run("hold Q 0.3 click Sleep");
         Assert.False(_Player._IsSleep);
@@ -36,28 +39,9 @@ public class TentTests : LevelTest
         Run("hold Q 0.3 click Sleep");
         Assert.True(_Player._IsSleep);
         Frames(14, 0.1f);
-    }
-
-    [Fact]
-    public void WithoutNightmaresTheNightIsAFullRest()
-    {
-        Load(false);
-        float start = _Player._WorldControler.MinTick;
-        Sleep(false);
         Assert.False(_Player._IsSleep);
         Assert.True(_Player._PlayerStats._Power > 95);
         Assert.InRange(_Player._WorldControler.MinTick - start, 480, 560);
         Assert.Equal("LVL", SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
-    public void WithNightmaresTheNightLoadsOneOfThem()
-    {
-        Sleep(true);
-        Assert.True(_Player._IsSleep);
-        Assert.Contains(SceneManager.GetActiveScene().name, new[] { "ShipV1", "Snowballs", "Zombie attack" });
-        // The level waits parked under the SceneSaver.
-        Assert.False(_Player.gameObject.activeInHierarchy);
-        Assert.Equal("SceneSaver", _Player.transform.parent.name);
     }
 }
