@@ -12,9 +12,7 @@ namespace UnityEngine.PostProcessing
     {
         public struct Settings
         {
-            public Color color;
-            public Vector2 center;
-            public float intensity, smoothness, roundness;
+            public float intensity;
         }
         public Settings settings { get; set; }
     }

@@ -6,9 +6,6 @@ namespace UnityStandardAssets.CrossPlatformInput
     public static class CrossPlatformInputManager
     {
         public static float GetAxis(string name) { return UnityEngine.Input.GetAxis(name); }
-        public static float GetAxisRaw(string name) { return UnityEngine.Input.GetAxisRaw(name); }
-        public static bool GetButton(string name) { return false; }
-        public static bool GetButtonDown(string name) { return false; }
     }
 }
 
@@ -18,15 +15,9 @@ namespace UnityStandardAssets.ImageEffects
     public class PostEffectsBase : MonoBehaviour { }
     public class Blur : MonoBehaviour
     {
-        public int iterations = 3;
         public float blurSpread = 0.6f;
     }
-    public class BlurOptimized : PostEffectsBase
-    {
-        public int downsample = 1;
-        public float blurSize = 3;
-        public int blurIterations = 2;
-    }
+    public class BlurOptimized : PostEffectsBase { }
     public class Fisheye : PostEffectsBase
     {
         public float strengthX = 0.05f;

@@ -30,7 +30,7 @@ namespace Steamworks
     {
         public delegate void APIDispatchDelegate(T param, bool bIOFailure);
         public static CallResult<T> Create(APIDispatchDelegate func = null) { return new CallResult<T>(); }
-        public void Set(SteamAPICall_t hAPICall, APIDispatchDelegate func = null) { }
+        public void Set(SteamAPICall_t hAPICall) { }
     }
 
     static class NotInitialized

@@ -10,22 +10,15 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum AvatarIKGoal { LeftFoot, RightFoot, LeftHand, RightHand }
-    public enum HumanBodyBones { Hips = 0, Spine = 7, Chest = 8, Neck = 9, Head = 10, LeftHand = 17, RightHand = 18 }
-    public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+    public enum AvatarIKGoal { LeftHand = 2, RightHand }
+    public enum AnimatorUpdateMode { Normal, UnscaledTime = 2 }
 
     public struct AnimatorStateInfo
     {
         internal string _name;
         internal float _time, _length;
         public bool IsName(string n) { int i = n.LastIndexOf('.'); return (i >= 0 ? n.Substring(i + 1) : n) == _name; }
-        public bool IsTag(string t) { return false; }
         public float normalizedTime { get { return _time; } }
-        public float length { get { return _length; } }
-        public int shortNameHash { get { return Animator.StringToHash(_name ?? ""); } }
-        public int fullPathHash { get { return shortNameHash; } }
-        public bool loop { get { return false; } }
     }
 
     public class Animator : Behaviour
@@ -33,7 +26,7 @@ namespace UnityEngine
         // Serializable, so that Instantiate gives a copy its own layers, not the original's.
         [Serializable] class Layer { public string state = ""; public float time; public float weight; }
         class Transition { public int layer; public string from, to; public Func<Animator, bool> when; public bool atEnd; }
-        class ClipEvent { public string state; public float at; public string function; public object arg; }
+        class ClipEvent { public string state; public float at; public string function; }
 
         readonly Dictionary<int, Layer> _layers = new Dictionary<int, Layer>();
         readonly Dictionary<string, float> _lengths = new Dictionary<string, float>();
@@ -52,14 +45,8 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1;
         public bool applyRootMotion { get; set; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public Avatar avatar { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
         public AnimatorUpdateMode updateMode { get; set; }
         public Vector3 deltaPosition { get; private set; }
-        public Quaternion deltaRotation { get { return Quaternion.identity; } }
-        public int layerCount { get { return _layers.Count == 0 ? 1 : _layers.Keys.Max() + 1; } }
-        public bool isHuman { get { return true; } }
 
         Layer L(int i)
         {
@@ -82,9 +69,9 @@ namespace UnityEngine
             _transitions.Add(new Transition { layer = layer, from = from, to = to, when = when, atEnd = atEnd });
         }
         // A clip event: the function is sent to the Animator's object when the state passes the time.
-        public void AddEvent(string state, float normalizedTime, string function, object arg = null)
+        public void AddEvent(string state, float normalizedTime, string function)
         {
-            _events.Add(new ClipEvent { state = state, at = normalizedTime, function = function, arg = arg });
+            _events.Add(new ClipEvent { state = state, at = normalizedTime, function = function });
         }
         // Root motion of a state's clip: its velocity per second along the Animator's own axes.
         public void AddMotion(string state, Vector3 velocity) { _motion[state] = velocity; }
@@ -94,19 +81,15 @@ namespace UnityEngine
 
         // ---- parameters ----
         public void SetFloat(string n, float v) { _floats[n] = v; }
-        public void SetFloat(string n, float v, float dampTime, float deltaTime) { _floats[n] = v; }
         public float GetFloat(string n) { float v; return _floats.TryGetValue(n, out v) ? v : 0; }
         public void SetBool(string n, bool v) { _bools[n] = v; }
         public bool GetBool(string n) { bool v; return _bools.TryGetValue(n, out v) && v; }
         public void SetInteger(string n, int v) { _ints[n] = v; }
         public int GetInteger(string n) { int v; return _ints.TryGetValue(n, out v) ? v : 0; }
         public void SetTrigger(string n) { _triggers.Add(n); }
-        public void ResetTrigger(string n) { _triggers.Remove(n); }
-        public static int StringToHash(string n) { unchecked { int h = 17; foreach (char c in n) h = h * 31 + c; return h; } }
 
         public void SetLayerWeight(int layer, float w) { L(layer).weight = w; }
         public float GetLayerWeight(int layer) { return L(layer).weight; }
-        public int GetLayerIndex(string n) { return 0; }
 
         public void Play(string state) { Play(state, -1, 0); }
         public void Play(string state, int layer) { Play(state, layer, 0); }
@@ -118,37 +101,22 @@ namespace UnityEngine
             l.state = state;
             l.time = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime;
         }
-        public void CrossFade(string state, float duration) { Play(state, -1, 0); }
-        public void CrossFade(string state, float duration, int layer) { Play(state, layer, 0); }
-        public void CrossFade(string state, float duration, int layer, float normalizedTime) { Play(state, layer, normalizedTime); }
-        public void CrossFadeInFixedTime(string state, float duration) { Play(state, -1, 0); }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
         {
             var l = L(layer);
             return new AnimatorStateInfo { _name = l.state, _time = l.time, _length = Length(l.state) };
         }
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layer) { return new AnimatorStateInfo { _name = "" }; }
-        public bool IsInTransition(int layer) { return false; }
         float Length(string state) { float v; return _lengths.TryGetValue(state ?? "", out v) ? v : 1; }
 
         // ---- IK, kept ----
         public void SetIKPosition(AvatarIKGoal g, Vector3 p) { _ikPos[g] = p; }
-        public Vector3 GetIKPosition(AvatarIKGoal g) { Vector3 v; return _ikPos.TryGetValue(g, out v) ? v : transform.position; }
         public void SetIKRotation(AvatarIKGoal g, Quaternion r) { _ikRot[g] = r; }
-        public Quaternion GetIKRotation(AvatarIKGoal g) { Quaternion v; return _ikRot.TryGetValue(g, out v) ? v : transform.rotation; }
         public void SetIKPositionWeight(AvatarIKGoal g, float w) { _ikPosW[g] = w; }
         public float GetIKPositionWeight(AvatarIKGoal g) { float v; return _ikPosW.TryGetValue(g, out v) ? v : 0; }
         public void SetIKRotationWeight(AvatarIKGoal g, float w) { _ikRotW[g] = w; }
         public float GetIKRotationWeight(AvatarIKGoal g) { float v; return _ikRotW.TryGetValue(g, out v) ? v : 0; }
-        public void SetLookAtPosition(Vector3 p) { }
-        public void SetLookAtWeight(float w) { }
-        public void SetLookAtWeight(float w, float body, float head) { }
-        public void SetLookAtWeight(float w, float body, float head, float eyes, float clamp) { }
-        public Transform GetBoneTransform(HumanBodyBones b) { return transform; }
         public void ApplyBuiltinRootMotion() { transform.position += deltaPosition; }
-        public void Rebind() { }
-        public void Update(float dt) { Tick(dt); }
 
         void Tick(float dt)
         {
@@ -161,7 +129,7 @@ namespace UnityEngine
                 Vector3 v;
                 if (_motion.TryGetValue(l.state, out v)) deltaPosition += transform.rotation * v * (dt * speed);
                 foreach (var e in _events.Where(e => e.state == l.state && before < e.at && l.time >= e.at).ToList())
-                    gameObject.SendMessage(e.function, e.arg, SendMessageOptions.DontRequireReceiver);
+                    gameObject.SendMessage(e.function, SendMessageOptions.DontRequireReceiver);
                 foreach (var t in _transitions)
                 {
                     if (t.layer != pair.Key || (t.from != null ? t.from != l.state : t.to == l.state)) continue;

@@ -164,7 +164,6 @@ namespace UnityEngine
             _invokes.Add(new InvokeEntry { owner = mb, method = method, due = Time.time + t, rate = rate });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string method) { _invokes.RemoveAll(i => i.owner == mb && (method == null || i.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) { return _invokes.Any(i => i.owner == mb && (method == null || i.method == method)); }
         static void RunInvokes()
         {
             foreach (var i in _invokes.ToList())
@@ -315,31 +314,17 @@ namespace UnityEngine
         public bool MoveNext() { return keepWaiting; }
         public void Reset() { }
     }
-    public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        float _until;
-        public WaitForSecondsRealtime(float time) { _until = Time.realtimeSinceStartup + time; }
-        public override bool keepWaiting { get { return Time.realtimeSinceStartup < _until; } }
-    }
     public sealed class WaitUntil : CustomYieldInstruction
     {
         Func<bool> _p;
         public WaitUntil(Func<bool> predicate) { _p = predicate; }
         public override bool keepWaiting { get { return !_p(); } }
     }
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        Func<bool> _p;
-        public WaitWhile(Func<bool> predicate) { _p = predicate; }
-        public override bool keepWaiting { get { return _p(); } }
-    }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get { return isDone ? 1 : 0; } }
         public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
     }
 
     public sealed class Coroutine : YieldInstruction

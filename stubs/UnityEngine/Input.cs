@@ -11,11 +11,9 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedTime { get { return time; } }
         internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
     }
 
@@ -52,11 +50,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode k) { return _held.Contains(k); }
         public static bool GetKeyDown(KeyCode k) { return _down.Contains(k); }
         public static bool GetKeyUp(KeyCode k) { return _up.Contains(k); }
-        public static bool GetMouseButton(int b) { return GetKey(KeyCode.Mouse0 + b); }
-        public static bool GetMouseButtonDown(int b) { return GetKeyDown(KeyCode.Mouse0 + b); }
         public static bool GetMouseButtonUp(int b) { return GetKeyUp(KeyCode.Mouse0 + b); }
-        public static bool anyKey { get { return _held.Count > 0; } }
-        public static bool anyKeyDown { get { return _down.Count > 0; } }
         public static float GetAxis(string axis)
         {
             float v;
@@ -65,10 +59,9 @@ namespace UnityEngine
             if (axis == "Vertical") return (GetKey(KeyCode.W) ? 1 : 0) - (GetKey(KeyCode.S) ? 1 : 0);
             return 0;
         }
-        public static float GetAxisRaw(string axis) { return GetAxis(axis); }
     }
 
-    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
+    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7 }
 
     public class Event
     {
@@ -81,7 +74,7 @@ namespace UnityEngine
         public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp; } }
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
     public static class Cursor
     {
         public static bool visible { get; set; } = true;

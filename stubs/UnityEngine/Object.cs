@@ -10,9 +10,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
     public class Object
     {
@@ -21,8 +19,6 @@ namespace UnityEngine
         internal bool _destroyed;
         string _name = "";
         public string name { get { return _name; } set { _name = value ?? ""; } }
-        public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return _id; }
 
         internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o._destroyed; }
         public static bool operator ==(Object a, Object b)
@@ -43,7 +39,6 @@ namespace UnityEngine
             if (IsNull(o)) return;
             EngineHost.ScheduleDestroy(o, t);
         }
-        public static void DestroyImmediate(Object o) { if (!IsNull(o)) EngineHost.DestroyNow(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -55,7 +50,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Clone(original, parent, worldPositionStays, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone(original, null, true, new Pose(position, rotation)); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Clone(original, parent, true, new Pose(position, rotation)); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, null, true, new Pose(position, rotation)); }
 
         internal class Pose { public Vector3 p; public Quaternion r; public Pose(Vector3 p, Quaternion r) { this.p = p; this.r = r; } }
 
@@ -207,12 +201,7 @@ namespace UnityEngine
         internal bool _asset;
         Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false) { }
-        public GameObject(string name, params Type[] components) : this(name, false)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool internalMake)
         {
             this.name = name;
@@ -236,7 +225,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
-        public bool isStatic { get; set; }
         public bool activeSelf { get { return _activeSelf; } }
         public bool activeInHierarchy
         {
@@ -248,7 +236,6 @@ namespace UnityEngine
             }
         }
         internal bool isAsset { get { return _transform.root.gameObject._asset; } }
-        public Scene scene { get { return new Scene(_transform.root.gameObject._scene); } }
 
         public void SetActive(bool value)
         {
@@ -280,7 +267,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(Type t) { foreach (var c in _components) if (!c._destroyed && t.IsInstanceOfType(c)) return c; return null; }
-        public Component GetComponent(string type) { foreach (var c in _components) if (!c._destroyed && c.GetType().Name == type) return c; return null; }
         public T[] GetComponents<T>() { return _components.Where(c => !c._destroyed && c is T).Cast<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
@@ -316,7 +302,6 @@ namespace UnityEngine
 
         public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
-        public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, object value, SendMessageOptions options)
         {
             if (!activeInHierarchy) return;
@@ -325,14 +310,6 @@ namespace UnityEngine
                 if (c is MonoBehaviour && !c._destroyed) got |= EngineHost.Call((MonoBehaviour)c, method, value, true);
             if (!got && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
-        }
-        public void BroadcastMessage(string method) { BroadcastMessage(method, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string method, SendMessageOptions options) { BroadcastMessage(method, null, options); }
-        public void BroadcastMessage(string method, object value) { BroadcastMessage(method, value, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string method, object value, SendMessageOptions options)
-        {
-            SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-            foreach (var ch in _transform._children.ToList()) ch.gameObject.BroadcastMessage(method, value, SendMessageOptions.DontRequireReceiver);
         }
 
         static IEnumerable<GameObject> Live() { return _all.Where(g => !g._destroyed && !g.isAsset && g.activeInHierarchy); }
@@ -351,17 +328,8 @@ namespace UnityEngine
             }
             return Live().FirstOrDefault(g => g.name == name);
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject FindGameObjectWithTag(string tag) { return Live().FirstOrDefault(g => g.tag == tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return Live().Where(g => g.tag == tag).ToArray(); }
-        public static GameObject CreatePrimitive(PrimitiveType type)
-        {
-            var go = new GameObject(type.ToString());
-            go.AddComponent<MeshFilter>();
-            go.AddComponent<MeshRenderer>();
-            go.AddComponent<BoxCollider>();
-            return go;
-        }
     }
 
     public class Component : Object
@@ -370,26 +338,16 @@ namespace UnityEngine
         public GameObject gameObject { get { return _gameObject; } }
         public Transform transform { get { return _gameObject.transform; } }
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-        public new string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
+        public new string name { get { return _gameObject.name; } }
         public bool CompareTag(string t) { return _gameObject.tag == t; }
         public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return _gameObject.GetComponent(t); }
-        public Component GetComponent(string t) { return _gameObject.GetComponent(t); }
         public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return _gameObject.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
-        public T[] GetComponentsInParent<T>() { return _gameObject.GetComponentsInParent<T>(); }
         public void SendMessage(string m) { _gameObject.SendMessage(m); }
         public void SendMessage(string m, SendMessageOptions o) { _gameObject.SendMessage(m, o); }
-        public void SendMessage(string m, object v) { _gameObject.SendMessage(m, v); }
         public void SendMessage(string m, object v, SendMessageOptions o) { _gameObject.SendMessage(m, v, o); }
-        public void BroadcastMessage(string m) { _gameObject.BroadcastMessage(m); }
-        public void BroadcastMessage(string m, object v) { _gameObject.BroadcastMessage(m, v); }
-        public void BroadcastMessage(string m, SendMessageOptions o) { _gameObject.BroadcastMessage(m, o); }
-        public void BroadcastMessage(string m, object v, SendMessageOptions o) { _gameObject.BroadcastMessage(m, v, o); }
     }
 
     public class Behaviour : Component
@@ -412,29 +370,12 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool _awoken, _started, _onEnabled;
-        public bool useGUILayout { get; set; } = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            var m = EngineHost.Find(GetType(), methodName);
-            var r = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
-            return EngineHost.StartCoroutine(this, r, methodName);
-        }
         public void StopCoroutine(Coroutine c) { EngineHost.StopCoroutines(this, x => x == c); }
-        public void StopCoroutine(IEnumerator r) { EngineHost.StopCoroutines(this, x => x._stack.Count > 0 && x._stack.First() == r || x._root == r); }
-        public void StopCoroutine(string name) { EngineHost.StopCoroutines(this, x => x._name == name); }
-        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, x => true); }
 
-        public void Invoke(string method, float time) { EngineHost.AddInvoke(this, method, time, -1); }
         public void InvokeRepeating(string method, float time, float rate) { EngineHost.AddInvoke(this, method, time, rate); }
-        public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
         public void CancelInvoke(string method) { EngineHost.CancelInvoke(this, method); }
-        public bool IsInvoking(string method) { return EngineHost.IsInvoking(this, method); }
-        public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -442,19 +383,11 @@ namespace UnityEngine
     {
         public Type m_Type0, m_Type1;
         public RequireComponent(Type t) { m_Type0 = t; }
-        public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; }
     }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float h) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int a, int b) { } }
     [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string m) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ImageEffectOpaque : Attribute { }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ImageEffectTransformsToLDR : Attribute { }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string m) { } }
 }

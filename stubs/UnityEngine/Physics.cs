@@ -11,17 +11,13 @@ using System.Linq;
 namespace UnityEngine
 {
     public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-    public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-    [Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+    public enum QueryTriggerInteraction { UseGlobal, Ignore }
+    [Flags] public enum CollisionFlags { None = 0, Below = 4 }
 
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public PhysicMaterial material { get; set; }
         public Rigidbody attachedRigidbody { get { return gameObject.GetComponentInParent<Rigidbody>(); } }
         public virtual Bounds bounds { get { return new Bounds(transform.position, Abs(transform.lossyScale)); } }
         internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
@@ -33,7 +29,6 @@ namespace UnityEngine
             Vector3 e = Abs(r * new Vector3(s.x, 0, 0)) + Abs(r * new Vector3(0, s.y, 0)) + Abs(r * new Vector3(0, 0, s.z));
             return new Bounds(transform.TransformPoint(center), e * 2);
         }
-        public bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Physics.Hit(this, ray, maxDistance, out hit); }
         public Vector3 ClosestPoint(Vector3 p) { var b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
     }
     public class BoxCollider : Collider
@@ -57,24 +52,19 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2;
-        public int direction { get; set; } = 1;
         public override Bounds bounds { get { return Box(center, new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2)); } }
     }
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
-        public bool convex { get; set; }
         public override Bounds bounds { get { return Box(sharedMesh != null ? sharedMesh.bounds.center : Vector3.zero, sharedMesh != null ? sharedMesh.bounds.size : Vector3.one); } }
     }
-    public class TerrainCollider : Collider { }
 
     public class CharacterController : Collider
     {
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2;
         public Vector3 center { get; set; }
-        public float slopeLimit { get; set; } = 45;
-        public float stepOffset { get; set; } = 0.3f;
         public float skinWidth { get; set; } = 0.08f;
         public Vector3 velocity { get; private set; }
         public bool isGrounded { get; private set; } = true;
@@ -118,18 +108,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
         public float mass { get; set; } = 1;
         public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
-        public bool detectCollisions { get; set; } = true;
-        public RigidbodyConstraints constraints { get; set; }
-        public RigidbodyInterpolation interpolation { get; set; }
-        public CollisionDetectionMode collisionDetectionMode { get; set; }
-        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
         public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
         public void AddForce(Vector3 f, ForceMode mode)
         {
@@ -144,25 +125,14 @@ namespace UnityEngine
         }
         public void AddForceAtPosition(Vector3 f, Vector3 p) { AddForce(f); }
         public void AddForceAtPosition(Vector3 f, Vector3 p, ForceMode m) { AddForce(f, m); }
-        public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f)); }
-        public void AddRelativeForce(Vector3 f, ForceMode m) { AddForce(transform.TransformDirection(f), m); }
-        public void AddTorque(Vector3 t) { }
-        public void AddTorque(Vector3 t, ForceMode m) { }
         public void AddExplosionForce(float force, Vector3 pos, float radius) { AddForce((transform.position - pos).normalized * force, ForceMode.Impulse); }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
-        public void Sleep() { velocity = Vector3.zero; }
-        public void WakeUp() { }
     }
 
     public class ConstantForce : Behaviour
     {
         public Vector3 force { get; set; }
         public Vector3 relativeForce { get; set; }
-        public Vector3 torque { get; set; }
     }
-
-    public class PhysicsJoint : Component { }
 
     public struct RaycastHit
     {
@@ -175,7 +145,7 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
     }
 
-    public class ContactPoint { public Vector3 point; public Vector3 normal; public Collider thisCollider, otherCollider; }
+    public class ContactPoint { public Vector3 point; public Collider thisCollider, otherCollider; }
     public class Collision
     {
         public Collider collider { get; internal set; }
@@ -184,7 +154,6 @@ namespace UnityEngine
         public ContactPoint[] contacts { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
     public class ControllerColliderHit
     {
@@ -194,9 +163,6 @@ namespace UnityEngine
         public Vector3 normal { get; internal set; }
         public Vector3 moveDirection { get; internal set; }
         public float moveLength { get; internal set; }
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public static class Physics
@@ -204,8 +170,6 @@ namespace UnityEngine
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
         public static bool queriesHitTriggers { get; set; } = true;
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int IgnoreRaycastLayer = 1 << 2;
-        public const int AllLayers = ~0;
         static readonly HashSet<long> _touching = new HashSet<long>();
         static readonly Dictionary<long, Collider[]> _pairs = new Dictionary<long, Collider[]>();
 
@@ -254,8 +218,6 @@ namespace UnityEngine
             }
             return list.OrderBy(h => h.distance).ToArray();
         }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        { return RaycastAll(new Ray(origin, direction), maxDistance, layerMask); }
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
         {
@@ -263,12 +225,6 @@ namespace UnityEngine
             hit = all.Length > 0 ? all[0] : new RaycastHit();
             return all.Length > 0;
         }
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        { RaycastHit h; return Raycast(ray, out h, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        { return Raycast(new Ray(origin, direction), out hit, maxDistance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        { RaycastHit h; return Raycast(new Ray(origin, direction), out h, maxDistance, layerMask); }
 
         // A sphere cast is a ray against boxes grown by the radius.
         public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -285,15 +241,11 @@ namespace UnityEngine
             }
             return list.OrderBy(h => h.distance).ToArray();
         }
-        public static Collider[] OverlapSphere(Vector3 p, float radius)
-        {
-            return Live().Where(c => (c.ClosestPoint(p) - p).sqrMagnitude <= radius * radius).ToArray();
-        }
 
         // The first solid collider straight under a controller's centre, not one of its own parts.
-        internal static bool Below(CharacterController cc, out RaycastHit hit, float max = float.PositiveInfinity)
+        internal static bool Below(CharacterController cc, out RaycastHit hit)
         {
-            foreach (var h in RaycastAll(new Ray(cc.bounds.center, Vector3.down), max))
+            foreach (var h in RaycastAll(new Ray(cc.bounds.center, Vector3.down)))
                 if (h.collider != cc && !h.collider.isTrigger && !h.collider.transform.IsChildOf(cc.transform)) { hit = h; return true; }
             hit = new RaycastHit();
             return false;
@@ -401,26 +353,19 @@ namespace UnityEngine.AI
         Vector3 _destination;
         bool _hasPath;
         public float speed { get; set; } = 3.5f;
-        public float angularSpeed { get; set; } = 120;
-        public float acceleration { get; set; } = 8;
         public float stoppingDistance { get; set; }
         public bool updatePosition { get; set; } = true;
         public bool updateRotation { get; set; } = true;
         public bool isStopped { get; set; }
         public Vector3 velocity { get; set; }
         public Vector3 nextPosition { get; set; }
-        public bool hasPath { get { return _hasPath; } }
-        public bool isOnNavMesh { get { return true; } }
-        public float remainingDistance { get { return _hasPath ? Vector3.Distance(Flat(nextPosition), Flat(_destination)) : 0; } }
-        public Vector3 destination { get { return _destination; } set { SetDestination(value); } }
+        public Vector3 destination { set { SetDestination(value); } }
         public bool SetDestination(Vector3 d)
         {
             if (!_hasPath) nextPosition = transform.position;
             _destination = d; _hasPath = true;
             return true;
         }
-        public void ResetPath() { _hasPath = false; velocity = Vector3.zero; }
-        public void Warp(Vector3 p) { transform.position = p; nextPosition = p; }
         static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z); }
 
         // Walks straight toward the destination on the ground plane; Update sends nothing here,

@@ -13,19 +13,14 @@ namespace UnityEngine.SceneManagement
     {
         internal int _handle;
         internal Scene(int handle) { _handle = handle; }
-        public int handle { get { return _handle; } }
         public string name { get { string n; return SceneManager._names.TryGetValue(_handle, out n) ? n : null; } }
         public bool isLoaded { get { return SceneManager._loaded.Contains(_handle); } }
         public bool IsValid() { return _handle != 0 && SceneManager._names.ContainsKey(_handle); }
-        public int buildIndex { get { return SceneManager._setups.Keys.ToList().IndexOf(name); } }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public GameObject[] GetRootGameObjects()
         {
             int h = _handle;
             return GameObject._all.Where(g => !g._destroyed && !g._asset && g.transform.parent == null && g._scene == h).ToArray();
         }
-        public static bool operator ==(Scene a, Scene b) { return a._handle == b._handle; }
-        public static bool operator !=(Scene a, Scene b) { return a._handle != b._handle; }
         public override bool Equals(object o) { return o is Scene && ((Scene)o)._handle == _handle; }
         public override int GetHashCode() { return _handle; }
     }
@@ -47,8 +42,6 @@ namespace UnityEngine.SceneManagement
         // The scene that objects made now belong to: the one being loaded, else the active one.
         internal static int TargetScene { get { return _target != 0 ? _target : _active; } }
 
-        public static int sceneCount { get { return _loaded.Count - 1; } }
-        public static int sceneCountInBuildSettings { get { return _setups.Count; } }
         public static Scene GetActiveScene() { return new Scene(_active); }
         public static bool SetActiveScene(Scene s) { if (!s.isLoaded) return false; _active = s._handle; return true; }
         public static Scene GetSceneByName(string name)
@@ -56,13 +49,10 @@ namespace UnityEngine.SceneManagement
             foreach (int h in _loaded) if (_names[h] == name) return new Scene(h);
             return new Scene(0);
         }
-        public static Scene GetSceneAt(int i) { return new Scene(_loaded.Where(h => h != DontDestroyScene).ElementAt(i)); }
 
         public static void LoadScene(string name) { LoadScene(name, LoadSceneMode.Single); }
-        public static void LoadScene(int index) { LoadScene(_setups.Keys.ElementAt(index)); }
         public static void LoadScene(string name, LoadSceneMode mode) { Queue(name, mode, new AsyncOperation()); }
         public static AsyncOperation LoadSceneAsync(string name) { return LoadSceneAsync(name, LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int index) { return LoadSceneAsync(_setups.Keys.ElementAt(index)); }
         public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode)
         {
             var op = new AsyncOperation();

@@ -15,16 +15,12 @@ namespace UnityEngine.Events
     {
         List<UnityAction> _calls = new List<UnityAction>();
         public void AddListener(UnityAction a) { _calls.Add(a); }
-        public void RemoveListener(UnityAction a) { _calls.Remove(a); }
-        public void RemoveAllListeners() { _calls.Clear(); }
         public void Invoke() { foreach (var c in _calls.ToArray()) c(); }
     }
     public class UnityEvent<T0> : UnityEventBase
     {
         List<UnityAction<T0>> _calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> a) { _calls.Add(a); }
-        public void RemoveListener(UnityAction<T0> a) { _calls.Remove(a); }
-        public void RemoveAllListeners() { _calls.Clear(); }
         public void Invoke(T0 v) { foreach (var c in _calls.ToArray()) c(v); }
     }
 }
@@ -39,65 +35,29 @@ namespace UnityEngine.UI
         public Material material { get; set; }
         public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
-        public float alpha { get { return color.a; } }
         // The fade ends at once: no frames are drawn.
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
-        public void CrossFadeColor(Color target, float duration, bool ignoreTimeScale, bool useAlpha) { color = target; }
-        public void SetAllDirty() { }
     }
     public class MaskableGraphic : Graphic { }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
     public class Text : MaskableGraphic
     {
         public string text { get; set; } = "";
-        public int fontSize { get; set; } = 14;
-        public Font font { get; set; }
-        public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
-        public FontStyle fontStyle { get; set; }
     }
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public enum Type { Simple, Filled = 3 }
         float _fill = 1;
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get { return sprite; } set { sprite = value; } }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
         public float fillAmount { get { return _fill; } set { _fill = Mathf.Clamp01(value); } }
-        public bool preserveAspect { get; set; }
         public float alphaHitTestMinimumThreshold { get; set; }
-        public void SetNativeSize() { }
     }
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture { get; set; }
-        public Rect uvRect { get; set; } = new Rect(0, 0, 1, 1);
-    }
-    public class Outline : UIBehaviour { public Color effectColor { get; set; } }
-    public class Shadow : UIBehaviour { public Color effectColor { get; set; } }
-    public class Mask : UIBehaviour { }
-    public class LayoutElement : UIBehaviour { }
-    public class VerticalLayoutGroup : UIBehaviour { }
-    public class HorizontalLayoutGroup : UIBehaviour { }
-    public class GridLayoutGroup : UIBehaviour { }
-    public class ContentSizeFitter : UIBehaviour { }
-    public class CanvasScaler : UIBehaviour { }
-    public class GraphicRaycaster : UIBehaviour { }
 
-    public struct ColorBlock
-    {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
-    }
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;
         public Graphic targetGraphic { get; set; }
-        public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } set { targetGraphic = value; } }
-        public ColorBlock colors { get; set; }
+        public Image image { get { return targetGraphic as Image ?? GetComponent<Image>(); } }
         public virtual void Select() { if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject); }
         public bool IsInteractable() { return interactable && isActiveAndEnabled; }
     }
@@ -113,12 +73,9 @@ namespace UnityEngine.UI
     {
         public class ToggleEvent : UnityEvent<bool> { }
         bool _isOn;
-        public Graphic graphic { get; set; }
-        public ToggleGroup group { get; set; }
         public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
         public bool isOn { get { return _isOn; } set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); } }
     }
-    public class ToggleGroup : UIBehaviour { }
     public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float> { }
@@ -127,10 +84,8 @@ namespace UnityEngine.UI
         public float maxValue { get; set; } = 1;
         public bool wholeNumbers { get; set; }
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
-        public float normalizedValue { get { return Mathf.InverseLerp(minValue, maxValue, _value); } set { this.value = Mathf.Lerp(minValue, maxValue, value); } }
         public float value
         {
-            get { return _value; }
             set
             {
                 float v = Mathf.Clamp(value, minValue, maxValue);
@@ -141,29 +96,15 @@ namespace UnityEngine.UI
             }
         }
     }
-    public class Scrollbar : Selectable { public float value { get; set; } public float size { get; set; } }
     public class ScrollRect : UIBehaviour
     {
         public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
-        public float verticalNormalizedPosition { get; set; } = 1;
-        public float horizontalNormalizedPosition { get; set; }
-        public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
-        public bool vertical { get; set; } = true;
-        public bool horizontal { get; set; } = true;
-        public Scrollbar verticalScrollbar { get; set; }
-    }
-    public class InputField : Selectable
-    {
-        public string text { get; set; } = "";
     }
     public class Dropdown : Selectable
     {
         public class OptionData
         {
             public string text;
-            public Sprite image;
-            public OptionData() { }
             public OptionData(string text) { this.text = text; }
         }
         public class DropdownEvent : UnityEvent<int> { }
@@ -184,8 +125,6 @@ namespace UnityEngine.UI
             }
         }
         public void AddOptions(List<string> o) { foreach (var s in o) options.Add(new OptionData(s)); RefreshShownValue(); }
-        public void AddOptions(List<OptionData> o) { options.AddRange(o); RefreshShownValue(); }
-        public void ClearOptions() { options.Clear(); _value = 0; RefreshShownValue(); }
         public void RefreshShownValue() { if (captionText != null) captionText.text = _value < options.Count ? options[_value].text : ""; }
     }
 }
@@ -197,27 +136,21 @@ namespace UnityEngine.EventSystems
         public GameObject selectedObject { get { return EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null; } }
         public BaseInputModule currentInputModule { get { return EventSystem.current != null ? EventSystem.current.currentInputModule : null; } }
     }
-    public struct RaycastResult { public GameObject gameObject; public float distance; }
+    public struct RaycastResult { public GameObject gameObject; }
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
+        public enum InputButton { Left, Right }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
         public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
-        public Vector2 scrollDelta { get; set; }
-        public int clickCount { get; set; } = 1;
     }
     public class BaseInput : MonoBehaviour
     {
         public bool GetMouseButtonUp(int b) { return Input.GetMouseButtonUp(b); }
-        public bool GetMouseButtonDown(int b) { return Input.GetMouseButtonDown(b); }
-        public bool GetMouseButton(int b) { return Input.GetMouseButton(b); }
-        public Vector2 mousePosition { get { return Input.mousePosition; } }
     }
     public abstract class BaseInputModule : MonoBehaviour
     {
@@ -231,7 +164,6 @@ namespace UnityEngine.EventSystems
         public GameObject currentSelectedGameObject { get; private set; }
         public BaseInputModule currentInputModule { get { return GetComponent<BaseInputModule>(); } }
         public void SetSelectedGameObject(GameObject go) { currentSelectedGameObject = go; }
-        public bool IsPointerOverGameObject() { return false; }
         void OnEnable() { current = this; }
         void OnDisable() { if (current == this) current = null; }
     }
@@ -239,15 +171,12 @@ namespace UnityEngine.EventSystems
     public interface IEventSystemHandler { }
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData e); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData e); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData e); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData e); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData e); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData e); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData e); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData e); }
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData e); }
     public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData e); }
-    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData e); }
 
     // The scene's EventTrigger: each entry's callback runs on its pointer event.
     public enum EventTriggerType { PointerEnter, PointerExit }
@@ -283,17 +212,10 @@ namespace UnityEngine.EventSystems
         }
         public static EventFunction<IPointerEnterHandler> pointerEnterHandler = (h, d) => h.OnPointerEnter((PointerEventData)d);
         public static EventFunction<IPointerExitHandler> pointerExitHandler = (h, d) => h.OnPointerExit((PointerEventData)d);
-        public static EventFunction<IPointerDownHandler> pointerDownHandler = (h, d) => h.OnPointerDown((PointerEventData)d);
-        public static EventFunction<IPointerUpHandler> pointerUpHandler = (h, d) => h.OnPointerUp((PointerEventData)d);
         public static EventFunction<IPointerClickHandler> pointerClickHandler = (h, d) => h.OnPointerClick((PointerEventData)d);
         public static EventFunction<IBeginDragHandler> beginDragHandler = (h, d) => h.OnBeginDrag((PointerEventData)d);
         public static EventFunction<IDragHandler> dragHandler = (h, d) => h.OnDrag((PointerEventData)d);
         public static EventFunction<IEndDragHandler> endDragHandler = (h, d) => h.OnEndDrag((PointerEventData)d);
         public static EventFunction<IDropHandler> dropHandler = (h, d) => h.OnDrop((PointerEventData)d);
     }
-}
-
-namespace UnityEngine
-{
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }
