@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Animator (UnityEngine), plain: parameters, layer weights and
-// IK values are kept; Play and CrossFade set a layer's state, whose normalizedTime then rises
+// IK values are kept; Play sets a layer's state, whose normalizedTime then rises
 // over the state's length (1 s unless given). The controller asset is not here: the scene set-up
 // may give an Animator the few states, transitions and clip events that the scripts' own names
 // imply, with AddState, AddTransition and AddEvent, and a state's root motion with AddMotion.

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's application, settings and logging classes (UnityEngine):
-// Application, Debug, Screen, QualitySettings, RenderSettings, PlayerPrefs, LayerMask. They keep
+// Application, Debug, Screen, QualitySettings, RenderSettings, PlayerPrefs. They keep
 // their values; PlayerPrefs live in a file in the game folder. Not Unity.
 using System;
 using System.Collections.Generic;

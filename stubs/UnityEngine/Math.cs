@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's maths types (UnityEngine): Vector2/3/4, Quaternion, Mathf,
+// Stand-in for the Unity engine's maths types (UnityEngine): Vector2/3, Quaternion, Mathf,
 // Color, Color32, Rect, Ray, Bounds and Random, written from what the scripts call. Not Unity.
 using System;
 
