@@ -154,8 +154,8 @@ namespace UnityEngine
                 foreach (var mb in a.GetComponents<MonoBehaviour>())
                     if (mb.isActiveAndEnabled)
                     {
-                        moved |= EngineHost.Call(mb, "OnAnimatorMove", null, false);
-                        EngineHost.Call(mb, "OnAnimatorIK", 0, true);
+                        moved |= EngineHost.Call(mb, "OnAnimatorMove", null);
+                        EngineHost.Call(mb, "OnAnimatorIK", 0);
                     }
                 // With no OnAnimatorMove on the object, root motion moves it by itself.
                 if (a.applyRootMotion && !moved) a.ApplyBuiltinRootMotion();

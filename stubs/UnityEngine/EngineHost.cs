@@ -55,8 +55,8 @@ namespace UnityEngine
             var mb = c as MonoBehaviour;
             if (mb == null || mb._destroyed || mb._awoken || mb.gameObject.isAsset || !mb.gameObject.activeInHierarchy) return;
             mb._awoken = true;
-            Call(mb, "Awake", null, false);
-            if (mb.isActiveAndEnabled && !mb._destroyed && !mb._onEnabled) { mb._onEnabled = true; Call(mb, "OnEnable", null, false); }
+            Call(mb, "Awake", null);
+            if (mb.isActiveAndEnabled && !mb._destroyed && !mb._onEnabled) { mb._onEnabled = true; Call(mb, "OnEnable", null); }
         }
 
         internal static List<MonoBehaviour> ActiveBehaviours(GameObject go)
@@ -73,7 +73,7 @@ namespace UnityEngine
                 if (!mb.isActiveAndEnabled && mb._onEnabled)
                 {
                     mb._onEnabled = false;
-                    Call(mb, "OnDisable", null, false);
+                    Call(mb, "OnDisable", null);
                     _coroutines.RemoveAll(c => c._owner == mb);
                 }
             foreach (var mb in go.GetComponentsInChildren<MonoBehaviour>(false))
@@ -83,7 +83,7 @@ namespace UnityEngine
                     if (_loading > 0) { if (!_pendingAwake.Contains(mb)) _pendingAwake.Add(mb); }
                     else Wake(mb);
                 }
-                else if (mb.isActiveAndEnabled && !mb._onEnabled) { mb._onEnabled = true; Call(mb, "OnEnable", null, false); }
+                else if (mb.isActiveAndEnabled && !mb._onEnabled) { mb._onEnabled = true; Call(mb, "OnEnable", null); }
             }
         }
 
@@ -91,8 +91,8 @@ namespace UnityEngine
         {
             var mb = b as MonoBehaviour;
             if (mb == null || !mb._awoken) return;
-            if (!was && mb.isActiveAndEnabled && !mb._onEnabled) { mb._onEnabled = true; Call(mb, "OnEnable", null, false); }
-            else if (was && !mb.isActiveAndEnabled && mb._onEnabled) { mb._onEnabled = false; Call(mb, "OnDisable", null, false); }
+            if (!was && mb.isActiveAndEnabled && !mb._onEnabled) { mb._onEnabled = true; Call(mb, "OnEnable", null); }
+            else if (was && !mb.isActiveAndEnabled && mb._onEnabled) { mb._onEnabled = false; Call(mb, "OnDisable", null); }
         }
 
         internal static MethodInfo Find(Type t, string name)
@@ -108,7 +108,7 @@ namespace UnityEngine
         }
 
         // Sends a message; an exception is logged and the frame goes on, as in Unity.
-        internal static bool Call(MonoBehaviour mb, string name, object arg, bool withArg)
+        internal static bool Call(MonoBehaviour mb, string name, object arg)
         {
             var m = Find(mb.GetType(), name);
             if (m == null) return false;
@@ -129,7 +129,7 @@ namespace UnityEngine
         {
             foreach (var mb in _behaviours.ToList())
                 if (!mb._destroyed && mb._awoken && mb._started && mb.isActiveAndEnabled && (filter == null || filter(mb)))
-                    Call(mb, name, null, false);
+                    Call(mb, name, null);
         }
 
         // ---- coroutines and Invoke ----
@@ -171,7 +171,7 @@ namespace UnityEngine
                 if (i.owner._destroyed) { _invokes.Remove(i); continue; }
                 if (Time.time < i.due || !_invokes.Contains(i)) continue;
                 if (i.rate > 0) i.due += i.rate; else _invokes.Remove(i);
-                if (i.owner.isActiveAndEnabled || i.rate <= 0) Call(i.owner, i.method, null, false);
+                if (i.owner.isActiveAndEnabled || i.rate <= 0) Call(i.owner, i.method, null);
             }
         }
 
@@ -201,8 +201,8 @@ namespace UnityEngine
             var mb = c as MonoBehaviour;
             if (mb != null)
             {
-                if (mb._onEnabled) { mb._onEnabled = false; Call(mb, "OnDisable", null, false); }
-                if (mb._awoken) Call(mb, "OnDestroy", null, false);
+                if (mb._onEnabled) { mb._onEnabled = false; Call(mb, "OnDisable", null); }
+                if (mb._awoken) Call(mb, "OnDestroy", null);
                 _behaviours.Remove(mb);
                 _coroutines.RemoveAll(x => x._owner == mb);
                 _invokes.RemoveAll(x => x.owner == mb);
@@ -260,7 +260,7 @@ namespace UnityEngine
                     if (!mb._destroyed && mb._awoken && !mb._started && mb.isActiveAndEnabled)
                     {
                         mb._started = more = true;
-                        Call(mb, "Start", null, false);
+                        Call(mb, "Start", null);
                     }
             }
 
@@ -295,7 +295,7 @@ namespace UnityEngine
         internal static void SendToAll(string name)
         {
             foreach (var mb in _behaviours.ToList())
-                if (!mb._destroyed && mb._awoken && mb.gameObject.activeInHierarchy) Call(mb, name, null, false);
+                if (!mb._destroyed && mb._awoken && mb.gameObject.activeInHierarchy) Call(mb, name, null);
         }
     }
 

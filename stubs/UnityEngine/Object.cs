@@ -307,7 +307,7 @@ namespace UnityEngine
             if (!activeInHierarchy) return;
             bool got = false;
             foreach (var c in _components.ToList())
-                if (c is MonoBehaviour && !c._destroyed) got |= EngineHost.Call((MonoBehaviour)c, method, value, true);
+                if (c is MonoBehaviour && !c._destroyed) got |= EngineHost.Call((MonoBehaviour)c, method, value);
             if (!got && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
         }
