@@ -46,6 +46,16 @@ public abstract class NightmareTest : GameFolder
         Input.SetAxis("Mouse Y", -Mathf.DeltaAngle(look._X, e.x));
         Frames(0.02f);
     }
+
+    /// <summary>ShipV1: runs at the door, turning toward it, until the nightmare ends or 20 s pass.</summary>
+    protected void RunToTheDoor()
+    {
+        Vector3 door = Object.FindObjectOfType<NM_ship_door>().transform.position;
+        Input.Press(KeyCode.W);
+        Input.Press(KeyCode.LeftShift);
+        for (float t = 0; t < 20 && Ended() == null; t += 0.02f)
+            Look(new Vector3(door.x - _Player.transform.position.x, 0, door.z - _Player.transform.position.z));
+    }
 }
 
 /// <summary>Job 22, "ShipV1".</summary>
@@ -58,11 +68,7 @@ public class ShipV1Tests : NightmareTest
         Frames(2);
         Key(KeyCode.Space);
         Frames(4);
-        Vector3 door = Object.FindObjectOfType<NM_ship_door>().transform.position;
-        Input.Press(KeyCode.W);
-        Input.Press(KeyCode.LeftShift);
-        for (float t = 0; t < 20 && Ended() == null; t += 0.02f)
-            Look(new Vector3(door.x - _Player.transform.position.x, 0, door.z - _Player.transform.position.z));
+        RunToTheDoor();
         Assert.True(Ended() == true);
         Assert.False(ReSlept());
     }

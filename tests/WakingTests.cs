@@ -89,11 +89,7 @@ public class WakingTests : NightmareTest
         Frames(1);
         Key(KeyCode.Space);
         Frames(4);
-        Vector3 door = Object.FindObjectOfType<NM_ship_door>().transform.position;
-        Input.Press(KeyCode.W);
-        Input.Press(KeyCode.LeftShift);
-        for (float t = 0; t < 20 && Ended() == null; t += 0.02f)
-            Look(new Vector3(door.x - _Player.transform.position.x, 0, door.z - _Player.transform.position.z));
+        RunToTheDoor();
         Input.Release(KeyCode.W);
         Input.Release(KeyCode.LeftShift);
         UntilAwake();
