@@ -695,6 +695,7 @@ sealed class LevelBuilder
         var drift = Obj("SnowDrift", null, 4, 0.6f, -7.9f);
         drift.tag = "Snow";
         Box(drift, new Vector3(1.2f, 0.2f, 0.5f));
+        drift.AddComponent<SnowDrift>();
 
         // The lunch box, with a sandwich that can be taken once the box is opened.
         var lunch = Obj("LunchBox", null, 4, 0.1f, -6);

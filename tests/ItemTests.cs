@@ -42,8 +42,8 @@ public class ItemTests : LevelTest
         Assert.False(pistol.GetComponent<Rigidbody>().isKinematic);
     }
 
-    // Job 10: a first-aid case gives all its pills; a crate under snow is "NotExcavated", one dug
-    // out opens and spawns its loot; a lunch box gives its sandwich.
+    // Job 10: a first-aid case gives all its pills; a crate dug out opens and spawns its loot; a
+    // lunch box gives its sandwich.
     [Fact]
     public void AidCaseCrateAndLunchBoxGiveWhatTheyHold()
     {
@@ -52,10 +52,6 @@ public class ItemTests : LevelTest
         TakeFrom(-4, -6.3f);
         Assert.Equal(pills, Object.FindObjectsOfType<InventoryItem>().Count(i => i.Name.StartsWith("Tabletka")));
         Assert.Equal("Untagged", GameObject.Find("Aptechka").tag);
-
-        TakeFrom(4, -7.1f, 0.5f);
-        Assert.Equal("Dig it out first", Text("ExInfo"));
-        Assert.Equal("ItemBox", GameObject.Find("CrateBuried").tag);
 
         var crate = GameObject.Find("Crate").GetComponent<BoxItem>();
         crate._Block1_percent = crate._Block2_percent = crate._Block3_percent = 100;
@@ -69,6 +65,35 @@ public class ItemTests : LevelTest
         TakeFrom(4, -5.3f, 6);
         Assert.Equal(full, _Inv.FindInInventory("Buter") != null);
         Assert.Equal("Untagged", GameObject.Find("LunchBox").tag);
+    }
+
+    // Jobs 10 and 11: the crate under the snowdrift is "NotExcavated" until the left mouse,
+    // crouched at the drift, has dug the snow away; then E opens it and its loot lies beside it.
+    [Fact]
+    public void DiggingTheSnowOffLetsTheBuriedCrateOpen()
+    {
+        Load(outside: true, seed: 3);
+        var crate = GameObject.Find("CrateBuried").GetComponent<BoxItem>();
+        crate._Block1_percent = crate._Block2_percent = crate._Block3_percent = 100;
+        _Player.transform.position = new Vector3(4, 0, -6.6f);
+        Run("key LeftControl");
+        Frames(1);
+        Run("mouse 0 -50");
+        Frames(0.1f);
+        Run("key E");
+        Frames(0.5f);
+        Assert.Equal("Dig it out first", Text("ExInfo"));
+        Assert.Equal("ItemBox", crate.tag);
+
+        int things = Object.FindObjectsOfType<ObjectItem>().Length;
+        Run("hold Mouse0 6");
+        Assert.Null(GameObject.Find("SnowDrift"));
+        Run("mouse 0 -20");
+        Frames(0.1f);
+        Run("key E");
+        Frames(3);
+        Assert.Equal("Untagged", crate.tag);
+        Assert.Equal(things + 4, Object.FindObjectsOfType<ObjectItem>().Length);
     }
 
     // Job 11: Use on the chocolate bar plays the eating clip with the bar in hand, adds 40 food
