@@ -93,7 +93,7 @@ public static partial class Scenes
         return d;
     }
 
-    static Toggle Toggle(string name, Transform parent, string key, bool on)
+    static Toggle Toggle(string name, Transform parent, string key, bool on = false)
     {
         var t = Image(name, parent).gameObject.AddComponent<Toggle>();
         t.isOn = on;
@@ -158,7 +158,7 @@ public static partial class Scenes
         c.Info_KeyDown = Loc(Text("PressKey", c.transform), "PressKey").gameObject;
         c.Info_KeyDown.SetActive(false);
 
-        Toggle("Nightmares", content, "Nightmares", true).onValueChanged.AddListener(GameSettings.SetOnNM);
+        sw.gameObject.AddComponent<GameSettings>()._NightmaresToggle = Toggle("Nightmares", content, "Nightmares");
 
         LocButton("Close", panel, "Close").onClick.AddListener(sw.Close);
         return sw;

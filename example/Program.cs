@@ -160,7 +160,7 @@ public static class Program
         Frames(Step);
     }
 
-    /// <summary>The active scene, then each active UI object with its text, or its fill for an Image.</summary>
+    /// <summary>The active scene, then each active UI object with its text, its fill for an Image, or its state for a Toggle.</summary>
     public static void Show()
     {
         Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
@@ -172,6 +172,7 @@ public static class Program
             if (t != null && t.text.Length > 0) Console.WriteLine("  " + t.name + ": " + t.text.Replace("\n", " / "));
             else if (i != null && (i.type == Image.Type.Filled || i.fillAmount < 1)) Console.WriteLine("  " + i.name + " [" + i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "]");
             else if (g.GetComponent<Button>() != null) Console.WriteLine("  " + g.name + " (button)");
+            else if (g.GetComponent<Toggle>() != null) Console.WriteLine("  " + g.name + (g.GetComponent<Toggle>().isOn ? " (on)" : " (off)"));
         }
     }
 }

@@ -6,6 +6,18 @@ public class GameSettings : MonoBehaviour
     static bool _Nightmares = false;
 
     /// <summary>
+    /// The settings window's nightmares box: it shows the saved setting and saves its changes.
+    /// </summary>
+    public Toggle _NightmaresToggle;
+
+    void Start()
+    {
+        LoadNigga();
+        _NightmaresToggle.isOn = _Nightmares;
+        _NightmaresToggle.onValueChanged.AddListener(SetOnNM);
+    }
+
+    /// <summary>
     /// Returns the flag last read from the config or set through SetOnNM.
     /// </summary>
     public static bool _GetNM()

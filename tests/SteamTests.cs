@@ -76,13 +76,15 @@ public class SteamTests : GameFolder
         sc.StatManager("stat_Fish", 1);
     }
 
+    // Job 4: the settings window's box shows the setting read from config.uni, and a change of it
+    // is saved there.
     [Fact]
     public void NightmaresSettingIsSavedAndReadAtTheNextStart()
     {
-        Start();
+        Assert.True(OpenSettings().isOn);
         Assert.True(GameSettings._GetNM());
 
-        GameSettings.SetOnNM(false);
+        Program.Run("set Nightmares false");
         Assert.Contains("NM=False", File.ReadAllText(Config));
         // Quitting saves config.uni again from ConfigController's copy, which must be the same.
         Application.Quit();
@@ -90,7 +92,21 @@ public class SteamTests : GameFolder
 
         typeof(GameSettings).GetField("_Nightmares", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
         EngineHost.Reset();
-        Start();
+        Assert.False(OpenSettings().isOn);
         Assert.False(GameSettings._GetNM());
+
+        Program.Run("set Nightmares true");
+        Assert.Contains("NM=True", File.ReadAllText(Config));
+    }
+
+    // The main menu as the host starts it, with its settings window opened by Escape.
+    static Toggle OpenSettings()
+    {
+        Scenes.Register();
+        SceneManager.LoadScene("Mainmenu");
+        Frames(0.5f);
+        Program.Run("key Escape");
+        Frames(0.3f);
+        return Program.Find<Toggle>("Nightmares");
     }
 }
