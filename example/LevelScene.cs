@@ -819,12 +819,16 @@ sealed class LevelBuilder
         im.img_ScrollUp = Scenes.Text("ScrollUp", pal, "^");
         im.img_ScrollDown = Scenes.Text("ScrollDown", pal, "v");
 
-        // Right click on an item: Use and Drop.
-        var dd = Off(Scenes.UI("ItemMenu", c).gameObject).AddComponent<InventoryItemDD>();
+        // Right click on an item: Use and Drop, on the player's screen that slides away with them;
+        // the pointer leaving the menu closes it.
+        var dd = Off(Scenes.UI("ItemMenu", ps).gameObject).AddComponent<InventoryItemDD>();
         dd._UseButton = Scenes.Button("Use", dd.transform, "Use");
         dd._DropButton = Scenes.Button("Drop", dd.transform, "Drop");
         dd._UseButton.onClick.AddListener(dd.Use);
         dd._DropButton.onClick.AddListener(dd.Drop);
+        var leave = dd.gameObject.AddComponent<EventTrigger>();
+        leave.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerExit });
+        leave.triggers[0].callback.AddListener(dd.pointerExit);
         im._ItemDD = dd;
         im._ItemInfoWind = Off(Scenes.Image("ItemInfo", c).gameObject);
         Scenes.Text("ItemInfoText", im._ItemInfoWind.transform);

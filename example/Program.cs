@@ -37,7 +37,12 @@ public static class Program
     public static void Frames(float seconds)
     {
         int n = Math.Max(1, (int)Math.Round(seconds / Step));
-        for (int i = 0; i < n && !EngineHost.Quitting; i++) EngineHost.Step(Step);
+        for (int i = 0; i < n && !EngineHost.Quitting; i++)
+        {
+            EngineHost.Step(Step);
+            // Unity's input module puts a locked cursor off the screen: it leaves what it was over.
+            if (Cursor.lockState == CursorLockMode.Locked) Leave();
+        }
     }
 
     static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
@@ -144,18 +149,26 @@ public static class Program
         Input.Release(KeyCode.Mouse1);
         var e = new PointerEventData { button = PointerEventData.InputButton.Right, pointerEnter = go, pointerPress = go, position = go.transform.position, pressPosition = go.transform.position };
         ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerClickHandler);
+        // The item menu opens under the pointer, which is over it now.
+        var menu = UnityEngine.Object.FindObjectOfType<InventoryItemDD>();
+        if (menu != null) _hovered = menu.gameObject;
         Frames(Step);
     }
 
     static GameObject _hovered;
 
+    static void Leave()
+    {
+        if (_hovered != null) ExecuteEvents.ExecuteHierarchy(_hovered, new PointerEventData(), ExecuteEvents.pointerExitHandler);
+        _hovered = null;
+    }
+
     /// <summary>The pointer leaves what it was over and enters NAME (for a cell, the item in it).</summary>
     public static void Hover(string name)
     {
-        var e = new PointerEventData();
-        if (_hovered != null) ExecuteEvents.ExecuteHierarchy(_hovered, e, ExecuteEvents.pointerExitHandler);
+        Leave();
         _hovered = Dragged(name);
-        e.pointerEnter = _hovered;
+        var e = new PointerEventData { pointerEnter = _hovered };
         ExecuteEvents.ExecuteHierarchy(_hovered, e, ExecuteEvents.pointerEnterHandler);
         Frames(Step);
     }

@@ -7,7 +7,7 @@ public class InventoryTests : LevelTest
 {
     // Job 9: in the tent, Tab opens both screens; an item moves between the grids, the tent's
     // store and the quick slots (only hand items go there), a 2x2 item only where it fits; hovering
-    // shows the name and the item's own info; Tab closes it again.
+    // shows the name and the item's own info; Tab closes it again, and the item menu with it.
     [Fact]
     public void TabOpensItAndItemsMoveByDragAndDropWhereTheyFit()
     {
@@ -39,7 +39,14 @@ public class InventoryTests : LevelTest
         Program.Run("hover Q1");
         Assert.Equal("Flashlight", Text("ItemInfoText"));
 
+        // The item menu opens under the pointer and closes as the pointer leaves it: for another
+        // cell, or as closing the inventory locks the cursor.
+        Program.Run("rclick L2");
+        Program.Run("hover Q1");
+        Assert.False(_Inv._ItemDD.gameObject.activeSelf);
+        Program.Run("rclick L2");
         Program.Run("key Tab");
+        Assert.Throws<System.ArgumentException>(() => Program.Run("click Use"));
         Frames(1);
         Assert.Equal(-1200, _Inv._PlayerScreen.anchoredPosition.x);
         Assert.False(_Inv._ItemInfoWind.activeSelf);

@@ -41,7 +41,9 @@ namespace UnityEngine.UI
     public class MaskableGraphic : Graphic { }
     public class Text : MaskableGraphic
     {
-        public string text { get; set; } = "";
+        string _text = "";
+        // Reads back an empty string after null, as Unity's does.
+        public string text { get { return _text; } set { _text = value ?? ""; } }
     }
     public class Image : MaskableGraphic
     {
