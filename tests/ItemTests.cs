@@ -5,13 +5,13 @@ using Xunit;
 
 public class ItemTests : LevelTest
 {
-    /// <summary>Crouched at (x, z), facing away from the tent, looking down at what lies 0.7 m ahead; then E.</summary>
-    void TakeFrom(float x, float z, float seconds = 4)
+    /// <summary>Crouched at (x, z), facing away from the tent, looking down (at what lies 0.7 m ahead at the default 60); then E.</summary>
+    void TakeFrom(float x, float z, float seconds = 4, int down = 60)
     {
         _Player.transform.position = new Vector3(x, 0, z);
         if (!_Player._Crouch) Program.Run("key LeftControl");
         Frames(1);
-        Program.Run("mouse 0 -60");
+        Program.Run("mouse 0 -" + down);
         Frames(0.1f);
         Program.Run("key E");
         Frames(seconds);
@@ -75,23 +75,14 @@ public class ItemTests : LevelTest
         Load(outside: true, seed: 3);
         var crate = GameObject.Find("CrateBuried").GetComponent<BoxItem>();
         crate._Block1_percent = crate._Block2_percent = crate._Block3_percent = 100;
-        _Player.transform.position = new Vector3(4, 0, -6.6f);
-        Run("key LeftControl");
-        Frames(1);
-        Run("mouse 0 -50");
-        Frames(0.1f);
-        Run("key E");
-        Frames(0.5f);
+        TakeFrom(4, -6.6f, 0.5f, down: 50);
         Assert.Equal("Dig it out first", Text("ExInfo"));
         Assert.Equal("ItemBox", crate.tag);
 
         int things = Object.FindObjectsOfType<ObjectItem>().Length;
         Run("hold Mouse0 6");
         Assert.Null(GameObject.Find("SnowDrift"));
-        Run("mouse 0 -20");
-        Frames(0.1f);
-        Run("key E");
-        Frames(3);
+        TakeFrom(4, -6.6f, 3, down: 20);
         Assert.Equal("Untagged", crate.tag);
         Assert.Equal(things + 4, Object.FindObjectsOfType<ObjectItem>().Length);
     }
