@@ -234,10 +234,11 @@ public class ControllSettings : MonoBehaviour {
             _eventKC = KeyCode.None;
         }
 
-        if (Event.current.isMouse)
+        if (Event.current.type == EventType.MouseDown)
         {
-            // Mouse buttons map onto KeyCode.Mouse0 (323) and up. For example the right button, 1,
-            // becomes Mouse1 (324).
+            // Only a button going down is taken, not the release of the click that started the
+            // rebinding. Mouse buttons map onto KeyCode.Mouse0 (323) and up. For example the right
+            // button, 1, becomes Mouse1 (324).
             int _mkey = Event.current.button + 323;
             _eventKC = (KeyCode)_mkey;
         }

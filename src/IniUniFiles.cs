@@ -74,9 +74,8 @@ public class IniUniFiles : MonoBehaviour
 
                     if(listLines[j].Length > 0){ //Если длина строки больше нуля то работаем со строкой
                         string line = listLines[j];
-                        // Split on every '=', so in "k=a=b" only "a" is kept as the value and the
-                        // rest is lost.
-                        string[] args = line.Split('=');
+                        // Split on the first '=' only, so in "k=a=b" the value is "a=b".
+                        string[] args = line.Split(new[] { '=' }, 2);
 
                         // Lines without '=' are dropped here and will not be written back by
                         // SaveFile.
@@ -179,10 +178,9 @@ public class IniUniFiles : MonoBehaviour
     /// <returns></returns>
     public float GetFloat(string _section, string _key, float _default){
         float outValue;
-        // The default is formatted with the current culture but parsed as ru-RU with a comma
-        // separator, so on a culture using '.' a stored "1.5" may fail to parse and the default is
-        // returned.
-        string outText = GetString(_section, _key, _default.ToString());
+        // The text is parsed as ru-RU with a comma separator; a dot, as the default and the stored
+        // values are written on a culture using '.', is read as that comma.
+        string outText = GetString(_section, _key, _default.ToString()).Replace('.', ',');
 
         //                                                                  Русская система исчисления      
         if(float.TryParse(outText, System.Globalization.NumberStyles.Float, new System.Globalization.CultureInfo("ru-RU"), out outValue)){

@@ -10,6 +10,7 @@ public class IniUniFilesTests : GameFolder
         ini.ReadFile(".\\SavedData\\config.uni");
         ini.SetString("Graphics", "AO", "False");
         ini.SetString("Screen", "Res", "2");
+        ini.SetString("Screen", "Gamma", "1.5");
         ini.SaveFile(".\\SavedData\\config.uni");
 
         var again = new IniUniFiles();
@@ -17,5 +18,6 @@ public class IniUniFilesTests : GameFolder
         Assert.False(again.GetBool("Graphics", "AO", true));
         Assert.Equal(2, again.GetInt("Screen", "Res", 0));
         Assert.Equal(7, again.GetInt("Screen", "missing", 7));
+        Assert.Equal(1.5f, again.GetFloat("Screen", "Gamma", 1));
     }
 }

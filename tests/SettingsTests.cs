@@ -50,8 +50,8 @@ public class SettingsTests : GameFolder
         Assert.Equal(-1, ControllSettings._InverseY);
     }
 
-    // In the level's in-game menu: a second click while rebinding is ignored, a frame without a
-    // key binds nothing, a key pressed is shown, kept and used by the player; the ambient
+    // In the level's in-game menu: the release of the mouse click that starts rebinding, a second
+    // click while rebinding and a frame without a key bind nothing, a key pressed is shown, kept and used by the player; the ambient
     // occlusion toggle reaches the camera's profile.
     [Fact]
     public void AKeyReboundInTheLevelIsShownKeptAndUsed()
@@ -59,6 +59,9 @@ public class SettingsTests : GameFolder
         Load("LVL");
         Program.Run("key Escape");
         Program.Click("Settings");
+        Input.Press(KeyCode.Mouse0);
+        Frames(0.02f);
+        Input.Release(KeyCode.Mouse0);
         Program.Click("Inventory");
         Program.Click("Jump");
         Frames(0.1f);

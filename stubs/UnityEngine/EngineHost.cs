@@ -284,8 +284,11 @@ namespace UnityEngine
             RunCoroutines(Coroutine.Phase.Update);
             Animator.UpdateAll(Time.deltaTime);
             Broadcast("LateUpdate");
-            Event.current = Input.MakeEvent();
-            Broadcast("OnGUI");
+            foreach (var e in Input.MakeEvents())
+            {
+                Event.current = e;
+                Broadcast("OnGUI");
+            }
             Broadcast("OnRenderImage", mb => mb.GetComponent<Camera>() != null && mb.GetType().GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
             RunCoroutines(Coroutine.Phase.EndOfFrame);
             RunDestroyQueue();

@@ -34,17 +34,25 @@ namespace UnityEngine
             _down.Clear(); _up.Clear();
             _axes.Clear();
         }
-        internal static Event MakeEvent()
+        // The frame's events in OnGUI's order: each key or button that went down, then up, and the
+        // Repaint, each after a Layout.
+        internal static IEnumerable<Event> MakeEvents()
         {
-            var e = new Event();
-            foreach (var k in _down)
+            var events = new List<Event>();
+            foreach (var k in _down) events.Add(MakeEvent(k, EventType.MouseDown, EventType.KeyDown));
+            foreach (var k in _up) events.Add(MakeEvent(k, EventType.MouseUp, EventType.KeyUp));
+            events.Add(new Event());
+            foreach (var e in events)
             {
-                if (k >= KeyCode.Mouse0 && k <= KeyCode.Mouse6) { e.type = EventType.MouseDown; e.button = k - KeyCode.Mouse0; }
-                else { e.type = EventType.KeyDown; e.keyCode = k; }
-                break;
+                e.shift = GetKey(KeyCode.LeftShift) || GetKey(KeyCode.RightShift);
+                yield return new Event { type = EventType.Layout, shift = e.shift };
+                yield return e;
             }
-            e.shift = GetKey(KeyCode.LeftShift) || GetKey(KeyCode.RightShift);
-            return e;
+        }
+        static Event MakeEvent(KeyCode k, EventType mouse, EventType key)
+        {
+            if (k >= KeyCode.Mouse0 && k <= KeyCode.Mouse6) return new Event { type = mouse, button = k - KeyCode.Mouse0 };
+            return new Event { type = key, keyCode = k };
         }
 
         public static bool GetKey(KeyCode k) { return _held.Contains(k); }
@@ -61,7 +69,7 @@ namespace UnityEngine
         }
     }
 
-    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7 }
+    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
 
     public class Event
     {
