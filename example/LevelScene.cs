@@ -952,12 +952,12 @@ sealed class LevelBuilder
     // ---- the helicopter, waiting out of sight ----
     void Helicopter()
     {
-        var go = Obj("Helicopter", null, 0, 10, 0);
+        var go = Obj("Helicopter", null, 0, 20, 0);
         var h = go.AddComponent<HelicopterMain>();
         var a = h._Animator = go.AddComponent<Animator>();
         a.AddState(0, "Idle", 1, true);
         // Its clips carry it: "Forward" flies at 50 a second, "Down" sinks at 2 (the script stops
-        // it 10 lower, on the ice).
+        // it 20 lower, on the ice).
         a.applyRootMotion = true;
         a.AddMotion("Forward", new Vector3(0, 0, 50));
         a.AddMotion("Down", new Vector3(0, -2, 0));

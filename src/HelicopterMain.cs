@@ -201,13 +201,13 @@ public class HelicopterMain : MonoBehaviour {
             yield return null;
         }
 
-        // TempY is lowered by the animator's vertical motion each frame; the loop ends when the
-        // position falls below it.
-        float TempY = transform.position.y - 20;
+        // TempY is the height still to sink, lowered by the animator's downward motion each frame;
+        // the loop ends when the helicopter has sunk 20.
+        float TempY = 20;
         _Animator.SetBool("Down", true);
-        while (transform.position.y > TempY)
+        while (TempY > 0)
         {
-            TempY -= _Animator.deltaPosition.y;
+            TempY += _Animator.deltaPosition.y;
             yield return null;
         }
 

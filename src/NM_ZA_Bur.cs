@@ -94,6 +94,7 @@ public class NM_ZA_Bur : MonoBehaviour {
 			_Player._HUD._Fade.gameObject.SetActive (true);
 		}
 		FindObjectOfType<LoadSceneInScene> ().ESC (false);
+		enabled = false;
 	}
 	void WinEND(){
 		if (_Player._Dead == false) {
@@ -104,6 +105,7 @@ public class NM_ZA_Bur : MonoBehaviour {
 			_Player._PEC.EyeFade (true);
 			_Player.getitem = true;
 			FindObjectOfType<LoadSceneInScene> ().ESC (true);
+			enabled = false;
 		}
 	}
 }

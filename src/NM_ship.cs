@@ -42,9 +42,11 @@ public class NM_ship : MonoBehaviour {
 			_Player._Dead = true;
 		} else {
 			// The sound is parented to the struck object so it follows it; every non-player
-			// trigger spawns a new source.
+			// trigger spawns a new source, gone once its sound has played.
 			AudioSource AS=Instantiate (_AS.gameObject, other.transform.position, other.transform.rotation, other.transform).GetComponent<AudioSource>();
-			AS.PlayOneShot (_Boom [Random.Range (0, _Boom.Length)]);
+			AudioClip boom = _Boom [Random.Range (0, _Boom.Length)];
+			AS.PlayOneShot (boom);
+			Destroy (AS.gameObject, boom.length);
 			_PS.Play ();
 		}
 			

@@ -115,7 +115,7 @@ namespace UnityEngine
     }
 
     // ---- audio: values kept, no sound ----
-    public class AudioClip : Object { }
+    public class AudioClip : Object { public float length { get; set; } }
     public class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
