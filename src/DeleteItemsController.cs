@@ -12,9 +12,9 @@ public class DeleteItemsController : MonoBehaviour
 	void Start ()
 	{
 		// Objects are found once in Start, so items created later are not in these sets. The Name
-		// filter is applied each time a set is enumerated.
-		_FlashLights = Object.FindObjectsOfType<ObjectItem>().Where(obj => { return obj.Name.CompareTo("FlashLight") == 0; });
-		_Pistols = Object.FindObjectsOfType<ObjectItem>().Where(obj => { return obj.Name.CompareTo("Pistol") == 0; });
+		// filter, which also skips those already destroyed, is applied each time a set is enumerated.
+		_FlashLights = Object.FindObjectsOfType<ObjectItem>().Where(obj => { return obj != null && obj.Name.CompareTo("FlashLight") == 0; });
+		_Pistols = Object.FindObjectsOfType<ObjectItem>().Where(obj => { return obj != null && obj.Name.CompareTo("Pistol") == 0; });
 	}
 
 	/// <summary>

@@ -41,7 +41,7 @@ public class Rocket : MonoBehaviour, IItemInfo
 					// The hub is identified by an exact match on the parent's name, so renaming
 					// either hub object stops the drying.
 					if (transform.parent.name.CompareTo("InventoryHubPalatka") == 0)
-						humidity -= PalatkaSpeed;
+						humidity = Mathf.Max(humidity - PalatkaSpeed, 0);
 					
 					if (transform.parent.name.CompareTo("InventoryHubPlayer") == 0)
 						humidity -= PlayerSpeed;

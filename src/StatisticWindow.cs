@@ -164,7 +164,7 @@ public class StatisticWindow : MonoBehaviour
         // the row keeps its prefab image.
         while (SteamController._AvatarTemp == null && timeOut < 15)
         {
-            timeOut += Time.deltaTime;
+            timeOut += Time.unscaledDeltaTime;
             yield return null;
         }
 
@@ -200,7 +200,7 @@ public class StatisticWindow : MonoBehaviour
                     timeOut = 0;
                     while (SteamController._AvatarTemp == null && timeOut < 15)
                     {
-                        timeOut += Time.deltaTime;
+                        timeOut += Time.unscaledDeltaTime;
                         yield return null;
                     }
 
@@ -229,7 +229,7 @@ public class StatisticWindow : MonoBehaviour
                     timeOut = 0;
                     while (SteamController._AvatarTemp == null && timeOut < 15)
                     {
-                        timeOut += Time.deltaTime;
+                        timeOut += Time.unscaledDeltaTime;
                         yield return null;
                     }
 

@@ -36,6 +36,7 @@ public class UsedWater : MonoBehaviour
     {
         _Kryshka.transform.SetParent(_PIK._PointForItemL.transform);
         _Kryshka.transform.localPosition = _offsetP;
+        _Kryshka.transform.localRotation = Quaternion.Euler(_offsetR);
         _AS.PlayOneShot(_Open);
     }
 
