@@ -1833,6 +1833,7 @@ public class Player : MonoBehaviour
                     _Crouch = false;
 
                     GetComponent<HeadLook>()._BlockControll = false;
+                    reloaditem = false;
                     return;
                 }
 

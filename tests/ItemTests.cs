@@ -67,6 +67,23 @@ public class ItemTests : LevelTest
         Assert.Equal("Untagged", GameObject.Find("LunchBox").tag);
     }
 
+    // Job 10: Ctrl, pressed after E before the crouch has settled, lets the first-aid case go; the
+    // player is free again and takes it afterwards.
+    [Fact]
+    public void CtrlBeforeTheGrabLetsTheAidCaseGoAndFreesThePlayer()
+    {
+        Load(outside: true, seed: 3);
+        _Player.transform.position = new Vector3(-4, 0, -6.3f);
+        Run("key LeftControl");
+        Run("mouse 0 -60");
+        Run("key E");
+        Run("key LeftControl");
+        Frames(1);
+        Assert.False(_Player._Crouch || _Player._MoveController._MoveBlock);
+        TakeFrom(-4, -6.3f);
+        Assert.Equal("Untagged", GameObject.Find("Aptechka").tag);
+    }
+
     // Jobs 10 and 11: the crate under the snowdrift is "NotExcavated" until the left mouse,
     // crouched at the drift, has dug the snow away; then E opens it and its loot lies beside it.
     [Fact]
