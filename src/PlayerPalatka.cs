@@ -803,10 +803,10 @@ public class PlayerPalatka : MonoBehaviour
             if (_Player._Animator.GetCurrentAnimatorStateInfo(0).IsName("IdleGorelka") && !_Action)
             {
                 InventoryItem ii_fish = ForFryFindFish();
-                // cor is never set here, so this start is not blocked by cor. It is guarded only
-                // by _Action and the animator state.
+                // cor holds the frying, as it holds the other stove actions, so the stove cannot
+                // be switched off until FryFish clears it.
                 if (ii_fish != null)
-                    StartCoroutine(FryFish(ii_fish));
+                    cor = StartCoroutine(FryFish(ii_fish));
             }
         }
     }
