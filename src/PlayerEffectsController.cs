@@ -96,8 +96,8 @@ public class PlayerEffectsController : MonoBehaviour {
         // undwater post fx
         if (_UndWater)
         {
-            // Fog is turned off each frame while underwater, and this branch never turns it back
-            // on.
+            // Fog is turned off each frame while underwater; the branch below turns it back on
+            // and the bubbles off.
             GameObject.FindObjectOfType<WorldController>()._Tuman.SetActive(false);
             _UndwaterS.enabled = true;
             _UndWaterBlur.enabled = true;
@@ -118,6 +118,8 @@ public class PlayerEffectsController : MonoBehaviour {
             ppp.vignette.settings = vms;
             vmsGlasses.intensity = 0.447f;
             pppGlasses.vignette.settings = vmsGlasses;
+            _Boobles.SetActive(false);
+            GameObject.FindObjectOfType<WorldController>()._Tuman.SetActive(true);
         }
         else
         {
@@ -227,6 +229,7 @@ public class PlayerEffectsController : MonoBehaviour {
         _UndWaterBlur.blurSpread = 0.5f;
         vms.intensity = 0.386f;
         ppp.vignette.settings = vms;
+        _Boobles.SetActive(false);
     }
 
     void OnDestroy()
