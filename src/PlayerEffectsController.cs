@@ -229,6 +229,8 @@ public class PlayerEffectsController : MonoBehaviour {
         _UndWaterBlur.blurSpread = 0.5f;
         vms.intensity = 0.386f;
         ppp.vignette.settings = vms;
+        vmsGlasses.intensity = 0.447f;
+        pppGlasses.vignette.settings = vmsGlasses;
         _Boobles.SetActive(false);
     }
 
