@@ -166,19 +166,19 @@ using UnityEngine;
 		- (transform.right * _X)) 
 		* MainSpeed;
 		
-		// Diagonal input is divided by |Z|+|X|: full forward 1 and strafe 0.7 give 1/1.7 of each
-		// axis, and backward diagonals lose a further 30%.
+		// Diagonal input is divided by |Z|+|X| once that passes 1: full forward 1 and strafe 0.7
+		// give 1/1.7 of each axis, and backward diagonals lose a further 30%.
 		if (_Z!=0&&_X!=0)
 		{
 		
 		if(_Z>0)
 		{
-		speed = speed/(Mathf.Abs(_Z)+Mathf.Abs(_X));
+		speed = speed/Mathf.Max(1f, Mathf.Abs(_Z)+Mathf.Abs(_X));
 		}
 		
 		else
 		{
-		speed = speed/(Mathf.Abs(_Z)+Mathf.Abs(_X))*0.7f;
+		speed = speed/Mathf.Max(1f, Mathf.Abs(_Z)+Mathf.Abs(_X))*0.7f;
 		}
 		}
 

@@ -164,19 +164,19 @@ using UnityEngine;
 		- (transform.right * _X)) 
 		* MainSpeed;
 		
-		// Diagonals are divided by |Z|+|X|: 1 and 0.7 give 1/1.7 per axis, and backward diagonals
-		// take a further 0.7.
+		// Diagonals are divided by |Z|+|X| once it passes 1: 1 and 0.7 give 1/1.7 per axis, and
+		// backward diagonals take a further 0.7.
 		if (_Z!=0&&_X!=0)
 		{
 		
 		if(_Z>0)
 		{
-		speed = speed/(Mathf.Abs(_Z)+Mathf.Abs(_X));
+		speed = speed/Mathf.Max(1f, Mathf.Abs(_Z)+Mathf.Abs(_X));
 		}
 		
 		else
 		{
-		speed = speed/(Mathf.Abs(_Z)+Mathf.Abs(_X))*0.7f;
+		speed = speed/Mathf.Max(1f, Mathf.Abs(_Z)+Mathf.Abs(_X))*0.7f;
 		}
 		}
 
