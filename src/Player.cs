@@ -2730,7 +2730,7 @@ public class Player : MonoBehaviour
             FindObjectOfType<LoadSceneInScene>().NigtmareCall(survsc);
         }
         //nightmarescene
-        if (!GameSettings._GetNM())
+        if (_IsSleep && !GameSettings._GetNM())
         {
             _PlayerStats.AddPower(100f);
             _PlayerStats.AddMoral(10f);
