@@ -587,10 +587,10 @@ public class PlayerStats : MonoBehaviour
 		//Менение цвета рук
 		if (_Temp < 35.5f)
 		{
-			if (_HandMatPower != 1)
+			if (_HandMatPower != 1 || _Temp > 34.5f)
 			{
 				// Tint grows by 1 for each degree below 35.5, for example 35.0 gives 0.5; once it
-				// reaches 1 it stops updating.
+				// reaches 1 it stops updating until the temperature is back above 34.5.
 				_HandMatPower = Mathf.Clamp(35.5f - _Temp, 0, 1);
 				_SM.materials[1].SetFloat("_Power", _HandMatPower);
 			}
