@@ -790,11 +790,8 @@ public class PlayerStats : MonoBehaviour
 
 	private void HealthVin()
 	{
-		// This counts down the head-trauma timer as well, so low health shortens head trauma.
-		if (_headTraumaOffTime > 0)
+		// Once a second the vignette flashes twice, on its own timer, for as long as health is low.
 		{
-			_headTraumaOffTime -= Time.deltaTime;
-
 			HVtimerMain -= Time.deltaTime;
 
 			if (HVtimerMain < 0)
