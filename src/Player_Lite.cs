@@ -443,6 +443,12 @@ public class Player_Lite : MonoBehaviour
 			
 			}
 		}
+		// With the hints off, the use ray is still cast.
+		else if (Physics.Raycast(rayuse, out _RayUse, rayuseL))
+		{
+			PTPdist = _RayUse.collider.transform.position - this.transform.position;
+			PTPdistF = new Vector2(PTPdist.x, PTPdist.z).magnitude;
+		}
 	}
 
 
