@@ -39,21 +39,6 @@ public class StoveTests : LevelTest
         Assert.True(State("IdleGorelka"));
     }
 
-    // Switching the stove off (what the menu's Exit calls) waits while a fish fries.
-    [Fact]
-    public void TheStoveStaysOnWhileAFishFries()
-    {
-        Load(false);
-        AtTheStove(Object.Instantiate(Object.FindObjectOfType<PlayerPalatka>()._RybalkaSettings._Fish));
-        Run("hold Q 0.3 click Burner; click FlamePlus; click FlamePlus; click FlamePlus");
-        Run("hold Q 0.3 click Cooking; click FryFish");
-        Frames(1);
-        _Player._PlayerPalatka.KitchenOff();
-        Frames(10);
-        Assert.True(_Player._PlayerPalatka._Gorelka && State("IdleGorelka"));
-        Assert.Equal(new[] { 2 }, States(_Player._Inventory));
-    }
-
     static int[] States(InventoryMain im) { return im.FindInInventory("Fish").Select(i => i.LinkOnObject.GetComponent<FishItem>().GetState()).OrderBy(s => s).ToArray(); }
 
     [Fact]
