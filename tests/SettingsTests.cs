@@ -51,8 +51,8 @@ public class SettingsTests : GameFolder
     }
 
     // In the level's in-game menu: the release of the mouse click that starts rebinding, a second
-    // click while rebinding and a frame without a key bind nothing, a key pressed is shown, kept and used by the player; the ambient
-    // occlusion toggle reaches the camera's profile.
+    // click while rebinding and a frame without a key bind nothing, a key pressed is shown, kept
+    // and used by the player; the ambient occlusion toggle reaches the camera's profile.
     [Fact]
     public void AKeyReboundInTheLevelIsShownKeptAndUsed()
     {

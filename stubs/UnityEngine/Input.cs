@@ -42,10 +42,11 @@ namespace UnityEngine
             foreach (var k in _down) events.Add(MakeEvent(k, EventType.MouseDown, EventType.KeyDown));
             foreach (var k in _up) events.Add(MakeEvent(k, EventType.MouseUp, EventType.KeyUp));
             events.Add(new Event());
+            bool shift = GetKey(KeyCode.LeftShift) || GetKey(KeyCode.RightShift);
             foreach (var e in events)
             {
-                e.shift = GetKey(KeyCode.LeftShift) || GetKey(KeyCode.RightShift);
-                yield return new Event { type = EventType.Layout, shift = e.shift };
+                e.shift = shift;
+                yield return new Event { type = EventType.Layout, shift = shift };
                 yield return e;
             }
         }
@@ -79,7 +80,6 @@ namespace UnityEngine
         public int button { get; set; }
         public bool shift { get; set; }
         public bool isKey { get { return type == EventType.KeyDown || type == EventType.KeyUp; } }
-        public bool isMouse { get { return type == EventType.MouseDown || type == EventType.MouseUp; } }
     }
 
     public enum CursorLockMode { None, Locked }
