@@ -12,7 +12,7 @@ public class GameSettings : MonoBehaviour
 
     void Start()
     {
-        LoadNigga();
+        LoadNM();
         _NightmaresToggle.isOn = _Nightmares;
         _NightmaresToggle.onValueChanged.AddListener(SetOnNM);
     }
@@ -25,7 +25,7 @@ public class GameSettings : MonoBehaviour
         return _Nightmares;
     }
 
-    public static void LoadNigga()
+    public static void LoadNM()
     {
         // Reads "NM" from the Game section and gives true when the key is missing. A
         // SteamController with an IniUniFiles component must be in the scene.

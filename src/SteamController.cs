@@ -55,7 +55,7 @@ public class SteamController : MonoBehaviour
     void Start()
     {
         // ConfigController has read config.uni into the IniUniFiles beside this in its Awake.
-        GameSettings.LoadNigga();
+        GameSettings.LoadNM();
 
         if (SteamManager.Initialized)
             SteamUserStats.RequestCurrentStats();
