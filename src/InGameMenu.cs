@@ -64,7 +64,7 @@ public class InGameMenu : MonoBehaviour
     {
         if (_IsOpen_ExitMenu)
         {
-            _EWBackGround.color = Color.Lerp(_EWBackGround.color, new Color32(109, 151, 186, 255), (1) * Time.unscaledDeltaTime);
+            _EWBackGround.color = Color.Lerp(_EWBackGround.color, new Color32(109, 151, 186, 255), Time.unscaledDeltaTime);
             _ExitWindow.localScale = Vector3.MoveTowards(_ExitWindow.localScale, Vector3.one, Time.unscaledDeltaTime * 10);
         }
         else

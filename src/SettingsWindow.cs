@@ -24,7 +24,7 @@ public class SettingsWindow : MonoBehaviour
         {
             if (_RectTransform.localScale.x != 1 || _BackGround.color.a < 250)
             {
-                _BackGround.color = Color.Lerp(_BackGround.color, new Color32(109, 151, 186, 255), 1 * Time.unscaledDeltaTime);
+                _BackGround.color = Color.Lerp(_BackGround.color, new Color32(109, 151, 186, 255), Time.unscaledDeltaTime);
                 // At speed 5 the scale grows from 0 to 1 in about 0.2 seconds.
                 _RectTransform.localScale = Vector3.MoveTowards(_RectTransform.localScale, Vector3.one, _OpenSpeed * Time.unscaledDeltaTime);
             }

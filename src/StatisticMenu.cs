@@ -128,10 +128,10 @@ public class StatisticMenu : MonoBehaviour
         // deltaTime per second both take about one second from full.
         while (FadeAlpha != 0 || AudioListener.volume != AudioSettings.GetVolume())
         {
-            FadeAlpha = Mathf.MoveTowards(FadeAlpha, 0, Time.deltaTime*1f);
+            FadeAlpha = Mathf.MoveTowards(FadeAlpha, 0, Time.deltaTime);
             _Fade.color = new Color(0, 0, 0, FadeAlpha);
 
-            AudioListener.volume = Mathf.MoveTowards(AudioListener.volume, AudioSettings.GetVolume(), Time.deltaTime * 1f);
+            AudioListener.volume = Mathf.MoveTowards(AudioListener.volume, AudioSettings.GetVolume(), Time.deltaTime);
             yield return null;
         }       
     }

@@ -96,7 +96,7 @@ public class StatisticWindow : MonoBehaviour
             {
                 // Unscaled time keeps the animation running when the game is paused with a time
                 // scale of zero.
-                _BackGround.color = Color.Lerp(_BackGround.color, new Color32(109, 151, 186, 255), (1) * Time.unscaledDeltaTime);
+                _BackGround.color = Color.Lerp(_BackGround.color, new Color32(109, 151, 186, 255), Time.unscaledDeltaTime);
                 _RectTransform.localScale = Vector3.MoveTowards(_RectTransform.localScale, Vector3.one, _OpenSpeed * Time.unscaledDeltaTime);
             }
           
