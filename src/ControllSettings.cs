@@ -239,8 +239,7 @@ public class ControllSettings : MonoBehaviour {
             // Only a button going down is taken, not the release of the click that started the
             // rebinding. Mouse buttons map onto KeyCode.Mouse0 (323) and up. For example the right
             // button, 1, becomes Mouse1 (324).
-            int _mkey = Event.current.button + 323;
-            _eventKC = (KeyCode)_mkey;
+            _eventKC = KeyCode.Mouse0 + Event.current.button;
         }
 
         // A binding is taken only while editing and only for a real key, a mouse button or Shift.
