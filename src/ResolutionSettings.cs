@@ -39,8 +39,7 @@ public class ResolutionSettings : MonoBehaviour
         _ApplyButton.onClick.AddListener(Apply);
 
         // Only the dropdown is set here; the resolution changes when Apply is pressed.
-        int value = PlayerPrefs.GetInt("Res",3);
-        _ResList.value = value;
+        _ResList.value = PlayerPrefs.GetInt("Res",3);
     }
 
     public static void LoadResolution()
