@@ -78,16 +78,16 @@ public class LoadSceneInScene : MonoBehaviour
 
         rnd = UnityEngine.Random.Range(0, selLVL.Count);
 
-        int prev = selLVL[rnd];
+        int picked = selLVL[rnd];
         // RemoveAt(rnd) would do the same, since the indices in the pool are unique.
-        selLVL.RemoveAt(selLVL.IndexOf(prev));
+        selLVL.RemoveAt(selLVL.IndexOf(picked));
 
         if (selLVL.Count < 1)
         {
             for (int i = 0; i < _NMlist.Count; i++) { selLVL.Add(i); }
         }
 
-        return prev;
+        return picked;
     }
 
     /// <summary>
