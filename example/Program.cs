@@ -48,7 +48,7 @@ public static class Program
     static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
     static KeyCode Key(string s) { return (KeyCode)Enum.Parse(typeof(KeyCode), s, true); }
 
-    /// <summary>One command; the words are as PLAN.md gives them.</summary>
+    /// <summary>One command; the words are as the README gives them.</summary>
     public static void Run(string line)
     {
         var w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
