@@ -647,7 +647,7 @@ public class Player : MonoBehaviour
                 if (Input.GetKey(KeyCode.Mouse0) && Vector3.Distance(_Palatka.transform.position, transform.position) > 4f && _PlayerStats._Power > 10f)
                 {
                     GetComponent<ItemInHandController>().SelectedDevice = string.Empty;
-                    if (GetComponent<Player>()._Animator.GetCurrentAnimatorStateInfo(2).IsName("ItemNull"))
+                    if (_Animator.GetCurrentAnimatorStateInfo(2).IsName("ItemNull"))
                     {
                         _Animator.SetBool("Walk", false);
                         _Animator.SetBool("SitMove", false);
@@ -1683,7 +1683,7 @@ public class Player : MonoBehaviour
 
                 #region Sit
 
-                if (!_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("CrouchIdle"))
+                if (!_Animator.GetCurrentAnimatorStateInfo(0).IsName("CrouchIdle"))
                     return;
 
                 #endregion
@@ -1698,13 +1698,13 @@ public class Player : MonoBehaviour
             #region Get
             if (startIS)
             {
-                if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GetSmallItem"))
+                if (_Animator.GetCurrentAnimatorStateInfo(0).IsName("GetSmallItem"))
                 {
                     //fix
                     if (_PlayerTarget.GetComponent<BoxCollider>().attachedRigidbody)
                         _PlayerTarget.GetComponent<BoxCollider>().attachedRigidbody.isKinematic = true;
                     #region getIS
-                    if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime > 0.3f)
+                    if (_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.3f)
                     {
                         getIS = true;
 
@@ -1721,7 +1721,7 @@ public class Player : MonoBehaviour
                     }
                     #endregion
                     #region PickSound
-                    if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime > 0.6f && !pickupsoundIS)
+                    if (_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.6f && !pickupsoundIS)
                     {
                         int RAND = UnityEngine.Random.Range(0, _PlayerSounds._AddToKarman.Length);
                         _PAS._LeftHandAS.PlayOneShot(_PlayerSounds._AddToKarman[RAND], 0.5f);
@@ -1729,7 +1729,7 @@ public class Player : MonoBehaviour
                     }
                     #endregion
 
-                    if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime > 0.9f)
+                    if (_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.9f)
                     {
                         _PlayerTarget.transform.SetParent(null);
                         // The item is unparented first. If the inventory is full, it is made solid
@@ -1839,7 +1839,7 @@ public class Player : MonoBehaviour
 
                 #region Sit
 
-                if (!_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("CrouchIdle"))
+                if (!_Animator.GetCurrentAnimatorStateInfo(0).IsName("CrouchIdle"))
                     return;
 
                 #endregion
@@ -1856,7 +1856,7 @@ public class Player : MonoBehaviour
             #region Гиви гиви
             if (aimstart && !aimuse)
             {
-                if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GetAim"))
+                if (_Animator.GetCurrentAnimatorStateInfo(0).IsName("GetAim"))
                 {
                     if (!aimsound)
                     {
@@ -1886,11 +1886,11 @@ public class Player : MonoBehaviour
                 }
             }
             #endregion
-            if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GetAim"))
+            if (_Animator.GetCurrentAnimatorStateInfo(0).IsName("GetAim"))
             {
                 #region aimend
 
-                if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime > 0.98f)
+                if (_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.98f)
                 {
                     aimend = true;
                 }
@@ -1901,7 +1901,7 @@ public class Player : MonoBehaviour
                 {
                     #region tracking
 
-                    if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime > 0.65f)
+                    if (_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.65f)
                     {
                         _PlayerTarget.GetComponent<Aim>().Tracking(_PlayerIK._PointForItemR.transform);
                     }
@@ -1910,7 +1910,7 @@ public class Player : MonoBehaviour
                     #region grid
                     // The contents go to the inventory once, at 80% of the clip. aimgetitems
                     // guards this.
-                    if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime > 0.8f)
+                    if (_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.8f)
                     {
                         _PlayerTarget.GetComponent<Aim>().SetItems(_Inventory);
                         aimgetitems = true;
@@ -2041,7 +2041,7 @@ public class Player : MonoBehaviour
                 _HeadLook._BodyReturn = true;
 
                 #region Sit
-                if (!_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("CrouchIdle"))
+                if (!_Animator.GetCurrentAnimatorStateInfo(0).IsName("CrouchIdle"))
                     return;
                 #endregion
 
@@ -2058,10 +2058,10 @@ public class Player : MonoBehaviour
 
             if (UseBoxStart && !UseBoxUse)
             {
-                if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GetBox"))
+                if (_Animator.GetCurrentAnimatorStateInfo(0).IsName("GetBox"))
                 {
 
-                    if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime > 0.155f)
+                    if (_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.155f)
                     {
                         _PlayerTarget.transform.SetParent(_Animator.transform);
                         _PlayerTarget.transform.localPosition = Vector3.zero;
@@ -2079,11 +2079,11 @@ public class Player : MonoBehaviour
                 this.GetComponent<HeadLook>()._X = Mathf.MoveTowards(GetComponent<HeadLook>()._X, 0f, Time.deltaTime * 50f);
             }
 
-            if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("GetBox"))
+            if (_Animator.GetCurrentAnimatorStateInfo(0).IsName("GetBox"))
             {
                 #region UseBoxEnd
 
-                if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime > 0.87f)
+                if (_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.87f)
                 {
                     UseBoxEnd = true;
                 }
@@ -2092,7 +2092,7 @@ public class Player : MonoBehaviour
 
                 if (!UseBoxDropItems)
                 {
-                    if (_Animator.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime > 0.6f)
+                    if (_Animator.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.6f)
                     {
                         _PlayerTarget.GetComponent<BoxItem>().Use();
                         UseBoxDropItems = true;
@@ -2810,9 +2810,9 @@ public class Player : MonoBehaviour
         // Each call clears the selected device, so polling this in WaitUntil keeps lowering the
         // hand item. True only when layers 2 and 3 both show ItemNull.
         GetComponent<ItemInHandController>().SelectedDevice = string.Empty;
-        if (GetComponent<Player>()._Animator.GetCurrentAnimatorStateInfo(2).IsName("ItemNull"))
+        if (_Animator.GetCurrentAnimatorStateInfo(2).IsName("ItemNull"))
         {
-            if (GetComponent<Player>()._Animator.GetCurrentAnimatorStateInfo(3).IsName("ItemNull"))
+            if (_Animator.GetCurrentAnimatorStateInfo(3).IsName("ItemNull"))
             {
 
                 return true;
@@ -2823,7 +2823,7 @@ public class Player : MonoBehaviour
 
     bool WaitSit()
     {
-        if (GetComponent<Player>()._Animator.GetCurrentAnimatorStateInfo(0).IsName("CrouchIdle"))
+        if (_Animator.GetCurrentAnimatorStateInfo(0).IsName("CrouchIdle"))
         {
             return true;
         }
