@@ -1000,7 +1000,6 @@ public class Player : MonoBehaviour
                     }
 
                     Vector3 oldpos = _PlayerIK._Hips.transform.position;
-                    Vector3 oldpos2 = transform.position;
 
 
 
@@ -2331,7 +2330,6 @@ public class Player : MonoBehaviour
         _PlayerEffectsController.EyeFade(true);
         _Cam.GetComponent<AudioListener>().enabled = false;
 
-        SteamController sc = FindObjectOfType<SteamController>();
         if(SteamManager.Initialized)
         {
             StartCoroutine(_SC.CheckScoreAndUpload());
@@ -2554,7 +2552,6 @@ public class Player : MonoBehaviour
 
         GameObject playerOutPoint = _PlayerTarget.transform.parent.GetComponent<Palatka>()._OutPoint;
 
-        GameObject palatkaSitPoint = _PlayerTarget.transform.parent.GetComponent<Palatka>()._OutPoint;
         GameObject palatkaMovePoint = _PlayerTarget.transform.parent.GetComponent<Palatka>()._InPoint;
 
         float palatkaPlayerY = _PlayerTarget.transform.parent.GetComponent<Palatka>()._PlayerY;
@@ -2684,9 +2681,6 @@ public class Player : MonoBehaviour
         // Sleep lasts 480 units of scaled time. At timeScale 50 that is about 9.6 real seconds.
         // The scale is set every frame in case something else resets it.
         float SleepTime = 480f;
-        float temptick = _WorldControler.MinTick;
-        float summ = temptick + SleepTime;
-        float endTime = summ - Mathf.Floor(summ / 1440f);
 
         float t = SleepTime;
 
@@ -2778,9 +2772,6 @@ public class Player : MonoBehaviour
 
         yield return new WaitForSeconds(2);
         float FaintTime = 120f;
-        float temptick = _WorldControler.MinTick;
-        float summ = temptick + FaintTime;
-        float endTime = summ - Mathf.Floor(summ / 1440f);
 
         float t = FaintTime;
 
