@@ -2369,15 +2369,11 @@ public class Player : MonoBehaviour
     /// </summary>
     void StartInPalatka()
     {
-        Palatka PalatkaScript;
+        _Palatka.GetComponent<MeshCollider>().isTrigger = true;
+        _Palatka._FakeColliders.SetActive(true);
 
-        PalatkaScript = _Palatka;
-
-        PalatkaScript.GetComponent<MeshCollider>().isTrigger = true;
-        PalatkaScript._FakeColliders.SetActive(true);
-
-        GameObject palatkaSitPoint = PalatkaScript._SitPoint;
-        float palatkaPlayerY = PalatkaScript._PlayerY;
+        GameObject palatkaSitPoint = _Palatka._SitPoint;
+        float palatkaPlayerY = _Palatka._PlayerY;
 
         _HeadLook._BlockControll = true;
         _HeadLook.ProgtamLookSet(0f, 0f, 50f, true);
