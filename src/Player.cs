@@ -189,7 +189,7 @@ public class Player : MonoBehaviour
     protected float LTime;
     protected float LTimeSumm;
 
-    protected void PSSIH()
+    protected void PSSPlayTime()
     {
         // Once per 60 s of play, 1 is added to the stats list. LTimeSumm caps this at 4320 s, so
         // at most 72 entries. Update calls it only while alive.
@@ -439,7 +439,7 @@ public class Player : MonoBehaviour
 
         if (!_Dead)
         {
-            PSSIH();
+            PSSPlayTime();
             Controll();
         }
         else
@@ -703,7 +703,7 @@ public class Player : MonoBehaviour
                 if (_RayUse.collider.CompareTag("Palatka") && _PlayerTarget == null)
                 {
                     _PlayerTarget = _RayUse.collider.gameObject;
-                    StartCoroutine(InPalatka1());
+                    StartCoroutine(InPalatka());
                 }
 
 
@@ -1970,7 +1970,7 @@ public class Player : MonoBehaviour
                 // The crate counts as dug out only when all three popas points hit a collider
                 // under an "ItemBox" root, casting down 5 m from 1 m above. Otherwise every box
                 // flag resets and the player is told it is not excavated.
-                bool[] skal = new bool[3];
+                bool[] pointHits = new bool[3];
                 for (int i = 0; i < 3; i++)
                 {
                     GameObject go = _PlayerTarget.transform.root.GetComponent<BoxItem>().popas[i];
@@ -1979,11 +1979,11 @@ public class Player : MonoBehaviour
 
                     if (Physics.Raycast(ray, out rh, 5f) && rh.transform.root.CompareTag("ItemBox"))
                     {
-                        skal[i] = true;
+                        pointHits[i] = true;
                     }
                 }
 
-                if (skal[0] && skal[1] && skal[2])
+                if (pointHits[0] && pointHits[1] && pointHits[2])
                 {
                     UseBoxIsFree = true;
                 }
@@ -2402,7 +2402,7 @@ public class Player : MonoBehaviour
         _InPalatka = true;
     }
 
-    IEnumerator InPalatka1()
+    IEnumerator InPalatka()
     {
         InPalatkaStart = true;
         _HandsFree = false;
@@ -2596,7 +2596,7 @@ public class Player : MonoBehaviour
 
         yield return new WaitForSeconds(0.1f);
 
-        Vector3 sitpos = new Vector3(palatkaMovePoint.transform.position.x, palatkaPlayerY, palatkaMovePoint.transform.position.z);
+        Vector3 movepos = new Vector3(palatkaMovePoint.transform.position.x, palatkaPlayerY, palatkaMovePoint.transform.position.z);
 
         pospos = transform.position;
 
@@ -2607,7 +2607,7 @@ public class Player : MonoBehaviour
         {
             slerpK += Time.deltaTime * 0.7f;
 
-            transform.position = Vector3.Lerp(pospos, sitpos, slerpK);
+            transform.position = Vector3.Lerp(pospos, movepos, slerpK);
             yield return new WaitForEndOfFrame();
         }
         // The tent gets its solid collider back only after the player has moved out to the entry
@@ -2706,18 +2706,18 @@ public class Player : MonoBehaviour
         // then.
         if (_IsSleep && GameSettings._GetNM())
         {
-            int survsc = 0;
+            int nightmareLevel = 0;
 
             // Nightmare level by morale: 60 or more gives 0, 30 to 59 gives 1, below 30 gives 2.
             if (_PlayerStats._Moral >= 60)
-                survsc = 0;
+                nightmareLevel = 0;
             if (_PlayerStats._Moral < 60 && _PlayerStats._Moral >= 30)
-                survsc = 1;
+                nightmareLevel = 1;
 
             if (_PlayerStats._Moral < 30)
-                survsc = 2;
+                nightmareLevel = 2;
 
-            FindObjectOfType<LoadSceneInScene>().NigtmareCall(survsc);
+            FindObjectOfType<LoadSceneInScene>().NigtmareCall(nightmareLevel);
         }
         //nightmarescene
         if (_IsSleep && !GameSettings._GetNM())
