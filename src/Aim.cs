@@ -19,10 +19,10 @@ public class Aim : MonoBehaviour, IInfoToHUD
     void Start()
     {
         // Keeps 1 to 3 pills. Random.Range with ints excludes the top value, and the loop destroys
-        // points from the end, so _Points needs at least 3 entries. Example: asd = 1 removes
+        // points from the end, so _Points needs at least 3 entries. Example: pillCount = 1 removes
         // points 3 and 2.
-        int asd = UnityEngine.Random.Range(1, 4);
-        for (int i = 3; i > asd; i--)
+        int pillCount = UnityEngine.Random.Range(1, 4);
+        for (int i = 3; i > pillCount; i--)
         {
             Destroy(_Points[i - 1]);
             _Points.RemoveAt(i - 1);
@@ -77,8 +77,8 @@ public class Aim : MonoBehaviour, IInfoToHUD
         for (int i = 0; i < _Items.Count; i++)
         {
             _Items[i].transform.SetParent(null);
-            var l = Inventory.AddToInventoryPlayer(_Items[i]);
-            if (!l)
+            var added = Inventory.AddToInventoryPlayer(_Items[i]);
+            if (!added)
             {
                 _Items[i].GetComponent<BoxCollider>().isTrigger = false;
                 _Items[i].GetComponent<Rigidbody>().isKinematic = false;

@@ -148,12 +148,12 @@ public class MouseLook2
 			// match these.
 			if (camera.localEulerAngles.x>180 )
 			{
-				float eng = camera.localEulerAngles.x-360;
-				camRotXNormal = eng/(System.Math.Abs(MinimumX));
+				float pitch = camera.localEulerAngles.x-360;
+				camRotXNormal = pitch/(System.Math.Abs(MinimumX));
 			}
 			else
-			{   float eng = camera.localEulerAngles.x;
-				camRotXNormal = eng/(System.Math.Abs(MaximumX));
+			{   float pitch = camera.localEulerAngles.x;
+				camRotXNormal = pitch/(System.Math.Abs(MaximumX));
 			}
 		
 		CamRotXNormal = camRotXNormal;

@@ -125,11 +125,11 @@ public class PlayerIK : MonoBehaviour {
         
     }
 
-    public void flashlightIK_wset(int q)
+    public void flashlightIK_wset(int weight)
     {
         // Sets the weight directly, skipping the ease, so an animation event can snap the hand in
         // or out; the next IK pass eases from here.
-        _LeftHandWeightRot = q;
+        _LeftHandWeightRot = weight;
         
     }
 

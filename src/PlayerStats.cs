@@ -469,7 +469,7 @@ public class PlayerStats : MonoBehaviour
 	}
 
 	private float _weaknessOffTime = 300;
-	private float _weaknessPoweBAFF;
+	private float _weaknessPowerBAFF;
 	private float _weaknessTemp;
 	private bool _weakness;
 
@@ -490,14 +490,14 @@ public class PlayerStats : MonoBehaviour
 			AddMoral(5);
 		_weakness = false;
 		_weaknessOffTime = 300;
-		_weaknessPoweBAFF = 0;
+		_weaknessPowerBAFF = 0;
 	}
 
 	public void Weakness()
 	{
 		if (_weakness)
 		{
-			_weaknessPoweBAFF = 30;
+			_weaknessPowerBAFF = 30;
 			_weaknessTemp = Mathf.MoveTowards(_weaknessTemp, 6, Time.deltaTime);
 
 			if (_weaknessOffTime > 0)
@@ -511,7 +511,7 @@ public class PlayerStats : MonoBehaviour
 					AddMoral(5);
 				_weakness = false;
 				_weaknessOffTime = 300;
-				_weaknessPoweBAFF = 0;
+				_weaknessPowerBAFF = 0;
 			}
 		}
 		else
@@ -546,7 +546,7 @@ public class PlayerStats : MonoBehaviour
 		_UI._TempT.text = _Temp.ToString("00.0");
 
 		// The penalty bars show how much of each maximum is lost.
-		_UI._PowerBaff.fillAmount = (EdaBaff + WaterBaff + _weaknessPoweBAFF + MoralBaff) / 100;
+		_UI._PowerBaff.fillAmount = (EdaBaff + WaterBaff + _weaknessPowerBAFF + MoralBaff) / 100;
 		_UI._EdaBaff.fillAmount = (MoralBaff + _nauseaBAFF) / 100;
 		_UI._WaterBaff.fillAmount = MoralBaff / 100;
 
@@ -648,7 +648,7 @@ public class PlayerStats : MonoBehaviour
 			PowerMinusSumm += Time.deltaTime / 12.6f;
 
 		_Power -= PowerMinusSumm;
-		_Power = Mathf.Clamp(_Power, 0, 100 - EdaBaff - WaterBaff - _weaknessPoweBAFF -MoralBaff);
+		_Power = Mathf.Clamp(_Power, 0, 100 - EdaBaff - WaterBaff - _weaknessPowerBAFF -MoralBaff);
 
 
 		if (_Eda <= 0)
