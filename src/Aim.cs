@@ -33,13 +33,13 @@ public class Aim : MonoBehaviour, IInfoToHUD
             // 51%.
             if (UnityEngine.Random.Range(0, 100) > 50)
             {
-                var l = Instantiate(_Tabletka_1, _Points[i].transform.position, _Points[i].transform.rotation) as GameObject;
+                var l = Instantiate(_Tabletka_1, _Points[i].transform.position, _Points[i].transform.rotation);
                 l.transform.SetParent(_Points[i].transform);
                 _Items.Add(l);
             }
             else
             {
-                var l = Instantiate(_Tabletka_2, _Points[i].transform.position, _Points[i].transform.rotation) as GameObject;
+                var l = Instantiate(_Tabletka_2, _Points[i].transform.position, _Points[i].transform.rotation);
                 l.transform.SetParent(_Points[i].transform);
                 _Items.Add(l);
             }
