@@ -588,7 +588,7 @@ public class Player : MonoBehaviour
                 _Crouch = !_Crouch;
             }
 
-            // Running is blocked while crouched, and while limping unless get_analgesic() is true.
+            // Running is blocked while crouched, and while limping unless GetAnalgesic() is true.
             if (_Crouch || (_Hromanie && !_PlayerStats.GetAnalgesic()))
                 _MoveController._RunBlock = true;
             else
