@@ -75,7 +75,7 @@ public class BoxItem : MonoBehaviour, IInfoToHUD {
 		int _Block1_spawn = Random.Range (0, 100);
 		if (_Block1_spawn <= _Block1_percent) {
 			int _Item_spawn = Random.Range (0, _Block1.Count);
-			GameObject pop = Instantiate (_Block1 [_Item_spawn], _SpawnPoints [Random.Range (0, _SpawnPoints.Count)].transform.position, Quaternion.identity) as GameObject;
+			GameObject pop = Instantiate (_Block1 [_Item_spawn], _SpawnPoints [Random.Range (0, _SpawnPoints.Count)].transform.position, Quaternion.identity);
 			Rigidbody rg = pop.GetComponent<Rigidbody> ();
 			if (rg != null) {
 				rg.isKinematic = false;
@@ -84,7 +84,7 @@ public class BoxItem : MonoBehaviour, IInfoToHUD {
 		int _Block2_spawn = Random.Range (0, 100);
 		if (_Block2_spawn <= _Block2_percent) {
 			int _Item_spawn = Random.Range (0, _Block2.Count);
-			GameObject pop = Instantiate (_Block2 [_Item_spawn], _SpawnPoints [Random.Range (0, _SpawnPoints.Count)].transform.position, Quaternion.identity) as GameObject;
+			GameObject pop = Instantiate (_Block2 [_Item_spawn], _SpawnPoints [Random.Range (0, _SpawnPoints.Count)].transform.position, Quaternion.identity);
 			Rigidbody rg = pop.GetComponent<Rigidbody> ();
 			if (rg != null) {
 				rg.isKinematic = false;
@@ -94,13 +94,13 @@ public class BoxItem : MonoBehaviour, IInfoToHUD {
 		int _Block3_spawn = Random.Range (0, 100);
 		if (_Block3_spawn <= _Block3_percent) {
 			int _Item_spawn = Random.Range (0, _Block3.Count);
-			GameObject pop = Instantiate (_Block3 [_Item_spawn], _SpawnPoints [Random.Range (0, _SpawnPoints.Count)].transform.position, Quaternion.identity) as GameObject;
+			GameObject pop = Instantiate (_Block3 [_Item_spawn], _SpawnPoints [Random.Range (0, _SpawnPoints.Count)].transform.position, Quaternion.identity);
 			Rigidbody rg = pop.GetComponent<Rigidbody> ();
 			if (rg != null) {
 				rg.isKinematic = false;
 			}
 			_Item_spawn = Random.Range (0, _Block3.Count);
-			pop = Instantiate (_Block3 [_Item_spawn], _SpawnPoints [Random.Range (0, _SpawnPoints.Count)].transform.position, Quaternion.identity) as GameObject;
+			pop = Instantiate (_Block3 [_Item_spawn], _SpawnPoints [Random.Range (0, _SpawnPoints.Count)].transform.position, Quaternion.identity);
 			rg = pop.GetComponent<Rigidbody> ();
 			if (rg != null) {
 				rg.isKinematic = false;

@@ -132,7 +132,7 @@ public class InventoryMain : MonoBehaviour , IBeginDragHandler , IDragHandler , 
 			for(int i = 0 ; i < _PlayerSlotsL.Count ; i++) {
 				if( _PlayerSlotsL[i].isFree  ) {
 	
-					GameObject newitem = (GameObject)Instantiate( _InventoryItem , _PlayerSlotsL[i].transform , false );
+					GameObject newitem = Instantiate( _InventoryItem , _PlayerSlotsL[i].transform , false );
 					newitem.GetComponent<InventoryItem>().VisibleNameKey = itemObj.GetComponent<ObjectItem>().VisibleNameKey;
 					newitem.GetComponent<InventoryItem>().Name = itemObj.GetComponent<ObjectItem>().Name;
 					newitem.GetComponent<InventoryItem>().Size = itemObj.GetComponent<ObjectItem>().Size;
@@ -160,7 +160,7 @@ public class InventoryMain : MonoBehaviour , IBeginDragHandler , IDragHandler , 
                 if (_PlayerSlotsR[i].isFree)
                 {
 
-                    GameObject newitem = (GameObject)Instantiate(_InventoryItem, _PlayerSlotsR[i].transform, false);
+                    GameObject newitem = Instantiate(_InventoryItem, _PlayerSlotsR[i].transform, false);
                     newitem.GetComponent<InventoryItem>().VisibleNameKey = itemObj.GetComponent<ObjectItem>().VisibleNameKey;
                     newitem.GetComponent<InventoryItem>().Name = itemObj.GetComponent<ObjectItem>().Name;
                     newitem.GetComponent<InventoryItem>().Size = itemObj.GetComponent<ObjectItem>().Size;
@@ -192,7 +192,7 @@ public class InventoryMain : MonoBehaviour , IBeginDragHandler , IDragHandler , 
 			// Anchored at cell 3 and shifted by (-55, 55) at double scale so the icon spans all
 			// four cells; the child is scaled by 0.5 to keep its own size unchanged.
 			if( frees == 4 ){
-				GameObject newitem = (GameObject)Instantiate( _InventoryItem , _PlayerSlotsL[3].transform , false );
+				GameObject newitem = Instantiate( _InventoryItem , _PlayerSlotsL[3].transform , false );
 				newitem.GetComponent<InventoryItem>().VisibleNameKey = itemObj.GetComponent<ObjectItem>().VisibleNameKey;
 				newitem.GetComponent<InventoryItem>().Name = itemObj.GetComponent<ObjectItem>().Name;
 				newitem.GetComponent<InventoryItem>().Size = itemObj.GetComponent<ObjectItem>().Size;
@@ -226,7 +226,7 @@ public class InventoryMain : MonoBehaviour , IBeginDragHandler , IDragHandler , 
 				}
 			}
 			if( frees == 4 ){
-				GameObject newitem = (GameObject)Instantiate( _InventoryItem , _PlayerSlotsR[3].transform , false );
+				GameObject newitem = Instantiate( _InventoryItem , _PlayerSlotsR[3].transform , false );
 				newitem.GetComponent<InventoryItem>().VisibleNameKey = itemObj.GetComponent<ObjectItem>().VisibleNameKey;
 				newitem.GetComponent<InventoryItem>().Name = itemObj.GetComponent<ObjectItem>().Name;
 				newitem.GetComponent<InventoryItem>().Size = itemObj.GetComponent<ObjectItem>().Size;
@@ -268,7 +268,7 @@ public class InventoryMain : MonoBehaviour , IBeginDragHandler , IDragHandler , 
 		}
 
 		if( fSl >-1 ){
-			GameObject newitem = (GameObject)Instantiate( _InventoryItem , _FastUseSlots[fSl].transform , false );
+			GameObject newitem = Instantiate( _InventoryItem , _FastUseSlots[fSl].transform , false );
 			newitem.GetComponent<InventoryItem>().VisibleNameKey = itemObj.GetComponent<ObjectItem>().VisibleNameKey;
 			newitem.GetComponent<InventoryItem>().Name = itemObj.GetComponent<ObjectItem>().Name;
 			newitem.GetComponent<InventoryItem>().Size = itemObj.GetComponent<ObjectItem>().Size;
@@ -338,7 +338,7 @@ public class InventoryMain : MonoBehaviour , IBeginDragHandler , IDragHandler , 
 				if( sz == 1 ) {
 					for(int i = 0 ; i < _PalatkaSlots.Count ; i++) {
 						if( _PalatkaSlots[i].isFree  ) {
-							GameObject newitem = (GameObject)Instantiate( _InventoryItem , _PalatkaSlots[i].transform , false );
+							GameObject newitem = Instantiate( _InventoryItem , _PalatkaSlots[i].transform , false );
 							newitem.GetComponent<InventoryItem>().VisibleNameKey = itemObj.GetComponent<ObjectItem>().VisibleNameKey;
 							newitem.GetComponent<InventoryItem>().Name = itemObj.GetComponent<ObjectItem>().Name;
 							newitem.GetComponent<InventoryItem>().Size = itemObj.GetComponent<ObjectItem>().Size;
@@ -393,7 +393,7 @@ public class InventoryMain : MonoBehaviour , IBeginDragHandler , IDragHandler , 
 						if( frees == 4 ){
 							// Anchored at the bottom right cell i+5 with the same (-55, 55) offset
 							// as in the player grids.
-							GameObject newitem = (GameObject)Instantiate( _InventoryItem , _PalatkaSlots[ i + 1 + 4 ].transform , false );
+							GameObject newitem = Instantiate( _InventoryItem , _PalatkaSlots[ i + 1 + 4 ].transform , false );
 							newitem.GetComponent<InventoryItem>().VisibleNameKey = itemObj.GetComponent<ObjectItem>().VisibleNameKey;
 							newitem.GetComponent<InventoryItem>().Name = itemObj.GetComponent<ObjectItem>().Name;
 							newitem.GetComponent<InventoryItem>().Size = itemObj.GetComponent<ObjectItem>().Size;
