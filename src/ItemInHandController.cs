@@ -48,16 +48,16 @@ public class ItemInHandController : MonoBehaviour
 
             // The selection is cleared at once so the current device hides; the coroutine sets the
             // new one only after both devices report hidden.
-            if (SelectedDevice != Device1) { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwintchDevice(Device1)); } }
-            else { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwintchDevice(string.Empty)); } }
+            if (SelectedDevice != Device1) { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwitchDevice(Device1)); } }
+            else { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwitchDevice(string.Empty)); } }
         }
         if (Input.GetKeyDown(ControllSettings._FastItem2) && !_Player.reloaditem && !switching && !switching && !_Player._PlayerPalatka._Action)
         {
             if (_Player._InPalatka) { if (!_Player._Animator.GetCurrentAnimatorStateInfo(0).IsName("Palatka")) { return; } }
             if (_IM._FastUseSlots[1].transform.childCount > 0) { Device2 = _IM._FastUseSlots[1].transform.GetChild(0).GetComponent<InventoryItem>().Device; _HandLayerWeight = 1; } else { Device2 = string.Empty; }
 
-            if (SelectedDevice != Device2) { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwintchDevice(Device2)); } }
-            else { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwintchDevice(string.Empty)); } }
+            if (SelectedDevice != Device2) { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwitchDevice(Device2)); } }
+            else { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwitchDevice(string.Empty)); } }
         }
 
         // Target hand weight: 0 with nothing selected, 0.6 while moving crouched, 0.2 while
@@ -130,7 +130,7 @@ public class ItemInHandController : MonoBehaviour
     /// Waits until both devices are fully hidden, including any show animation in progress, before
     /// committing the new selection and allowing another switch.
     /// </summary>
-    IEnumerator SwintchDevice(string device)
+    IEnumerator SwitchDevice(string device)
     {
         yield return new WaitUntil(() => !_Device_FlashLight._Show && !_Device_FlashLight.showing);
         yield return new WaitUntil(() => !_Device_Pistol._Show && !_Device_Pistol.showing);
