@@ -11,6 +11,6 @@ public class BoxDoorSound : MonoBehaviour {
 	void OnCollisionEnter(Collision col)
 	{
 		// Volume is half the impact speed.
-		bi.bds(col.relativeVelocity.magnitude/2);
+		bi.PlayDoorSound(col.relativeVelocity.magnitude/2);
 	}
 }

@@ -57,7 +57,7 @@ public class BoxItem : MonoBehaviour, IInfoToHUD {
 		GetComponent<AudioSource>().PlayOneShot(_Drop[Random.Range(0,3)],col.relativeVelocity.magnitude/2);
 	}
 
-	public void bds(float force)
+	public void PlayDoorSound(float force)
 	{
 		if(activatesound)
 		GetComponent<AudioSource>().PlayOneShot(_DropDoor[Random.Range(0,3)],force);
