@@ -187,31 +187,31 @@ public class FlashLight : MonoBehaviour {
     IEnumerator ReloadItem()
     {
         yield return new WaitForEndOfFrame();
-        string pos = string.Empty;
+        string pose = string.Empty;
         string action = string.Empty;
-        string pos2 = string.Empty;
+        string endPose = string.Empty;
         // The pose picks the reload state, the flashlight clip and the state to return to. If none
         // match, all three stay empty.
         if (_PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName("Idle"))
         {
-            pos = "ReloadFlashIdle";
+            pose = "ReloadFlashIdle";
             action = "Action";
-            pos2 = "Idle";
+            endPose = "Idle";
         }
 
         if (_PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName("CrouchIdle"))
         {
-            pos = "FlashLightReloadSitIdle";
+            pose = "FlashLightReloadSitIdle";
             action = "ActionSit";
-            pos2 = "CrouchIdle";
+            endPose = "CrouchIdle";
         }
 
 
         if (_PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName("Palatka"))
         {
-            pos = "FlashLightReloadPalatkaIdle";
+            pose = "FlashLightReloadPalatkaIdle";
             action = "ActionP";
-            pos2 = "Palatka";
+            endPose = "Palatka";
         }
 
 
@@ -225,7 +225,7 @@ public class FlashLight : MonoBehaviour {
         // The reload trigger waits until left-hand IK has faded below 0.1.
         yield return new WaitUntil(() => _Animator.GetIKRotationWeight(AvatarIKGoal.LeftHand) < 0.1f);
         _PlayerAnimator.SetTrigger("ItemInHandReload");
-        yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(pos));
+        yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(pose));
         _IHC._HandLayerWeight = 0;
         _PlayerAnimator.SetLayerWeight(2, 0);
         transform.SetParent(transform.root.GetComponent<Player>()._Animator.transform);
@@ -271,11 +271,11 @@ public class FlashLight : MonoBehaviour {
         _Battery.transform.rotation = _SpawnPoint.rotation;
         _Battery.transform.position = _SpawnPoint.position;
         _Battery.GetComponent<MeshRenderer>().enabled = false;
-        yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(pos));
+        yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(pose));
         _IHC._HandLayerWeight = 1;
         _PlayerAnimator.SetLayerWeight(2, 1);
         _PlayerAnimator.SetTrigger("ItemInHandReloadEnd");
-        yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(pos2));
+        yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(endPose));
         // The light comes back on after every reload, whatever its state before.
         _LightOn = true;
         _IHC.GetComponent<Player>().reloaditem = false;

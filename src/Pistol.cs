@@ -238,16 +238,16 @@ public class Pistol : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame();
 
-		string pos = string.Empty;
+		string pose = string.Empty;
 		string action = string.Empty;
-		string pos2 = string.Empty;
-		pos = "PistolReloadIdle";
+		string endPose = string.Empty;
+		pose = "PistolReloadIdle";
 		action = "Reload";
-		pos2 = "Idle";
+		endPose = "Idle";
 
 		// Crouch is cancelled because the sequence waits for the standing Idle state.
 		_Player._Crouch = false;
-		yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(pos2));
+		yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(endPose));
 
 		
 
@@ -282,7 +282,7 @@ public class Pistol : MonoBehaviour
 		}
 
 			
-		yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(pos2));
+		yield return new WaitUntil(() => _PlayerAnimator.GetCurrentAnimatorStateInfo(0).IsName(endPose));
 
 		_Player.reloaditem = false;
 	}
@@ -381,12 +381,12 @@ public class Pistol : MonoBehaviour
 	{
 		yield return new WaitForEndOfFrame();
 
-		string pos = string.Empty;
+		string pose = string.Empty;
 		string action = string.Empty;
-		string pos2 = string.Empty;
-		pos = "UsePistolIdle";
+		string endPose = string.Empty;
+		pose = "UsePistolIdle";
 		action = "Shot";
-		pos2 = "Idle";
+		endPose = "Idle";
 
 		_IHC._HandLayerWeight = 0f;
 
