@@ -30,7 +30,7 @@ public class Pistol : MonoBehaviour
 	private bool Loaded;
 	private bool playvzvod;
 	float rockethum;
-	bool shot_is_try;
+	bool shotFires;
 	int firekey = -1;
 
 	public ParticleSystem _FirePS;
@@ -306,14 +306,14 @@ public class Pistol : MonoBehaviour
 			// A shot fires only when a random integer from 50 to 99 (Range's upper bound is
 			// exclusive for ints) exceeds the cartridge humidity. Humidity below 50 always fires,
 			// 100 or more always misfires, and 75 fires for draws 76 to 99, about half the time.
-			shot_is_try = (Random.Range(50, 100) > rockethum) ? true : false;
+			shotFires = (Random.Range(50, 100) > rockethum) ? true : false;
 
 			_PlayerAnimator.SetTrigger("UseItem");
 			_Animator.Play("Shot", 0);
 
 			yield return new WaitForSeconds(.1f);
 			s_shot();
-			if (shot_is_try == true)
+			if (shotFires == true)
 			{
 				Instantiate(_SignalFlash, _SpawnPoint.position, _SpawnPoint.rotation);
 			}
@@ -453,7 +453,7 @@ public class Pistol : MonoBehaviour
 	}
 	public void s_shot()
 	{
-		if(shot_is_try)
+		if(shotFires)
 		{
 			_AS.PlayOneShot(S_ShotGood);
 			return;
