@@ -10,7 +10,7 @@ public class Rocket : MonoBehaviour, IItemInfo
 
 	private string _Info = "Humidity";
 	public int humidity = 80;
-	private int UpdateSpeed = 10;
+	private int UpdateInterval = 10;
 	private int PlayerSpeed = 1;
 	private int PalatkaSpeed = 2;
 
@@ -30,7 +30,7 @@ public class Rocket : MonoBehaviour, IItemInfo
 
 	void Update()
 	{
-		if (Time.time - prevtime > UpdateSpeed)
+		if (Time.time - prevtime > UpdateInterval)
 		{
 			prevtime = Time.time;
 
