@@ -313,8 +313,7 @@ public class FlashLight : MonoBehaviour {
             {
                 if (IM._PlayerSlotsL[i].transform.GetChild(0).GetComponent<InventoryItem>().Device == "fl")
                 {
-                    FlashLightBattery FlB = IM.DropInventoryToParent(IM._PlayerSlotsL[i].transform.GetChild(0).GetComponent<InventoryItem>(), _SpawnPoint).GetComponent<FlashLightBattery>();
-                    return FlB;
+                    return IM.DropInventoryToParent(IM._PlayerSlotsL[i].transform.GetChild(0).GetComponent<InventoryItem>(), _SpawnPoint).GetComponent<FlashLightBattery>();
                 }
             }
         }
@@ -326,8 +325,7 @@ public class FlashLight : MonoBehaviour {
             {
                 if (IM._PlayerSlotsR[i].transform.GetChild(0).GetComponent<InventoryItem>().Device == "fl")
                 {
-                    FlashLightBattery FlB = IM.DropInventoryToParent(IM._PlayerSlotsR[i].transform.GetChild(0).GetComponent<InventoryItem>(), _SpawnPoint).GetComponent<FlashLightBattery>();
-                    return FlB;
+                    return IM.DropInventoryToParent(IM._PlayerSlotsR[i].transform.GetChild(0).GetComponent<InventoryItem>(), _SpawnPoint).GetComponent<FlashLightBattery>();
                 }
             }
         }
