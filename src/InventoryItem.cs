@@ -331,7 +331,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                     // parent grid matches none of the names, the list stays empty and this returns
                     // -1.
                     int pSN = _SelectedSlots.IndexOf(pIC);
-                    bool TE = false;
+                    bool fitsInRow = false;
                     int pMP =0;
                     if (_SelectedG)
                     { pMP = 4; }
@@ -344,12 +344,12 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                     // grid's row width (4 in the tent grid, 2 in GridL and GridR). For example,
                     // with pMP = 2, index 1 gives 1/2 = 0 and 2/2 = 1, so it is rejected.
                     if (pSN / pMP == (pSN + 1) / pMP)
-                    { TE = true; }
+                    { fitsInRow = true; }
 
                     // The block needs indexes pSN+1, pSN+pMP and pSN+pMP+1. If the last of these
                     // is past the grid's end, the item returns to where the drag began. With 4
                     // columns and 12 cells, pSN = 7 fails because 7+5 = 12.
-                    if (pSN + pMP + 1 >= _SelectedSlots.Count || TE == false)
+                    if (pSN + pMP + 1 >= _SelectedSlots.Count || fitsInRow == false)
                     {
                         transform.SetParent(tempparent);
                         transform.localPosition = StartPos;

@@ -366,10 +366,10 @@ public class InventoryMain : MonoBehaviour , IBeginDragHandler , IDragHandler , 
 						int width = 4;
 						// With sz 4 this is 2, so the loop checks that i and i+1 sit in the same
 						// row; for i = 3, 3/4 = 0 and 4/4 = 1, so column 3 is rejected.
-						int height = sz/2;
+						int blockWidth = sz/2;
 						int rowstart = Mathf.FloorToInt( i/width );
 						bool rowcheck = false;
-						for(int w = 0 ; w < height ; w++) {
+						for(int w = 0 ; w < blockWidth ; w++) {
 							if( rowstart == Mathf.FloorToInt( (i + w)/width ) ){
 								rowcheck = true;
 							}else{ rowcheck = false; }
