@@ -301,12 +301,12 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                 {
                     InventoryMain pInventory = FindObjectOfType<InventoryMain>();
 
-                    bool _SelectedG = false;
+                    bool _PalatkaSelected = false;
                     List<InventoryCell> _SelectedSlots = new List<InventoryCell>();
 
                     if (eventData.pointerEnter.transform.parent.name == "PalatkaInventory")
                     {
-                        _SelectedG = true;
+                        _PalatkaSelected = true;
                         _SelectedSlots = pInventory._PalatkaSlots;
                         pjHP = _IM._InventoryHubPalatka;
                     }
@@ -314,13 +314,13 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                     {
                         if (eventData.pointerEnter.transform.parent.name == "GridL")
                         {
-                            _SelectedG = false;
+                            _PalatkaSelected = false;
                             _SelectedSlots = pInventory._PlayerSlotsL;
                             pjHP = _IM._InventoryHubPlayer;
                         }
                         if (eventData.pointerEnter.transform.parent.name == "GridR")
                         {
-                            _SelectedG = false;
+                            _PalatkaSelected = false;
                             _SelectedSlots = pInventory._PlayerSlotsR;
                             pjHP = _IM._InventoryHubPlayer;
                         }
@@ -333,7 +333,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                     int pSN = _SelectedSlots.IndexOf(pIC);
                     bool fitsInRow = false;
                     int pMP =0;
-                    if (_SelectedG)
+                    if (_PalatkaSelected)
                     { pMP = 4; }
                     else
                     {
