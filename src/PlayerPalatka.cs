@@ -71,7 +71,7 @@ public class PlayerPalatka : MonoBehaviour
 
     int CleaningFishCount;
 
-    bool FuсkingBurner;
+    bool BurnerFailed;
 
     public int _FishFinded;
     public int _FishFinded_P;
@@ -876,7 +876,7 @@ public class PlayerPalatka : MonoBehaviour
     {
         if (_Player._Palatka._Burner.Gas <= 0 || _Player._Palatka._Burner._Fire < 1)
         {
-            if (fi.GetCookingWeight() < 50f) FuсkingBurner = true;
+            if (fi.GetCookingWeight() < 50f) BurnerFailed = true;
             return true;
         }
 
@@ -905,7 +905,7 @@ public class PlayerPalatka : MonoBehaviour
     {
         // A fried fish moves from state 0 to 2 or from 1 to 3. Other states are left as they are.
         // This is skipped when the burner failed, and the flag is reset for the next fry.
-        if (!FuсkingBurner)
+        if (!BurnerFailed)
         {
             switch (go_fish.GetComponent<FishItem>().GetState())
             {
@@ -917,7 +917,7 @@ public class PlayerPalatka : MonoBehaviour
                     break;
             }
         }
-        FuсkingBurner = false;
+        BurnerFailed = false;
         _Player._Inventory.AddToInventoryPalatka(go_fish, true);
     }
 
