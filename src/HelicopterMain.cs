@@ -21,7 +21,7 @@ public class HelicopterMain : MonoBehaviour {
     public Vector3 _Velocity = Vector3.zero;
     public Vector3 _VelocityTarget = Vector3.zero;
     public BoxCollider _EndTrigger;
-    private int flC;
+    private int _MissedPasses;
     private int CallCount = 2;
     void Start () {
         // Random delay in seconds before the first pass.
@@ -87,11 +87,11 @@ public class HelicopterMain : MonoBehaviour {
                     Timer = Random.Range(4320, 6000);
                     FreeFlyDist = 0;
                     _Animator.Play("Idle");
-                    if (flC > 0)
+                    if (_MissedPasses > 0)
                         FindObjectOfType<SteamController>().AchievementManager("ACHIEVEMENT_6");
                     else
                         FindObjectOfType<SteamController>().AchievementManager("ACHIEVEMENT_5");
-                    flC++;
+                    _MissedPasses++;
                 }
             }
             else
@@ -157,10 +157,10 @@ public class HelicopterMain : MonoBehaviour {
             float DistanceToTargetIce= Vector3.Distance(transform.position, target_ice.transform.position);
             foreach (GameObject i in ices)
             {
-                float ttemp = Vector3.Distance(transform.position, i.transform.position);
-                if (ttemp < DistanceToTargetIce)
+                float distance = Vector3.Distance(transform.position, i.transform.position);
+                if (distance < DistanceToTargetIce)
                 {
-                    DistanceToTargetIce = ttemp;
+                    DistanceToTargetIce = distance;
                     target_ice = i;
                 }
             }
