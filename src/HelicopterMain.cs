@@ -100,8 +100,6 @@ public class HelicopterMain : MonoBehaviour {
                 if (_gotoplayer == null)
                     _gotoplayer = StartCoroutine(GoToPlayer());
 
-                Vector3 dir = _FindedRocketPos - transform.position;
-                float ang = Vector3.Angle(dir, transform.forward);
                 transform.rotation = Quaternion.Euler(transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
                 _PrevRot = transform.rotation;
 
