@@ -38,11 +38,9 @@ using UnityEngine;
 		}
 		
 		
- _MeshRenderer= GetComponent<MeshRenderer> () as 
- MeshRenderer;
+		_MeshRenderer = GetComponent<MeshRenderer>();
 
-					_MeshRenderer2 = 
- transform.GetChild(0).GetComponent<MeshRenderer> () as MeshRenderer;
+		_MeshRenderer2 = transform.GetChild(0).GetComponent<MeshRenderer>();
 
 		_WorldController = FindObjectOfType<WorldController>();	
 		
