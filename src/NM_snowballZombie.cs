@@ -17,14 +17,11 @@ public class NM_snowballZombie : MonoBehaviour,IZombieAnimEvents {
 		_Tent = FindObjectOfType<NM_snowballs_tent> ().gameObject;
 		hard = _Tent.GetComponent<NM_snowball_ZombieSpawner> ().GetHard ();
 		_NMA.enabled = false;
-		int wws = 0;
 		// 95 percent of zombies get walk styles 0 to 2, and the rest get the rarer styles 3 or 4.
 		if (Random.Range (0, 100) < 95) {
-			wws = Random.Range (0, 3);
-			_Animator.SetFloat ("WalkState", wws);
+			_Animator.SetFloat ("WalkState", Random.Range (0, 3));
 		} else {
-			wws = Random.Range (3, 5);
-			_Animator.SetFloat ("WalkState", wws);
+			_Animator.SetFloat ("WalkState", Random.Range (3, 5));
 		}
 	}
 	void FixedUpdate(){
@@ -74,8 +71,7 @@ public class NM_snowballZombie : MonoBehaviour,IZombieAnimEvents {
 	void Attack(){
 		_AttackDelay -= Time.deltaTime;
 		if (_AttackDelay < 0) {
-			int wws = Random.Range(0,3);
-			_Animator.SetFloat ("AttackState", wws);
+			_Animator.SetFloat ("AttackState", Random.Range(0,3));
 			_Animator.SetTrigger ("AttackT");
 			// After the first strike, attacks repeat every 4 seconds.
 			_AttackDelay = 4f;
