@@ -37,26 +37,26 @@ public class NM_snowball_ZombieSpawner : MonoBehaviour {
 		if (_LSIS != null) {
 			hard = FindObjectOfType<LoadSceneInScene> ().GetHARD ();
 		}
-		int _in = 10;
+		int interval = 10;
 		// Difficulties above the table are clamped to the last entry; negative values are not.
 		if (hard >= _ZHARD.Count) {
 			hard = _ZHARD.Count-1;
 		}
 		Zcount = _ZHARD [hard].Count;
-		_in = _ZHARD [hard].Interval;
+		interval = _ZHARD [hard].Interval;
 		ZcountD = Zcount;
 		// The first spawn comes after one interval, e.g. on Normal 30 zombies arrive every 7
 		// seconds.
-		InvokeRepeating ("Spawn", _in, _in);
+		InvokeRepeating ("Spawn", interval, interval);
 	}
 	void Spawn(){
 		
 		if (Zcount > 0) {
 			Zcount--;
-			Transform spawnpoin=_SpawnPointsRoot.GetChild (Random.Range (0, _SpawnPointsRoot.childCount));
+			Transform spawnPoint=_SpawnPointsRoot.GetChild (Random.Range (0, _SpawnPointsRoot.childCount));
 			// The zombie is spawned under the point to take its pose, then detached so it does not
 			// move with it.
-			GameObject zobj = Instantiate (_Zombies [Random.Range (0, _Zombies.Count)], spawnpoin.position, spawnpoin.rotation, spawnpoin);
+			GameObject zobj = Instantiate (_Zombies [Random.Range (0, _Zombies.Count)], spawnPoint.position, spawnPoint.rotation, spawnPoint);
 			zobj.transform.SetParent (null);
 		} else {
 			// Spawning stops on the call after the last zombie, one interval later.
