@@ -51,7 +51,7 @@ public class ItemInHandController : MonoBehaviour
             if (SelectedDevice != Device1) { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwitchDevice(Device1)); } }
             else { SelectedDevice = string.Empty; if (!switching) { switching = true; StartCoroutine(SwitchDevice(string.Empty)); } }
         }
-        if (Input.GetKeyDown(ControllSettings._FastItem2) && !_Player.reloaditem && !switching && !switching && !_Player._PlayerPalatka._Action)
+        if (Input.GetKeyDown(ControllSettings._FastItem2) && !_Player.reloaditem && !switching && !_Player._PlayerPalatka._Action)
         {
             if (_Player._InPalatka) { if (!_Player._Animator.GetCurrentAnimatorStateInfo(0).IsName("Palatka")) { return; } }
             if (_IM._FastUseSlots[1].transform.childCount > 0) { Device2 = _IM._FastUseSlots[1].transform.GetChild(0).GetComponent<InventoryItem>().Device; _HandLayerWeight = 1; } else { Device2 = string.Empty; }
