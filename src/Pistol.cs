@@ -306,7 +306,7 @@ public class Pistol : MonoBehaviour
 			// A shot fires only when a random integer from 50 to 99 (Range's upper bound is
 			// exclusive for ints) exceeds the cartridge humidity. Humidity below 50 always fires,
 			// 100 or more always misfires, and 75 fires for draws 76 to 99, about half the time.
-			shotFires = (Random.Range(50, 100) > rockethum) ? true : false;
+			shotFires = Random.Range(50, 100) > rockethum;
 
 			_PlayerAnimator.SetTrigger("UseItem");
 			_Animator.Play("Shot", 0);
