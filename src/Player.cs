@@ -2499,7 +2499,7 @@ public class Player : MonoBehaviour
         // shape opens back from 100 to 0 as the player reaches the sit point.
         while (perc != 1f)
         {
-            perc += Time.deltaTime * 1f;
+            perc += Time.deltaTime;
 
             if (perc > 1f)
                 perc = 1f;
